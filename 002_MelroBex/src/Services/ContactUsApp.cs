@@ -1,0 +1,79 @@
+using System.IO;
+using MelroBex.APIs.Models;
+using MelroBex.APIs.Services;
+using MelroBex.Core.Models;
+using System.Collections.Generic;
+
+using Newtonsoft.Json;
+
+namespace MelroBex.Services
+{
+    public class ContactUsApp
+    {
+        /// <summary>
+        /// Blocks on the async call through Result. Returns null when the service returns nothing;
+        /// otherwise the data is written to the local cache file first.
+        /// </summary>
+        public static List<AppContactUs> GetContactUsFromAPIs()
+        {
+            var bookModel = new AppContactUsServiceAPI(string.Empty).
+                GetJsonAppContactUsAsync<AppContactUs>().Result;
+
+            if (bookModel is null)
+            {
+                return null;
+            }
+
+            var jsonData = JsonConvert.SerializeObject(bookModel.MainData.data);
+            // The relative path resolves against the current directory, and the write fails if the
+            // "data" folder does not exist there.
+            System.IO.File.WriteAllText("data/AppContactUs.json", jsonData);
+
+            return (bookModel is null ? null
+                : (bookModel.MainData.data is null ? null
+                : bookModel.MainData.data));
+        }
+
+        /// <summary>
+        /// Makes sure the "data" folder exists before anything reads or writes the cache file.
+        /// </summary>
+        public static List<AppContactUs> GetAppContactUsFromLocal()
+        {
+            if (!Directory.Exists("data"))
+            {
+                Directory.CreateDirectory("data");
+            }
+          
+            // AddDays(00) adds nothing, so this compares the file time with the current time. A
+            // missing file reports a 1601 time, which is also earlier, so both cases go to the
+            // service.
+            if (File.GetLastWriteTimeUtc("data/AppContactUs.json") < System.DateTime.UtcNow.AddDays(00))
+            {
+                return GetContactUsFromAPIs();
+            }
+            else
+            {
+                if (File.Exists("data/AppContactUs.json"))
+                {
+                    // The cached list is read as a single AppContactUs object, and the result is
+                    // not returned.
+                    var appContactUs = JsonConvert.DeserializeObject<AppContactUs>(File.ReadAllText("data/AppContactUs.json"), new JsonSerializerSettings
+                    {
+                        NullValueHandling = NullValueHandling.Ignore,
+                        MissingMemberHandling = MissingMemberHandling.Ignore,
+                        DateFormatString = "yyyy-MM-ddTHH:mm:ss.fffZ",
+                        DateTimeZoneHandling = DateTimeZoneHandling.Utc,
+                        Culture = new System.Globalization.CultureInfo("en"),
+                    });
+
+                    return null;
+                }
+                else
+                {
+                    return GetContactUsFromAPIs();
+                }
+               
+            }
+        }
+    }
+}

@@ -1,0 +1,386 @@
+using MaterialDesignColors.ColorManipulation;
+using MaterialDesignThemes.Wpf;
+using MelroBex.Helper;
+using MelroBex.Sqlite.DataModel;
+using MelroBex.Sqlite.Engine;
+using MelroBex.Sqlite.UserEngine;
+using MelroBex.Views;
+using MelroBex.Views.Tafseer;
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using Color = System.Drawing.Color;
+using FontFamily = System.Windows.Media.FontFamily;
+using Label = System.Windows.Controls.Label;
+using MessageBox = System.Windows.MessageBox;
+using TextBox = System.Windows.Controls.TextBox;
+using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
+using Popup = System.Windows.Controls.Primitives.Popup;
+using Paragraph = System.Windows.Documents.Paragraph;
+using TextRange = System.Windows.Documents.TextRange;
+using MelroBex.Views.Quran.AddNote;
+using MelroBex.Properties;
+using MelroBex.Views.Quran.Recodingtafseer;
+using static MelroBex.Views.QuranView;
+using MelroBex.PdfWPF;
+using Svg;
+
+namespace MelroBex.UserControls.Main
+{
+    /// <summary>
+    /// Interaction logic for QuranViewUC.xaml
+    /// </summary>
+    public partial class QuranViewUC : UserControl, INotifyPropertyChanged
+    {
+        public static TextBlock txtSuraName;
+        private long culomnPostion;
+        private long culomnPostionLeft;
+        private double wightQuran;
+        private double heightQuran;
+
+        SqliteDContextService sqliteDContext = new SqliteDContextService();
+        SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
+
+        public static FontFamily NewMadinaFont;
+
+        public static long PageIdHighLine;
+
+        public static string fileNameReplay;
+
+        private Popup popup = new Popup();
+
+        /// <summary>
+        /// Dependency property for the page number. A positive value reloads the page and moves the
+        /// navigation buttons to the side that matches the page.
+        /// </summary>
+        public long PageID
+        {
+            get { return (long)GetValue(PageIDProperty); }
+            set
+            {
+                // The setter reads PageID through GetValue before SetValue runs on the last line.
+                // Everything inside this block therefore works on the value already stored, not on
+                // the incoming one.
+                if (PageID > 0)
+                {
+                    // Closes the popup so it does not stay open over a page it no longer belongs
+                    // to.
+                    if (popup.IsOpen == true)
+                    {
+                        popup.IsOpen = false;
+                    }
+                    LoadMoshaf(PageID, App.QuranSetting.MoshafID);
+                    // Odd and even pages put the action grids in opposite columns (1 and 3) and
+                    // flip the arrow direction. The Next and Back tooltips also swap, so each
+                    // arrow keeps pointing the way the page turns.
+                    if (PageID % 2 != 0)
+                    {
+                        CulomnPostion = 1;
+                        CulomnPostionLeft = 3;
+                        GridRightAction.SetValue(Grid.ColumnProperty, 1);
+                        GridLeftAction.SetValue(Grid.ColumnProperty, 3);
+                        ICoNext.FlowDirection = FlowDirection.LeftToRight;
+                        ICoBack.FlowDirection = FlowDirection.LeftToRight;
+                        BtnNext.ToolTip = Properties.Resources.NextPage;
+                        BtnBack.ToolTip = Properties.Resources.BeforePage;
+                    }
+                    else
+                    {
+                        CulomnPostion = 3;
+                        culomnPostionLeft = 1;
+                        GridRightAction.SetValue(Grid.ColumnProperty, 3);
+                        GridLeftAction.SetValue(Grid.ColumnProperty, 1);
+                        ICoNext.FlowDirection = FlowDirection.RightToLeft;
+                        ICoBack.FlowDirection = FlowDirection.RightToLeft;
+                        BtnNext.ToolTip = Properties.Resources.BeforePage;
+                        BtnBack.ToolTip = Properties.Resources.NextPage;
+                    }
+                    // Assigning the width to itself raises PropertyChanged. This makes bindings on
+                    // WightQuran re-evaluate after the layout change.
+                    WightQuran = wightQuran;
+                }
+
+                SetValue(PageIDProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Static change callback for PageIDProperty. It forwards to the instance handler, and does
+        /// nothing if the sender is not this control.
+        /// </summary>
+        private static void OnTextPageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as QuranViewUC)?.OnTextPageChanged(e);
+        }
+        private void OnTextPageChanged(DependencyPropertyChangedEventArgs e)
+        {
+            // NewValue is parsed through its string form. A value whose text is not a long makes
+            // long.Parse throw.
+            PageID = long.Parse(e.NewValue.ToString());
+        }
+
+        public long CulomnPostion
+        {
+            get
+            {
+                return culomnPostion;
+            }
+            set
+            {
+                culomnPostion = value;
+                OnPropertyChanged();
+            }
+        }
+        public long CulomnPostionLeft
+        {
+            get
+            {
+                return culomnPostionLeft;
+            }
+            set
+            {
+                culomnPostionLeft = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public double WightQuran
+        {
+            get
+            {
+                return wightQuran;
+            }
+            set
+            {
+                wightQuran = value;
+                OnPropertyChanged();
+            }
+        }
+        public double HeightQuran
+        {
+            get
+            {
+                return heightQuran;
+            }
+            set
+            {
+                heightQuran = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Dependency property for the selected verse number. Setting it highlights that verse on
+        /// the current surah.
+        /// </summary>
+        public long AyaSelectNumber
+        {
+            get { return (long)GetValue(AyaSelectNumberProperty); }
+            set
+            {
+                if (AyaSelectNumber > 0)
+                {
+                    // The chained assignment stores one number as both AyahSelect and AyaID. It
+                    // only happens while the stored value is positive.
+                    App.QuranSetting.AyahSelect = App.QuranSetting.AyaID = AyaSelectNumber;
+                }
+                // The highlight always runs, even when the guard above is skipped. In that case it
+                // uses the AyaID already saved in the settings.
+                HighliteAya(new ayah
+                {
+                    ayah_number = App.QuranSetting.AyaID,
+                    surah_id = App.QuranSetting.SuraID
+                }, null, false, false);
+                SetValue(AyaSelectNumberProperty, value);
+            }
+        }
+        private static void OnAyaSelectNumberChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as QuranViewUC)?.OnAyaSelectNumberChanged(e);
+        }
+        private void OnAyaSelectNumberChanged(DependencyPropertyChangedEventArgs e)
+        {
+            AyaSelectNumber = long.Parse(e.NewValue.ToString());
+        }
+        private static void OnTafseerMaudioChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as QuranViewUC)?.OnTafseerMaudioChanged(e);
+        }
+        private void OnTafseerMaudioChanged(DependencyPropertyChangedEventArgs e)
+        {
+            TafseerMaudio = long.Parse(e.NewValue.ToString());
+        }
+
+        /// <summary>
+        /// The language id in the settings must parse as a short. Otherwise the constructor throws.
+        /// </summary>
+        public QuranViewUC()
+        {
+            InitializeComponent();
+            QuranView.Language_Defult = short.Parse(App.AppSettings.LanguageId);
+            // Marking MouseDown as handled stops clicks inside the popup from bubbling to the
+            // controls beneath it.
+            popup.MouseDown += (s, e) => e.Handled = true;
+        }
+        /// <summary>
+        /// Applies a background colour to the text the user has selected in the document viewer.
+        /// The value must be a string BrushConverter accepts, such as "#ef5d5d".
+        /// </summary>
+        public void ChangeBackground(string colorValue)
+        {
+            TextPointer userStart = flowDocumentScrollViewer.Selection.Start;
+            TextPointer userEnd = flowDocumentScrollViewer.Selection.End;
+            TextRange selectedTextRange = new TextRange(userStart, userEnd);
+            // With an empty selection nothing is coloured, and the user gets a warning instead.
+            if (selectedTextRange.Text != "")
+            {
+                selectedTextRange.GetPropertyValue(TextElement.BackgroundProperty);
+                selectedTextRange.ApplyPropertyValue(TextElement.BackgroundProperty, (Brush)new BrushConverter().ConvertFrom(colorValue));
+
+            }
+            else
+            {
+                // When the UI runs right-to-left, the message box uses RTL reading and right
+                // alignment so Arabic text shows correctly.
+                if (Properties.Resources.FlowDirection == "RightToLeft")
+                    System.Windows.MessageBox.Show(Properties.Resources.HighlighText, Properties.Resources.MsgTitleClear, System.Windows.MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.None, MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign);
+                else System.Windows.MessageBox.Show(Properties.Resources.HighlighText, Properties.Resources.MsgTitleClear, System.Windows.MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#ef5d5d");
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#89e351");
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#7ccbd4");
+        }
+
+        private void Button_Click_3(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#949494");
+        }
+
+        private void Button_Click_4(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#955def");
+        }
+
+        private void Button_Click_5(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#2500ff");
+        }
+
+        private void Button_Click_6(object sender, RoutedEventArgs e)
+        {
+            ChangeBackground("#ff6b00");
+        }
+
+        /// <summary>
+        /// Unchecks the toggle when the share popup closes, so the button state matches the popup.
+        /// </summary>
+        private void Pop_QuranTafseerSideMenuShare_Closed(object sender, EventArgs e)
+        {
+            btn_QuranTafseerSideMenuShare.IsChecked = false;
+        }
+
+        /// <summary>
+        /// Same for the side-page popup and its toggle button.
+        /// </summary>
+        private void popubSidePage_Closed(object sender, EventArgs e)
+        {
+            btnOpenSidePage.IsChecked = false;
+        }
+
+        [Obsolete]
+        private void LoadMoshaf(long pageID, long moshafID)
+        {
+            // Only editions with a row in masahef_download are loaded. If the edition was not
+            // downloaded, the page and the zoom stay as they are.
+            var masahefDownlaod = sqliteDContextUser.masahef_download.Where(m => m.masahef_id == moshafID).FirstOrDefault();
+            if (masahefDownlaod != null)
+            {
+                // Ids 1 to 4 use their own loaders. Ids 11 to 22 all use the image loader, and any
+                // other id loads nothing.
+                switch (moshafID)
+                {
+                    case 1:
+                        LoadOldMadinaMoshaf(pageID, moshafID);
+                        break;
+                    case 2:
+                        LoadNewMadinaMoshaf(pageID, moshafID);
+                        break;
+                    case 3:
+                        LoadMadinaMoshafV3(pageID, moshafID);
+                        break;
+                    case 4:
+                        LoadMadinaMoshafWarsh(pageID, moshafID);
+                        break;
+                    case 11:
+                        // Edition 11 loads nothing for page numbers above 559. The method returns
+                        // early, so the zoom below is not applied either.
+                        if (pageID > 559)
+                            return;
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 12:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 13:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 14:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 15:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 16:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 17:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 18:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 19:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 20:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 21:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    case 22:
+                        LoadImageMoshaf(pageID, moshafID);
+                        break;
+                    default:
+                        break;
+                }
+                // The saved zoom is applied only when it is positive. For example, SliderZoom 3
+                // gives Zoom 100 + 30 = 130 and widens the viewer by 25 × 3 = 75 over the saved
+                // width.
+                if (App.QuranSetting.SliderZoom > 0)
+                {
+                    flowDocumentScrollViewer.Zoom = (100 + (10 * App.QuranSetting.SliderZoom));
+                    flowDocumentScrollViewer.Width = (App.QuranSetting.Width + (25 * App.QuranSetting.SliderZoom));
+                }
+            }
+
+        }
+
+    }
+}
