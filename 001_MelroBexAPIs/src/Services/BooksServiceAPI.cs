@@ -110,7 +110,7 @@ namespace MelroBex.APIs.Services
                 : _BookCriteriaServiceAPI.isSortTypeDESC ? "&sort_direction=" + _BookCriteriaServiceAPI.SortTypeDESC.Value : "")
               + (!string.IsNullOrEmpty(_BookCriteriaServiceAPI.q) ? "&q=" + _BookCriteriaServiceAPI.q : "")
               + (!(string.IsNullOrEmpty(_BookCriteriaServiceAPI.last_update)) ? "&last_update=" + _BookCriteriaServiceAPI.last_update : "")
-              + (!string.IsNullOrEmpty(_BookCriteriaServiceAPI.lang) ? "&lang=" + _BookCriteriaServiceAPI.lang : ""));
+              + (!string.IsNullOrEmpty(_BookCriteriaServiceAPI.lang) ? "&lang=" + _BookCriteriaServiceAPI.lang : ""), false);
 
             // A null response gives an empty sequence, never null, so the caller can always
             // enumerate the result.
@@ -151,7 +151,7 @@ namespace MelroBex.APIs.Services
               + (!string.IsNullOrEmpty(_bookCriteriaServiceAPI.type) ? "&type=" + _bookCriteriaServiceAPI.type : "")
               + (!string.IsNullOrEmpty(_bookCriteriaServiceAPI.q) ? "&q=" + _bookCriteriaServiceAPI.q : "")
               + (!(string.IsNullOrEmpty(_bookCriteriaServiceAPI.last_update)) ? "&last_update=" + _bookCriteriaServiceAPI.last_update : "")
-              + (!string.IsNullOrEmpty(_bookCriteriaServiceAPI.lang) ? "&lang=" + _bookCriteriaServiceAPI.lang : ""));
+              + (!string.IsNullOrEmpty(_bookCriteriaServiceAPI.lang) ? "&lang=" + _bookCriteriaServiceAPI.lang : ""), false);
 
             if (list != null)
             {
@@ -171,7 +171,7 @@ namespace MelroBex.APIs.Services
         {
             Books bookList = null;
             var list = await HttpService.GetAsync<BookDetailsModelAPI>(
-                $"books/{id}{_apiQMark}{_apiWithBooksHavingDocs}{1}");
+                $"books/{id}{_apiQMark}{_apiWithBooksHavingDocs}{1}", false);
 
             if (list != null)
             {

@@ -20,7 +20,7 @@ namespace MelroBex.APIs.Services
     {
         readonly Dictionary<string, object?> responseCache;
         readonly HttpClient client;
-        public const string _defaultBaseUrl = "https://sync.service.example/v1/";
+        public static readonly string _defaultBaseUrl = Environment.GetEnvironmentVariable("MELROBEX_SYNC_URL") ?? "https://sync.service.example/v1/";
         public HttpService()
         {
             client = new HttpClient();

@@ -19,7 +19,7 @@ namespace MelroBex.APIs.Services
     {
         readonly Dictionary<string, object?> responseCache;
         readonly HttpClient client;
-        public const string _defaultBaseUrl = "https://backend.books.example/api/v2/";
+        public static readonly string _defaultBaseUrl = Environment.GetEnvironmentVariable("MELROBEX_BOOKS_URL") ?? "https://backend.books.example/api/v2/";
         public HttpServiceQuranwindosBooks()
         {
             client = new HttpClient();
