@@ -95,7 +95,7 @@ public class ApiTests
 
         // The incremental source sends lang=ar by default: of the two tafseer-category books only the Arabic one.
         var paged = await new BooksServiceAPI(new BookCriteriaServiceAPI { categories = "304" }).GetPagedItemsAsync(0, 10);
-        Assert.Equal([500122L], paged.Select(b => b.books_id));
+        Assert.Equal([500121L], paged.Select(b => b.books_id));
     }
 
     [Fact]
@@ -120,11 +120,11 @@ public class ApiTests
     public async Task BookActions_Counted_ReportNeedsItsFields()
     {
         var api = new BooksServiceAPI();
-        var first = await api.PostIncreaseViewBookAsync<string>(500202, null);
-        var second = await api.PostIncreaseViewBookAsync<string>(500202, null);
+        var first = await api.PostIncreaseViewBookAsync<string>(500201, null);
+        var second = await api.PostIncreaseViewBookAsync<string>(500201, null);
         Assert.Equal(("true", 200, "1", "2"), (first.status, first.code, first.data, second.data));
 
-        var report = await api.PostSendBookReportAsync<string>("500202", "Ali", "ali@example.com", "1", "", null);
+        var report = await api.PostSendBookReportAsync<string>("500201", "Ali", "ali@example.com", "1", "", null);
         Assert.Equal(("false", 422), (report.status, report.code));
     }
 }
