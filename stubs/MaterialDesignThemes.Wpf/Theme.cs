@@ -1,0 +1,57 @@
+// Stand-in for MaterialDesignThemes.Wpf's theme types: ITheme (the palette colours PaletteHelper reads and
+// writes), ColorPair, and the light/dark base themes 002 only constructs.
+using System.Windows.Media;
+
+namespace MaterialDesignThemes.Wpf;
+
+public interface ITheme
+{
+    ColorPair PrimaryLight { get; set; }
+    ColorPair PrimaryMid { get; set; }
+    ColorPair PrimaryDark { get; set; }
+    ColorPair SecondaryLight { get; set; }
+    ColorPair SecondaryMid { get; set; }
+    ColorPair SecondaryDark { get; set; }
+    Color SnackbarBackground { get; set; }
+    Color Background { get; set; }
+    Color BodyLight { get; set; }
+    Color Selection { get; set; }
+}
+
+public class Theme : ITheme
+{
+    public ColorPair PrimaryLight { get; set; }
+    public ColorPair PrimaryMid { get; set; }
+    public ColorPair PrimaryDark { get; set; }
+    public ColorPair SecondaryLight { get; set; }
+    public ColorPair SecondaryMid { get; set; }
+    public ColorPair SecondaryDark { get; set; }
+    public Color SnackbarBackground { get; set; }
+    public Color Background { get; set; }
+    public Color BodyLight { get; set; }
+    public Color Selection { get; set; }
+}
+
+public class ColorPair
+{
+    public ColorPair(Color color, Color foreground)
+    {
+        Color = color;
+        ForegroundColor = foreground;
+    }
+
+    public Color Color { get; }
+    public Color ForegroundColor { get; }
+}
+
+public interface IBaseTheme
+{
+}
+
+public class MaterialDesignLightTheme : IBaseTheme
+{
+}
+
+public class MaterialDesignDarkTheme : IBaseTheme
+{
+}
