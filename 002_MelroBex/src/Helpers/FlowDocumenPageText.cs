@@ -20,7 +20,7 @@ using MaterialDesignThemes.Wpf;
 using MelroBex.UserControls.Book;
 using System.Windows.Ink;
 using System.Windows.Documents.DocumentStructures;
-using MelroBex.Models.FontsApp;
+using static MelroBex.Models.FontsApp;
 
 namespace MelroBex.Helpers
 {

@@ -6,9 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using MelroBex.Converters.HtmlConverter;
-using MelroBex.DataBase;
-using MelroBex.Models.FontsApp;
-using MelroBex.Pages;
+using static MelroBex.Models.FontsApp;
 
 namespace MelroBex.Helpers;
 

@@ -1,4 +1,4 @@
-using MelroBex.Models.FontsApp;
+using static MelroBex.Models.FontsApp;
 using System.Reflection;
 using Newtonsoft.Json;
 using System.Windows;

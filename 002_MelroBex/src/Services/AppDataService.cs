@@ -15,7 +15,6 @@ using MelroBex.Properties;
 
 using MelroBex.Models;
 using MelroBex.Views;
-using MelroBex.Controls;
 
 namespace MelroBex.Services;
 

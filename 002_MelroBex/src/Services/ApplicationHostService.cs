@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Hosting;
-using MelroBex.Activation;
 using MelroBex.Contracts.Services;
 using MelroBex.Contracts.Views;
 using MelroBex.Helpers;
@@ -10,7 +9,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Linq;
 using Microsoft.Win32;
 using System.Windows;
-using MelroBex.Commands;
 using GalaSoft.MvvmLight.Ioc;
 
 namespace MelroBex.Services;

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using MelroBex.Models;
+using MelroBex.Sqlite.Engine;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using System.Windows;

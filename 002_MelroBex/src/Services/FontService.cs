@@ -1,6 +1,5 @@
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
-using MelroBex.APIs;
 using MelroBex.Models;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;

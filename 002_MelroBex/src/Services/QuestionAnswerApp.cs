@@ -13,7 +13,6 @@ using MelroBex.Properties;
 
 using MelroBex.Models;
 using MelroBex.Views;
-using MelroBex.Controls;
 
 namespace MelroBex.Services;
 public class QuestionAnswerApp

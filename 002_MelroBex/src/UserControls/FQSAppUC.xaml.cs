@@ -1,11 +1,9 @@
 using MelroBex.Core.Models;
 using MelroBex.Helpers;
-using MelroBex.Models.FontsApp;
+using static MelroBex.Models.FontsApp;
 using MelroBex.Properties;
 using MelroBex.Services;
-using MelroBex.Views.Customs;
 using MelroBex.Views.Home;
-using MelroBex.Views.Settings;
 using System;
 using System.Collections.Generic;
 using System.Data;

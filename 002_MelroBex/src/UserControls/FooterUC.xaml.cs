@@ -26,7 +26,6 @@ using MelroBex.Views;
 using MelroBex.Views.Home;
 using Microsoft.EntityFrameworkCore;
 using MelroBex.UserControls.Lists;
-using MelroBex.UserControls.Basmala;
 using MelroBex.Models;
 using static MelroBex.Views.Home.HomePage;
 using System.Configuration;

@@ -12,7 +12,7 @@ using MelroBex.Services;
 using Microsoft.Web.WebView2.Core;
 using MelroBex.Views.Home;
 using MelroBex.Helpers;
-using MelroBex.Models.FontsApp;
+using static MelroBex.Models.FontsApp;
 using MelroBex.Properties;
 using System.Net.Http;
 

@@ -1,10 +1,5 @@
 using MahApps.Metro.IconPacks;
-using MelroBex.Backgrounds;
-using MelroBex.DataModel.SqliteDB;
-using MelroBex.Enums;
-using MelroBex.Enums.Bookmark;
 using MelroBex.Helpers;
-using MelroBex.Helpers.UI;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;

@@ -7,7 +7,6 @@ using MelroBex.UserControls;
 using MelroBex.Helpers;
 using System.Text.RegularExpressions;
 using MelroBex.Core.Models;
-using MelroBex.Core.DALsServices;
 using MelroBex.APIs.Services;
 using System.Collections.Generic;
 using System.Linq;

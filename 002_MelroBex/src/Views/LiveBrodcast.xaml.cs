@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using Microsoft.Win32;
-using MelroBex.ClassLibrary.Messages;
 
 namespace MelroBex.Views
 {

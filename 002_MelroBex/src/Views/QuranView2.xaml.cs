@@ -7,13 +7,10 @@ namespace MelroBex.Views
     using System.Windows;
     using System.Windows.Controls;
     using Dragablz;
-    using MelroBex.Mushaf;
     using MelroBex.Models;
     using MelroBex.Properties;
-    using MelroBex.Sqlite;
     using MelroBex.UserControls;
     using MelroBex.UserControls.Main;
-    using MelroBex.UserControls.Surasa;
     using MelroBex.Views.Home;
     using Page = System.Windows.Controls.Page;
 

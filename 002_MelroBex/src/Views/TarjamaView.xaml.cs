@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using Microsoft.Win32;
-using MelroBex.ClassLibrary.Messages;
 using MelroBex.UserControls;
 
 namespace MelroBex.Views
@@ -31,7 +30,7 @@ namespace MelroBex.Views
         /// exclusive. It hides the footer's page-type grid and shows the page number, list, back
         /// and next controls.
         /// </summary>
-        public void LoadData(long pageID, bool isAya)
+        public void LoadData(long pageID, bool isAya = false)
         {
             TextEditorUC.tafserIsOpen = 0;
             TextEditorUC.tarjamaIsOpen = 1;

@@ -1,12 +1,10 @@
 using GalaSoft.MvvmLight.Messaging;
-using MelroBex.Enums;
 using MelroBex.Helpers;
 using MelroBex.Models;
 using MelroBex.Properties;
 using MelroBex.Services;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
-using MelroBex.Sqlite.ViewModel;
 using NAudio.Wave;
 using System;
 using System.Collections.Generic;

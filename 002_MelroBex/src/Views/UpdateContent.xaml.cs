@@ -33,7 +33,7 @@ namespace MelroBex.Views
 
            // Script errors from the loaded page are hidden rather than shown to the user as
            // dialogs.
-           webBrowser.HideScriptErrors(true);
+           WebBrowserTextExtensions.HideScriptErrors(webBrowser, true);
         }
         private void btnCheckAnyUpdate_Click(object sender, RoutedEventArgs e)
         {

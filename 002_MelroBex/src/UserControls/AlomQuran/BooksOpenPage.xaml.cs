@@ -7,7 +7,6 @@ using MelroBex.Properties;
 using MelroBex.Services;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.UserControls.Book;
-using MelroBex.UserControls.Common;
 using MelroBex.Views.Home;
 using System;
 using System.Collections.ObjectModel;
@@ -66,7 +65,7 @@ namespace MelroBex.UserControls.AlomQuran
                 Dispatcher.InvokeAsync(() =>
                 {
                     // A pageId of 0 is passed through to BookOpenUC unchanged.
-                    BookListTabs.Add(new BookOpen() { Book = book, BookOpenUC = new BookOpenUC(book, LeftSide.IndexBook, pageId: pageId) });
+                    BookListTabs.Add(new BookOpen() { Book = book, BookOpenUC = new BookOpenUC(book, LeftSide.IndexBook, null, pageId: pageId) });
                 });
                 System.Threading.Thread.Sleep(1000);
             });

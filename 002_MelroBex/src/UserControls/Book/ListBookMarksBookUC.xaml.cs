@@ -7,15 +7,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Effects;
 using System.Xml.Linq;
-using MelroBex.Classes_V1;
 using MelroBex.Core.Helpers;
 using MelroBex.Helpers;
 using MelroBex.Models;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
 using MelroBex.UserControls.AlomQuran;
-using MelroBex.Views.TafseerView;
-using MelroBex.Views.TarjamaView;
+using static MelroBex.Views.TafseerView;
+using static MelroBex.Views.TarjamaView;
 
 namespace MelroBex.UserControls.Book
 {

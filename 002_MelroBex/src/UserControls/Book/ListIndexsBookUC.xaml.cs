@@ -1,8 +1,8 @@
 using MelroBex.Helpers;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.Views.TafseerView;
-using MelroBex.Views.TarjamaView;
+using static MelroBex.Views.TafseerView;
+using static MelroBex.Views.TarjamaView;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -200,7 +200,7 @@ namespace MelroBex.UserControls.Book
             // matches the index titles.
             if (!string.IsNullOrWhiteSpace(txtIndexName.Text.Trim()))
             {
-                var SearchTxt = txtIndexName.Text.AddTashkeel(true).AllowHamzatAndAlela(isTextNormalize: true);
+                var SearchTxt = TextHelper.AllowHamzatAndAlela(TextHelper.AddTashkeel(txtIndexName.Text, true), true, false);
                 // The search text is used as a regex pattern. Only top-level entries are searched,
                 // so matches among children are never found.
                 var list = BookIndexList.Where(index => Regex.IsMatch(index.title.ToLower(), SearchTxt.ToLower()));

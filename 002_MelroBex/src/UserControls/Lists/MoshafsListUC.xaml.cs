@@ -1,4 +1,3 @@
-using MelroBex.Extensions;
 using MelroBex.Models;
 using MelroBex.Services;
 using System;
@@ -13,10 +12,7 @@ using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
 using MelroBex.Views;
 using MelroBex.Views.Home;
-using MelroBex.UserControls.Components;
 using static MelroBex.Views.Home.HomePage;
-using MelroBex.Sqlite;
-using MelroBex.Services.DatabaseServices.Domain.QuranService;
 
 namespace MelroBex.UserControls.Lists;
 /// <summary>

@@ -1,6 +1,5 @@
 using MelroBex.Helpers;
 using MelroBex.Sqlite.DataModel;
-using MelroBex.Windows.PlayerAudio;
 using System.Windows.Controls;
 
 namespace MelroBex.UserControls.Lists

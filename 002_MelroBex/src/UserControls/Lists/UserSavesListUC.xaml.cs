@@ -1,14 +1,9 @@
-using MelroBex.BaseListPage;
-using MelroBex.Core;
 using MelroBex.Core.Helpers;
 using MelroBex.Models;
-using MelroBex.Pages.AppSetPages;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
 using MelroBex.UserControls;
-using MelroBex.UserControls.Popup;
-using MelroBex.UserControls.VideoPlayer;
 using MelroBex.Views;
 using MelroBex.Views.Home;
 using MelroBex.Views.Popup;

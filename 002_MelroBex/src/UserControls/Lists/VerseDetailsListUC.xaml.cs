@@ -8,7 +8,7 @@ using MelroBex.UserControls.Dialog;
 using MelroBex.Views;
 using MelroBex.Views.Home;
 using MelroBex.Views.Popup;
-using MelroBex.Views.QuranView1;
+using static MelroBex.Views.QuranView1;
 using System;
 using System.Collections.Generic;
 using System.IO;

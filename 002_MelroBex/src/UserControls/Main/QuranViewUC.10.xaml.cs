@@ -3,11 +3,7 @@ using MelroBex.Models;
 using MelroBex.Services;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.UserControls.Audio;
-using MelroBex.UserControls.DialogsUiud;
 using MelroBex.UserControls.Lists;
-using MelroBex.UserControls.NotificationsUiud;
-using MelroBex.UserControls.Reminders;
 using MelroBex.UserControls.Tafseer;
 using MelroBex.UserControls.Tarjama;
 using MelroBex.Views;
@@ -27,7 +23,7 @@ namespace MelroBex.UserControls.Main;
 
 public partial class QuranViewUC : UserControl, INotifyPropertyChanged
 {
-    protected virtual void OnPropertyChanged(string propertyName)
+    protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
     {
         PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
     }

@@ -1,15 +1,11 @@
 using Dragablz;
-using IWshRuntimeLibrary;
 using MahApps.Metro.Controls;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
-using MelroBex.Common;
-using MelroBex.Quraan;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
 using MelroBex.Views.Home;
-using MelroBex.Views.Minor;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.Linq;
@@ -101,7 +97,7 @@ namespace MelroBex.UserControls.Main
             // dereference both results without a check.
             ayah ayhCopy = sqliteDContext.ayah.Where(x => x.ayah_number == App.QuranSetting.AyaID && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
             surah surahD = sqliteDContext.surah.Where(x => x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
-            string ayaah_num_arabic = QuranViewUC.GetArabicNumber(ayhCopy.ayah_number.ToString());
+            string ayaah_num_arabic = GetArabicNumber(ayhCopy.ayah_number.ToString());
 
             var txtC = "﴿" + ayhCopy.ayah_dictation + ayaah_num_arabic + "﴾  [" + surahD.title + ": " + ayhCopy.ayah_number.ToString() + "]\r\n" +
                 MelroBex.Properties.Resources.MelroBexApp + "\r\n" + "https://quran-app.example \r\n";

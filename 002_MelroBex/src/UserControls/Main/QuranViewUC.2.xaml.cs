@@ -256,7 +256,7 @@ namespace MelroBex.UserControls.Main
                                 // On ordinary pages, both coordinates come from the marker, each
                                 // scaled by the edition's factor. For example, with `markY1` = 200
                                 // and factor 1.5, y = 300.
-                                drawingContext1.DrawText(formattedText, new Point(((double)markerRectanglesDB.markX2 / 2 * GetSizeSurahNameMarkX2()), (markerRectanglesDB.markY1 * this.GetSizeSurahNameMarkY1())));
+                                drawingContext1.DrawText(formattedText, new Point(((double)markerRectanglesDB.markX2 / 2 * GetSizeSurahNameMarkX2()), ((double)markerRectanglesDB.markY1 * this.GetSizeSurahNameMarkY1())));
                             }
 
                         }

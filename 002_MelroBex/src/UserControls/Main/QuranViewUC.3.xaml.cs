@@ -1,4 +1,3 @@
-using MelroBex.Frame;
 using MelroBex.Helpers;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
@@ -151,9 +150,7 @@ namespace MelroBex.UserControls.Main
                         }
                     }
                 }
-                // The returned task is discarded, so this method returns without waiting for the
-                // page information to load.
-                _ = LoadPageInfo(ayahsPagesSummera);
+                LoadPageInfo(ayahsPagesSummera);
             }
         }
     }

@@ -1,7 +1,4 @@
-using MelroBex.Classes.Generic;
 using MelroBex.Sqlite.DataModel;
-using MelroBex.Sqlite.SqliteEngine;
-using MelroBex.Windows;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -22,7 +19,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using MelroBex.Sqlite.UserEngine;
 using Svg.Pathing;
-using static MelroBex.APIs.AdkarMushafAPI;
 using MelroBex.UserControls.Main;
 using MelroBex.Helpers;
 
@@ -273,9 +269,9 @@ namespace MelroBex.UserControls.Main
                             ayahStatLast = null;
                         }
                         //حالة هناك اية من الايات ذات الايقونة 
-                        ayahFavLast = user_favPage.Where(x => x.favorite_ayah == item.ayah_number && x.favorite_surah == item.surah_id).ToList();
-                        ayahNoteLast = user_notesPage.Where(x => x.notes_ayah == item.ayah_number && x.notes_surah == item.surah_id).ToList();
-                        ayahStatLast = user_savesPage.Where(x => x.save_ayah == item.ayah_number && x.save_surah == item.surah_id).ToList();
+                        ayahFavLast = user_favPage.Where(x => x.favorite_ayah_id == item.ayah_number && x.favorite_sura_id == item.surah_id).ToList();
+                        ayahNoteLast = user_notesPage.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id).ToList();
+                        ayahStatLast = user_savesPage.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id).ToList();
 
                         ayahNumber = item.ayah_number;
                     }

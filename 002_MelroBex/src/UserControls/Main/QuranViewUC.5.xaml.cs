@@ -1,17 +1,9 @@
 using MahApps.Metro.Controls;
-using MelroBex.APIs.GitHub;
-using MelroBex.Configurations;
 using MelroBex.Helpers;
-using MelroBex.Sqlite.Core;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
-using MelroBex.Sqlite.Json.DataModel;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.Statics;
-using MelroBex.UserControls.Media;
-using MelroBex.UserControls.Partials;
 using MelroBex.Views;
-using MelroBex.Views.Pages;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,9 +1,6 @@
 using MelroBex.Helpers;
-using MelroBex.QuranEngine.Quran;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.DataModel;
-using MelroBex.Sqlite.QuranEngine;
-using MelroBex.Windows.QuranText;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,11 +10,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using static MelroBex.Helpers.WinDoc;
 using System.ComponentModel;
-using MelroBex.Controls;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.Helpers.QuranInfo.Rasm;
 
 namespace MelroBex.UserControls.Main
 {

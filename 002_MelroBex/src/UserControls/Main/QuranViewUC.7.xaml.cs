@@ -432,7 +432,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
         return Task.CompletedTask;
     }
 
-    public Task HighliteAya(ayah selectAya, object FavOrNoteOrRec = null, bool isDeleteFavOrNoteOrRec = false, bool loadPage = false)
+    public Task HighliteAya(ayah selectAya, object FavOrNoteOrRec = null, bool isDelete = false, bool loadPage = false)
     {
         // Missing fields (an ayah number below 1, or zero ids) are filled from the current
         // settings. This changes the passed object itself.
@@ -440,7 +440,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
         selectAya.page_id = selectAya.page_id == 0 ? App.QuranSetting.PageID : selectAya.page_id;
         selectAya.surah_id = selectAya.surah_id == 0 ? App.QuranSetting.SuraID : selectAya.surah_id;
         selectAya.masahef_id = selectAya.masahef_id == 0 ? App.QuranSetting.MoshafID : selectAya.masahef_id;
-        HighliteAyaTextAsyc(selectAya, FavOrNoteOrRec, isDeleteFavOrNoteOrRec);
+        HighliteAyaTextAsyc(selectAya, FavOrNoteOrRec, isDelete);
         return Task.CompletedTask;
     }
     public Task HighliteAyaImag(highlights selectAya, object FavOrNoteOrRec = null, bool isDeleteFavOrNoteOrRec = false, bool loadPage = false)

@@ -3,11 +3,9 @@
 // القسم الخاص بالإضافات من خارج مكتبة برمجة دوت نت (الإسمبلي أو الخاص باللغة المستخدمة، سي شارب)
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.UserControls.Controls;
 using MelroBex.UserControls.Tafseer;
 using MelroBex.Views;
 using MelroBex.Views.Home;
-using MelroBex.Widget;
 
 // القسم الخاص بالإضافات من داخل مكتبة برمجة دوت نت (الإسمبلي أو الخاص باللغة المستخدمة، سي شارب)
 using System.Collections;

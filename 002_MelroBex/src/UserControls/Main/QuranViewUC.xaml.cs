@@ -1,11 +1,9 @@
 using MaterialDesignColors.ColorManipulation;
 using MaterialDesignThemes.Wpf;
-using MelroBex.Helper;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
 using MelroBex.Views;
-using MelroBex.Views.Tafseer;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -23,9 +21,7 @@ using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 using Popup = System.Windows.Controls.Primitives.Popup;
 using Paragraph = System.Windows.Documents.Paragraph;
 using TextRange = System.Windows.Documents.TextRange;
-using MelroBex.Views.Quran.AddNote;
 using MelroBex.Properties;
-using MelroBex.Views.Quran.Recodingtafseer;
 using static MelroBex.Views.QuranView;
 using MelroBex.PdfWPF;
 using Svg;
@@ -380,6 +376,99 @@ namespace MelroBex.UserControls.Main
                 }
             }
 
+        }
+
+        /// <summary>
+        /// Scales a rectangle stored for the page (markerRectangles for the marker kinds, highlights
+        /// for "") from the page_width it was taken on to a page image w pixels wide; a page_width of
+        /// 0 means the values are already pixels. "ayahNumberDraw" gives the point where the centred
+        /// ayah number text starts: the middle of the marker, raised by about half a text line.
+        /// </summary>
+        public Rect GetRect(long pageId, double w, double h, double x1, double y1, double x2, double y2, string kind)
+        {
+            var pageWidth = kind == ""
+                ? sqliteDContextUser.highlights.Where(x => x.page_id == pageId && x.moshaf_id == App.QuranSetting.MoshafID).Select(x => x.page_width).FirstOrDefault()
+                : sqliteDContextUser.markerRectangles.Where(x => x.page_id == pageId && x.moshaf_id == App.QuranSetting.MoshafID).Select(x => x.page_width).FirstOrDefault();
+            var scale = pageWidth > 0 ? w / (double)pageWidth : 1;
+            var rect = new Rect(new Point(x1 * scale, y1 * scale), new Point(x2 * scale, y2 * scale));
+            return kind == "ayahNumberDraw" ? new Rect(rect.X + rect.Width / 2, rect.Y + rect.Height / 2 - GetSizeAyaNumber() * 0.65, 0, 0) : rect;
+        }
+
+        public Rect GetRect(long pageId, double w, double h, decimal x1, decimal y1, decimal x2, decimal y2, string kind) =>
+            GetRect(pageId, w, h, (double)x1, (double)y1, (double)x2, (double)y2, kind);
+
+        /// <summary>
+        /// Room added right of and below a page image when it is drawn (LoadImageMoshaf), taken off
+        /// again before highlights are scaled onto it. The page is drawn at its own pixel size and
+        /// its rectangles lie on it, so no page gets any.
+        /// </summary>
+        public int AddWeightPadding(int width, long pageId) => 0;
+
+        public int AddHeightPadding(int height, long pageId) => 0;
+
+        /// <summary>
+        /// Image editions: the point (in viewer coordinates) is taken into the page image's pixels,
+        /// and the ayah of the page's highlight rectangle under it is highlighted.
+        /// </summary>
+        public void HighliteAyaImage(Point position, long pageId)
+        {
+            if ((flowDocumentScrollViewer.Document.Blocks.FirstBlock as Paragraph)?.Inlines.FirstInline is not InlineUIContainer { Child: Image { Source: System.Windows.Media.Imaging.BitmapSource source } image })
+                return;
+            var point = flowDocumentScrollViewer.TranslatePoint(position, image);
+            point = new Point(point.X * source.PixelWidth / image.ActualWidth, point.Y * source.PixelHeight / image.ActualHeight);
+            var width = source.PixelWidth - AddWeightPadding(source.PixelWidth, pageId);
+            var height = source.PixelHeight - AddHeightPadding(source.PixelHeight, pageId);
+            var hit = sqliteDContextUser.highlights.Where(x => x.page_id == pageId && x.moshaf_id == App.QuranSetting.MoshafID).ToList()
+                .FirstOrDefault(x => GetRect(pageId, width, height, x.hX1, x.hY1, x.hX2, x.hY2, "").Contains(point));
+            if (hit != null)
+                HighliteAyaImageAsyc(hit);
+        }
+
+        /// <summary>
+        /// Text editions, like HighliteAyaImageAsyc: on the page control showing the ayah's page,
+        /// the ayah's runs get the gold shade and all other runs lose theirs. A favourite, note or
+        /// recording passed here is already added or deleted in the database, so the page is
+        /// reloaded first and its icons follow either way. Queued on the dispatcher.
+        /// </summary>
+        public Task HighliteAyaTextAsyc(ayah selectAya, object FavOrNoteOrRec = null, bool isDeleteFavOrNoteOrRec = false)
+        {
+            Dispatcher.InvokeAsync(() =>
+            {
+                App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = selectAya.ayah_number;
+                App.QuranSetting.SuraID = selectAya.surah_id;
+                App.QuranSetting.PageID = PageIdHighLine = selectAya.page_id;
+                var view = MelroBex.Views.Home.HomePage.ActivePage is MelroBex.Views.Home.HomePage.PageType.Tafseer or MelroBex.Views.Home.HomePage.PageType.Tarjama or MelroBex.Views.Home.HomePage.PageType.QuranListPage
+                    ? QuranView3.ItemsControlCodeQuranPage?.Items.OfType<QuranViewUC>().FirstOrDefault(v => v.PageID == selectAya.page_id)
+                    : selectAya.page_id % 2 == 0 ? QuranView1.QuranViewUCCodeLeft : QuranView1.QuranViewUCCodeRight;
+                if (view == null)
+                    return;
+                if (FavOrNoteOrRec != null)
+                    view.LoadMoshaf(selectAya.page_id, App.QuranSetting.MoshafID);
+                if (view.flowDocumentScrollViewer.Document.Blocks.FirstBlock is not Paragraph paragraph)
+                    return;
+                foreach (var run in paragraph.Inlines.OfType<Run>().Where(r => r.DataContext is ayah_madina))
+                {
+                    var aya = (ayah_madina)run.DataContext;
+                    run.Background = aya.ayah_number == selectAya.ayah_number && aya.surah_id == selectAya.surah_id
+                        ? new SolidColorBrush(System.Windows.Media.Color.FromRgb(0xbd, 0xa4, 0x3b)) { Opacity = 0.5 }
+                        : null;
+                }
+            });
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The first ScrollViewer in the visual tree below parent, depth first, or null.
+        /// </summary>
+        private static ScrollViewer FindScrollViewer(DependencyObject parent)
+        {
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+                if ((child as ScrollViewer ?? FindScrollViewer(child)) is { } found)
+                    return found;
+            }
+            return null;
         }
 
     }

@@ -1,11 +1,7 @@
-using MelroBex.BusinessLogic;
-using MelroBex.BusinessLogic.Contractor;
-using MelroBex.BusinessLogic.Modes;
 using MelroBex.Helpers;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.Styles.Resource.Strings;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
 #nullable disable
 using MahApps.Metro.Controls;
-using MelroBex.Datasbase.Engine;
-using MelroBex.Datasbase.Models;
 using MelroBex.Helpers;
 using MelroBex.Models;
 using MelroBex.Properties;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using MahApps.Metro.Controls;
 using MelroBex.Models;
-using static MelroBex.UserControls.Audio.DownloadUC;
 
 namespace MelroBex.UserControls.Search
 {

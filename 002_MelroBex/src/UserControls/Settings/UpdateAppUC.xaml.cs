@@ -1,11 +1,8 @@
 using MaterialDesignColors;
 using MelroBex.APIs.Models;
 using MelroBex.APIs.Services;
-using MelroBex.Configuration;
-using MelroBex.Event;
 using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.UserEngine;
-using MelroBex.Utilities;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -9,7 +9,6 @@ using MelroBex.Sqlite.UserEngine;
 using MelroBex.Views;
 using MelroBex.Views.Home;
 using MelroBex.Views.Popup;
-using MelroBex.Views.Quran;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -192,7 +191,7 @@ namespace MelroBex.UserControls.Tarjama
             {
                 // The search text is used as a regular expression pattern. Title and pattern are
                 // both lowercased, so the match ignores letter case.
-                string searchTxt = TextHelper.AllowHamzatAndAlela(txtSearchTarjamaName.Text);
+                string searchTxt = TextHelper.AllowHamzatAndAlela(txtSearchTarjamaName.Text, true, false);
                 var results = TarjamaListView.Where(item => Regex.IsMatch(item.Book.Title.ToLower(), searchTxt.ToLower()));
                 lvTarjamas.ItemsSource = results.ToList();
             }

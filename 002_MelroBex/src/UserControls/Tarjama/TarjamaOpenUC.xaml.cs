@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using MelroBex.Models;
 using MelroBex.Sqlite.DataModel;
@@ -111,8 +112,8 @@ namespace MelroBex.UserControls.Tarjama
         }
         public void LoadData(long pageID, bool isCurrentAya)
         {
-            MelroBex.Helpers.TextEditorUC.tafserIsOpen = 0;
-            MelroBex.Helpers.TextEditorUC.tarjamaIsOpen = 1;
+            TextEditorUC.tafserIsOpen = 0;
+            TextEditorUC.tarjamaIsOpen = 1;
             ScrollIsTarjama = 1;
             var db = new SqliteDContextService();
             // Book 500201 is the default translation; if it is missing, LoadData stops before

@@ -3,11 +3,8 @@ namespace MelroBex.Views.Popup
     using System.Windows;
     using System.Windows.Controls;
     using MahApps.Metro.Controls;
-    using MelroBex.Icons;
     using MelroBex.UserControls;
     using MelroBex.UserControls.Main;
-    using MelroBex.UserControls.News;
-    using MelroBex.UserControls.NewsControl;
     using Window = System.Windows.Window;
 
     /// <summary>

@@ -1,0 +1,8 @@
+namespace MelroBex.Contracts.Services;
+
+public interface IApplicationHostService
+{
+    Task StartAsync();
+
+    Task StopAsync();
+}

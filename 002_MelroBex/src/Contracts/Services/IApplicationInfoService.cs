@@ -1,0 +1,6 @@
+namespace MelroBex.Contracts.Services;
+
+public interface IApplicationInfoService
+{
+    Version GetVersion();
+}

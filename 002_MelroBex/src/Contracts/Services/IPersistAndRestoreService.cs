@@ -1,0 +1,8 @@
+namespace MelroBex.Contracts.Services;
+
+public interface IPersistAndRestoreService
+{
+    void PersistData();
+
+    void RestoreData();
+}

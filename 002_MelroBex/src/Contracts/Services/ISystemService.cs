@@ -1,0 +1,6 @@
+namespace MelroBex.Contracts.Services;
+
+public interface ISystemService
+{
+    void OpenInWebBrowser(string url);
+}

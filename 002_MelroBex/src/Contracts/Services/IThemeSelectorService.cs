@@ -1,0 +1,8 @@
+using MelroBex.Models;
+
+namespace MelroBex.Contracts.Services;
+
+public interface IThemeSelectorService
+{
+    bool SetTheme(AppTheme? theme = null);
+}
