@@ -4,18 +4,6 @@ namespace MelroBex.Core.Models
     {
         public string title { get; set; }
         public string content { get; set; }
-        public Translations translations { get; set; }
-
-        public class Translations
-        {
-            public Translation ar { get; set; }
-            public Translation en { get; set; }
-        }
-
-        public class Translation
-        {
-            public string title { get; set; }
-            public string content { get; set; }
-        }
+        public PageTranslations translations { get; set; }
     }
 }
