@@ -222,6 +222,21 @@ INSERT INTO "Settings" ("setting_id", "setting_name", "setting_value", "type") V
 (8, 'UpdatedDateBooksAloum', '2024-01-01 00:00:00', NULL),
 (9, 'IsAutoUpdateInfo', '1', NULL);
 
+-- FontService.GetFont and FontSectionUC read six font rows per active language (type font_<LangName>).
+INSERT INTO "Settings" ("setting_name", "setting_value", "type") VALUES
+('FontTextPage', 'Traditional Arabic', 'font_ar'),
+('FontSizeTextPage', '18', 'font_ar'),
+('FontComment', 'Dubai', 'font_ar'),
+('FontSizeComment', '14', 'font_ar'),
+('FontGeneral', 'Dubai', 'font_ar'),
+('FontSizeGeneral', '14', 'font_ar'),
+('FontTextPage', 'Traditional Arabic', 'font_en'),
+('FontSizeTextPage', '18', 'font_en'),
+('FontComment', 'Dubai', 'font_en'),
+('FontSizeComment', '14', 'font_en'),
+('FontGeneral', 'Dubai', 'font_en'),
+('FontSizeGeneral', '14', 'font_en');
+
 INSERT INTO "masahef_download" ("masahef_id", "rewaya_id", "short_name") VALUES
 (1, 10, 'oldMadinaV1Text'),
 (2, 10, 'newMadinaV2Text'),

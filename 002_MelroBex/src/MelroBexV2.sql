@@ -226,10 +226,8 @@ CREATE TABLE "books_type" (
 );
 
 
-CREATE TABLE "catagory_AlomQuran" (
-    "book_Id" INTEGER NOT NULL CONSTRAINT "PK_catagory_AlomQuran" PRIMARY KEY AUTOINCREMENT,
-    "category_id" INTEGER NOT NULL
-);
+-- The sciences list reads each book link that the catalogue sync writes into books_category.
+CREATE VIEW "catagory_AlomQuran" AS SELECT "books_id" AS "book_Id", "category_id" FROM "books_category";
 
 
 CREATE TABLE "category" (
@@ -1019,9 +1017,6 @@ INSERT INTO "books_category" ("books_category_id", "books_id", "category_id") VA
 (1, 500121, 10001),
 (2, 500201, 306),
 (3, 600001, 3);
-
-INSERT INTO "catagory_AlomQuran" ("book_Id", "category_id") VALUES
-(600001, 3);
 
 INSERT INTO "tafseer_maudoi" ("tafseer_maudoi_Id", "Is_arabic_jazaeriExplanation", "surah_id", "verse_range", "color_id", "text") VALUES
 (1, 0, 1, '1|4', 1, 'الثناء على الله تعالى وحمده وتمجيده، وأنه رب العالمين المالك ليوم الجزاء.'),

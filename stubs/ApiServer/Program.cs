@@ -30,7 +30,7 @@ IResult Answer(HttpContext c, bool ok, int code, string message, IEnumerable<str
 IResult NotFound(HttpContext c) => Answer(c, false, 404, "Not found", ["No such item."]);
 // A missing or empty field refuses the request with the validation envelope; null lets it through.
 IResult? Refuse(HttpContext c, params string[] fields) =>
-    fields.Where(f => Q(c, f) == null).Select(f => $"The {f} field is required.").ToList() is { Count: > 0 } e ? Answer(c, false, 422, "The given data was invalid.", e) : null;
+    fields.Where(f => Q(c, f) == null).Select(f => $"The {f} field is required.").ToList() is { Count: > 0 } e ? Answer(c, false, 404, "The given data was invalid.", e) : null;
 IEnumerable<JsonNode> Sort(IEnumerable<JsonNode> items, HttpContext c)
 {
     if (Q(c, "sort_field") is not string f) return items;

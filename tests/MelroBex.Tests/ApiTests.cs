@@ -75,7 +75,7 @@ public class ApiTests
         Assert.Equal(("true", 200), (sent.status, sent.code));
 
         var refused = await contact.PostSendMessageAsync<object>("Ali", "", "0500000000", "Hello", "Thanks", null);
-        Assert.Equal(("false", 422), (refused.status, refused.code));
+        Assert.Equal(("false", 404), (refused.status, refused.code));
         Assert.Equal(["The email field is required."], refused.errors);
 
         var stored = (await contact.GetJsonAppContactUsAsync<object>()).MainData.data;
@@ -125,6 +125,6 @@ public class ApiTests
         Assert.Equal(("true", 200, "1", "2"), (first.status, first.code, first.data, second.data));
 
         var report = await api.PostSendBookReportAsync<string>("500201", "Ali", "ali@example.com", "1", "", null);
-        Assert.Equal(("false", 422), (report.status, report.code));
+        Assert.Equal(("false", 404), (report.status, report.code));
     }
 }

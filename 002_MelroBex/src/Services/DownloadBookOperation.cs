@@ -426,7 +426,7 @@ namespace MelroBex.Services
                     return;
                 }
             }
-            var text = downloadModel.Book.Text_Url.Remove(0, EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt).LastIndexOf("/") + 1);
+            var text = EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt).Remove(0, EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt).LastIndexOf("/") + 1);
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "/Temp/" + text + ".middle"))
             {
                 File.Delete(AppDomain.CurrentDomain.BaseDirectory + "/Temp/" + text + ".middle");

@@ -294,7 +294,7 @@ namespace MelroBex.Services
             try
             {
                 using var client = new HttpClient();
-                using HttpResponseMessage resp = await client.GetAsync(downloadModel.Masahef!.downloading_url, HttpCompletionOption.ResponseHeadersRead);
+                using HttpResponseMessage resp = await client.GetAsync(EncryptService.DecryptStringAES(downloadModel.Masahef!.downloading_url!, EncryptService.PassEncrypt), HttpCompletionOption.ResponseHeadersRead);
                 // The length comes from the Content-Length header. Without it the stored edition
                 // size is used, and a zero is replaced by 15 MiB (15,728,640 bytes).
                 long total = resp.Content.Headers.ContentLength != null ? resp.Content.Headers.ContentLength.Value : -1L;

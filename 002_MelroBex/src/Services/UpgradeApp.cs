@@ -14,10 +14,10 @@ namespace MelroBex.Services
     public class UpgradeApp
     {
         /// <summary>
-        /// The update manifest URL picks the 64-bit or 32-bit file from the OS bitness, not from
-        /// the process bitness.
+        /// The update manifest URL comes from MELROBEX_APPCAST_URL when set; otherwise it picks the
+        /// 64-bit or 32-bit file from the OS bitness, not from the process bitness.
         /// </summary>
-        static string UrlUpgrade = $@"https://sync.app-updates.example/windows/update/1.1/setting{(Environment.Is64BitOperatingSystem ? "-64x.xml" : "-32x.xml")}";
+        static string UrlUpgrade = Environment.GetEnvironmentVariable("MELROBEX_APPCAST_URL") ?? $@"https://sync.app-updates.example/windows/update/1.1/setting{(Environment.Is64BitOperatingSystem ? "-64x.xml" : "-32x.xml")}";
         //    /// استعلام الترقيات من مخدم التطبيق
 
             public static List<AppUpgrade> GetUpgradeFromAPIs()

@@ -198,8 +198,7 @@ namespace MelroBex.UserControls
             // Swatch names are lowered before the match, so a stored theme name only matches if it
             // is saved in lower case. FindIndex gives -1 when no swatch matches.
             int index = new SwatchesProvider().Swatches.ToList().FindIndex(x => x.Name.ToLower() == Theme.setting_value);
-            // Index 0 leaves the list unselected, so the first swatch is never selected here.
-            if (index==0) { return;}
+            if (index==-1) { return;}
             // Setting SelectedIndex raises lstThemeName_SelectionChanged, which applies the theme,
             // writes the settings again and shows a message while the control is being built.
             lstThemeName.SelectedIndex = index;
@@ -218,8 +217,8 @@ namespace MelroBex.UserControls
 
         private void BtnLightDark_Unchecked(object sender, RoutedEventArgs e)
         {
-            new ThemeSelectorService().SetTheme("makkacolor", false);
-            UpdateSettingDB("makkacolor", "False", cmbFontTextPages.Text, cmbFontSizeTextPages.Text);
+            new ThemeSelectorService().SetTheme("mekkahcolor", false);
+            UpdateSettingDB("mekkahcolor", "False", cmbFontTextPages.Text, cmbFontSizeTextPages.Text);
         }
         private void UpdateSettingDB(string colorName,string isDark,string fontStyle,string fontSize)
         {
@@ -248,35 +247,35 @@ namespace MelroBex.UserControls
            
                 var font = new SqliteDContextServiceUser().Settings.Where(s => s.setting_name == "FontTextPage" && s.type == "font_" + App.AppSettings.LanguageName).FirstOrDefault();
                 var fontSize = new SqliteDContextServiceUser().Settings.Where(s => s.setting_name == "FontSizeTextPage" && s.type == "font_" + App.AppSettings.LanguageName).FirstOrDefault();
-                new ThemeSelectorService().SetTheme("makkacolor", false);
+                new ThemeSelectorService().SetTheme("mekkahcolor", false);
                 // The default font and size depend on LanguageId: "2", "11" and "15" each have
                 // their own pair, and every other language gets Traditional Arabic at 18.
                 if (App.AppSettings.LanguageId == "2")
                 {
-                    UpdateSettingDB("makkacolor", "False", "IRANSansX","16");
+                    UpdateSettingDB("mekkahcolor", "False", "IRANSansX","16");
                     cmbFontTextPages.SelectedItem = "IRANSansX";
                     cmbFontSizeTextPages.SelectedItem = "16";
                 }
                 else if (App.AppSettings.LanguageId == "11")
                 {
-                    UpdateSettingDB("makkacolor", "False", "Mehr Nastaliq Web", "14");
+                    UpdateSettingDB("mekkahcolor", "False", "Mehr Nastaliq Web", "14");
                     cmbFontTextPages.SelectedItem = "Mehr Nastaliq Web";
                     cmbFontSizeTextPages.SelectedItem = "14";
                 }
                 else if (App.AppSettings.LanguageId == "15")
                 {
-                    UpdateSettingDB("makkacolor", "False", "Bahij Nazanin", "14");
+                    UpdateSettingDB("mekkahcolor", "False", "Bahij Nazanin", "14");
                     cmbFontTextPages.SelectedItem = "Bahij Nazanin";
                     cmbFontSizeTextPages.SelectedItem = "14";
                 }
                 else
                 {
-                    UpdateSettingDB("makkacolor", "False", "Traditional Arabic", "18");
+                    UpdateSettingDB("mekkahcolor", "False", "Traditional Arabic", "18");
                     cmbFontTextPages.SelectedItem = "Traditional Arabic";
                     cmbFontSizeTextPages.SelectedItem = "18";
                 }
                 // Unchecking the toggle raises BtnLightDark_Unchecked when it was checked, which
-                // saves "makkacolor" and the combo text once more.
+                // saves "mekkahcolor" and the combo text once more.
                 BtnLightDark.IsChecked = false;
                 // SetFont runs after the defaults are selected so the resources take the new font
                 // and size; the two refills then rebuild the lists and reselect what the database
@@ -322,7 +321,7 @@ namespace MelroBex.UserControls
             var swatchs = lstThemeName.SelectedItem as Swatch;
 
             // Unchecking the dark toggle in between may run its own handler and apply
-            // "makkacolor", so SetTheme is called again afterwards to put back the chosen swatch.
+            // "mekkahcolor", so SetTheme is called again afterwards to put back the chosen swatch.
             new ThemeSelectorService().SetTheme(swatchs.Name, false);
             BtnLightDark.IsChecked = false;
             new ThemeSelectorService().SetTheme(swatchs.Name, false);

@@ -27,18 +27,19 @@ namespace MelroBex.UserControls
                                          MelroBex.Properties.Resources.MakkaProjectUrl,
                                          MelroBex.Properties.Resources.MakkaWebsiteUrl,
                                          MelroBex.Properties.Resources.privacy,
-                                         MelroBex.Properties.Resources.TermsAndConditions, MelroBex.Properties.Resources.ColorSystem
+                                         MelroBex.Properties.Resources.TermsAndConditions, MelroBex.Properties.Resources.ColorSystem,
+                                         MelroBex.Properties.Resources.News, MelroBex.Properties.Resources.FQsAsks, MelroBex.Properties.Resources.ContactWithUS
                                         };
         /// <summary>
         /// Each name becomes Assets/HamburgerMenuIcons/&lt;name&gt;.png in this assembly's
         /// resources, so a name without a matching packed image shows an empty icon slot.
         /// </summary>
-        string[] menuImgs = new string[] { "libraryIcon", "helpIcon", "allBooksIcon", "groupIcon", "libraryIcon", "aboutLibraryIcon", "translationBooksIcon", "aboutLibraryIcon", "libraryIcon", "explanationBookIcon" };
+        string[] menuImgs = new string[] { "libraryIcon", "helpIcon", "allBooksIcon", "groupIcon", "libraryIcon", "aboutLibraryIcon", "translationBooksIcon", "aboutLibraryIcon", "libraryIcon", "explanationBookIcon", "libraryIcon", "helpIcon", "groupIcon" };
         /// <summary>
         /// These tags are the keys ListOfSelectMenu compares with exact, case-sensitive string
         /// equality, so renaming one here means renaming the matching branch there.
         /// </summary>
-        string[] menuItemTags = new string[] { "download", "help", "update", "UpdateContent", "about", "MakkaProjectUrl", "MakkaWebsiteUrl", "privacy", "TermsAndConditions", "explanationBook" };
+        string[] menuItemTags = new string[] { "download", "help", "update", "UpdateContent", "about", "MakkaProjectUrl", "MakkaWebsiteUrl", "privacy", "TermsAndConditions", "explanationBook", "news", "FQs", "contact" };
 
         public MainSettingsUc()
         {
@@ -54,8 +55,8 @@ namespace MelroBex.UserControls
         {
             // The three arrays are read in parallel by index, so entry i of menuItems,
             // menuItemTags and menuImgs must describe the same entry, and each array needs at
-            // least ten elements or indexing throws.
-            for (int i = 0; i < 10; i++)
+            // least thirteen elements or indexing throws.
+            for (int i = 0; i < 13; i++)
             {
                 listofMenuItems.Add(new MenuList()
                 {
@@ -64,7 +65,7 @@ namespace MelroBex.UserControls
                     MenuImg = "pack://application:,,,/" + Assembly.GetExecutingAssembly().GetName().Name + ";component/Assets/HamburgerMenuIcons/" + menuImgs[i] + ".png"
                 });
             }
-            // The collection is filled before being bound, so the list is bound once with all ten
+            // The collection is filled before being bound, so the list is bound once with all thirteen
             // entries.
             lbHamburgerMenuItems.ItemsSource = listofMenuItems;
         }
@@ -104,7 +105,7 @@ namespace MelroBex.UserControls
                 return;
 
             if (HelpAppUC.WebView2Code != null)
-                About.WebView2Code.Source = new Uri("http://localhost");
+                HelpAppUC.WebView2Code.Source = new Uri("http://localhost");
 
             if (About.WebView2Code != null)
                 About.WebView2Code.Source = new Uri("http://localhost");

@@ -58,6 +58,9 @@ namespace MelroBex.Views
                 LanguageID = 4;
             }
             Language_Defult = LanguageID;
+            // The page loaders size the viewers and fonts from Width and Hight, so they are set
+            // from the shown window before the first spread is built.
+            App.QuranSetting.WidthHightQuranPage();
             frameBodyCode.Navigate(new QuranView1());
             // The user's default reciter is stored as one settings row: setting_value holds the
             // reciter id and type holds the rewaya id. Both must parse as longs.

@@ -536,7 +536,7 @@ namespace MelroBex.UserControls.Book
                     {
                         // The first part's file name from its link is tried next; with neither
                         // file present the reader is told and nothing loads.
-                        path = AppDomain.CurrentDomain.BaseDirectory + @"pdf/" + BookDetails.books_id.ToString() + "/" + DownloadPartService.GetFileNameLink(BookDetails.Books_Parts[0].Pdf_Url);
+                        path = AppDomain.CurrentDomain.BaseDirectory + @"pdf/" + BookDetails.books_id.ToString() + "/" + DownloadService.GetFileNameFromLink(BookDetails.Books_Parts[0].Pdf_Url);
                         if (!File.Exists(path))
                         {
                             MessageBox.Show(MelroBex.Properties.Resources.MakePDF, MelroBex.Properties.Resources.NonAvailable, MessageBoxButton.OK, MessageBoxImage.Exclamation);

@@ -70,9 +70,11 @@ namespace MelroBex.UserControls.Dialog
             userContext.SaveChanges();
             if (UserComment != null)
             {
-                // Add marks the entity as new, so every save inserts a row even when an existing
-                // entity was passed in.
-                userContext.user_comments.Add(UserComment);
+                // A comment already stored is updated in place; a new one is inserted.
+                if (userContext.user_comments.Any(x => x.user_comments_id == UserComment.user_comments_id))
+                    userContext.user_comments.Update(UserComment);
+                else
+                    userContext.user_comments.Add(UserComment);
             }
             if (UserNote != null)
             {

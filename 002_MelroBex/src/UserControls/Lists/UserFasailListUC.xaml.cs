@@ -182,7 +182,7 @@ namespace MelroBex.UserControls.Lists
             }
             var get = sqliteDContext.ayah.Where(s => s.page_id == GetFasilInfo.page_id).FirstOrDefault();
             //Get Madina Aya From database if Port Asli
-            if (App.QuranSetting.MoshafID == 4)
+            if (App.QuranSetting.MoshafID <= 4)
             {
                 //Get Madina Aya From database
                 if (App.QuranSetting.MoshafID == 4)

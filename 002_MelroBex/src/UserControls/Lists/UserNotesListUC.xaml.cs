@@ -257,7 +257,7 @@ namespace MelroBex.UserControls.Lists
                 TafseerView.TafseerOpenUCCode.FrameQuranView3Code.Navigate(TafseerView.TafseerOpenUCCode.QuranView3);
                 FooterUC.DisplayForOnePage(CommentsSelect.AyahList[0].user_Notes.notes_page_id);
                 TafseerView.TafseerOpenUCCode.AddTafseerByBookId(CommentsSelect.AyahList[0].user_Notes.book_id);
-                TafseerView.TafseerOpenUCCode.DisplayTafseerPageBySuraAndAya(CommentsSelect.SurahInfo, CommentsSelect.AyahList[0].Ayah, null, false, true);
+                TafseerView.TafseerOpenUCCode.DisplayTafseerPageBySuraAndAya(new surah() { surah_id = CommentsSelect.AyahList[0].user_Notes.notes_sura_id }, CommentsSelect.AyahList[0].Ayah, null, false, true);
 
             }
             else if (CommentsSelect.AyahList[0].user_Notes.IsInMushaf == 3)
@@ -265,13 +265,11 @@ namespace MelroBex.UserControls.Lists
                 ActivePage = PageType.Tarjama;
                 TarjamaView tarjamaView = Singleton<TarjamaView>.Instance;
                 frameBodyCode.Navigate(tarjamaView);
-                // The page is loaded through TafseerView's QuranView3 while the translation view's
-                // frame is navigated; both views share this call path.
-                TafseerView.TafseerOpenUCCode.QuranView3.CallPageNumer(CommentsSelect.AyahList[0].user_Notes.notes_page_id, CommentsSelect.AyahList[0].user_Notes.notes_ayah_id, 2);
+                TarjamaView.TarjamaOpenUCCode.QuranView3.CallPageNumer(CommentsSelect.AyahList[0].user_Notes.notes_page_id, CommentsSelect.AyahList[0].user_Notes.notes_ayah_id, 2);
                 TarjamaView.TarjamaOpenUCCode.FrameQuranView3Code.Navigate(TarjamaView.TarjamaOpenUCCode.QuranView3);
                 FooterUC.DisplayForOnePage(CommentsSelect.AyahList[0].user_Notes.notes_page_id);
                 TarjamaView.TarjamaOpenUCCode.AddTarjamaByBookId(CommentsSelect.AyahList[0].user_Notes.book_id);
-                TarjamaView.TarjamaOpenUCCode.DisplayTarjamaPageBySuraAndAya(CommentsSelect.SurahInfo, CommentsSelect.AyahList[0].Ayah, null, false, true);
+                TarjamaView.TarjamaOpenUCCode.DisplayTarjamaPageBySuraAndAya(new surah() { surah_id = CommentsSelect.AyahList[0].user_Notes.notes_sura_id }, CommentsSelect.AyahList[0].Ayah, null, false, true);
 
             }
 

@@ -88,7 +88,7 @@ namespace MelroBex.UserControls.Main
                     else
                     {
                         CulomnPostion = 3;
-                        culomnPostionLeft = 1;
+                        CulomnPostionLeft = 1;
                         GridRightAction.SetValue(Grid.ColumnProperty, 3);
                         GridLeftAction.SetValue(Grid.ColumnProperty, 1);
                         ICoNext.FlowDirection = FlowDirection.RightToLeft;
@@ -442,8 +442,12 @@ namespace MelroBex.UserControls.Main
                     : selectAya.page_id % 2 == 0 ? QuranView1.QuranViewUCCodeLeft : QuranView1.QuranViewUCCodeRight;
                 if (view == null)
                     return;
+                // The text loaders add their paragraph to the document, so it is emptied first.
                 if (FavOrNoteOrRec != null)
+                {
+                    view.flowDocumentScrollViewer.Document.Blocks.Clear();
                     view.LoadMoshaf(selectAya.page_id, App.QuranSetting.MoshafID);
+                }
                 if (view.flowDocumentScrollViewer.Document.Blocks.FirstBlock is not Paragraph paragraph)
                     return;
                 foreach (var run in paragraph.Inlines.OfType<Run>().Where(r => r.DataContext is ayah_madina))

@@ -651,9 +651,9 @@ namespace MelroBex.UserControls.Search
             // from 1, while DisplaySearchResult takes a zero-based index, hence current - 1.
             if (scrollbar.Value == scrollbar.Maximum)
             {
-                // At the last page, current stays the same and the last page is requested again.
-                if (current < total)
-                    current++;
+                if (current >= total)
+                    return;
+                current++;
                 DisplaySearchResult(current - 1, size, Book);
             }
         }
@@ -676,9 +676,7 @@ namespace MelroBex.UserControls.Search
                 // never exactly equal ScrollableHeight.
                 if (scrollViewer.ContentVerticalOffset >= (scrollViewer.ScrollableHeight - 6))
                 {
-                    // This stops one page earlier than the scrollbar handler does. The wheel never
-                    // requests the page whose 1-based number equals total.
-                    if (current >= total - 1)
+                    if (current >= total)
                         return;
 
                     current++;

@@ -556,7 +556,7 @@ namespace MelroBex.UserControls.Tafseer
             if (GridHorVerPDFandTXT.ColumnDefinitions.Count == 2)
             {
                 GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
-                GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
+                GridHorVerPDFandTXT.ColumnDefinitions[1].Width = new GridLength(1, GridUnitType.Star);
             }
             else
             {
@@ -646,7 +646,7 @@ namespace MelroBex.UserControls.Tafseer
                 if (GridHorVerPDFandTXT.ColumnDefinitions.Count == 2)
                 {
                     GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
-                    GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
+                    GridHorVerPDFandTXT.ColumnDefinitions[1].Width = new GridLength(1, GridUnitType.Star);
                 }
                 else
                 {

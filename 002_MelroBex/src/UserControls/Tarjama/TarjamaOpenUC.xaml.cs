@@ -397,7 +397,7 @@ namespace MelroBex.UserControls.Tarjama
             if (GridHorVerPDFandTXT.ColumnDefinitions.Count == 2)
             {
                 GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
-                GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
+                GridHorVerPDFandTXT.ColumnDefinitions[1].Width = new GridLength(1, GridUnitType.Star);
             }
             else
             {
@@ -511,7 +511,7 @@ namespace MelroBex.UserControls.Tarjama
                 if (GridHorVerPDFandTXT.ColumnDefinitions.Count == 2)
                 {
                     GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
-                    GridHorVerPDFandTXT.ColumnDefinitions[0].Width = new GridLength(1, GridUnitType.Star);
+                    GridHorVerPDFandTXT.ColumnDefinitions[1].Width = new GridLength(1, GridUnitType.Star);
                 }
                 else
                 {
