@@ -4,6 +4,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
 
+// The tests share the shipped database files and data/ folder: run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MelroBex.Tests;
 
 /// <summary>

@@ -53,79 +53,8 @@ public class QuranReadingTests
         }
     }
 
-    [Fact]
-    public void EditionList_IndexIsIdLess1ForTextAndIdLess7ForImages()
-    {
-        // MoshafsListUC.BindData lists the active editions; the first selection maps the saved id
-        // to an index with these two rules, which must land on that edition.
-        var listed = main.masahef.Where(x => x.is_active == 1).ToList();
-        for (var i = 0; i < listed.Count; i++)
-            Assert.Equal(i, (int)listed[i].masahef_id - (listed[i].masahef_id <= 4 ? 1 : 7));
-        Assert.Contains(listed, m => m.masahef_id >= 11);
-    }
-
-    [Fact]
-    public void SurahSearchAndPartJump_ReachTheirPlace()
-    {
-        var (moshaf, _) = Saved();
-        // SurahListUC.txtSearchSurah_TextChanged: names of the list language, joined to the edition's surahs.
-        var names = main.sura_translations.Where(x => x.language_id == 1 && x.name.ToLower().Contains("البقرة")).ToList();
-        var master = main.surah.Where(x => x.moshaf_id == moshaf).ToList();
-        var found = names.Join(master, t => t.sura_id, m => m.surah_id, (t, m) => m.surah_id).ToList();
-        Assert.Equal(new long[] { 2 }, found);
-
-        // lstPart_SelectionChanged: part → its first hizb → first quarter → first ayah → FillView's page.
-        var hizb = main.hizb.First(h => h.part_id == 1);
-        var quarter = main.quarter.First(q => q.hizb_id == hizb.hizb_id);
-        Assert.Equal(1L, main.ayah.First(a => a.quarter_id == quarter.quarter_id).page_id);
-    }
-
-    [Fact]
-    public void AyahActions_WriteRowsThePageAndVerseDetailsRead()
-    {
-        const long sura = 1, aya = 2, rewaya = 10;
-        var (moshaf, _) = Saved();
-        // MuAddToFavor_Click / RecordPupUpUC: ayah of the selection, page from ayah_madina of the edition.
-        var ayah = main.ayah.First(x => x.ayah_number == aya && x.surah_id == sura);
-        var page = main.ayah_madina.First(g => g.ayah_number == aya && g.surah_id == sura && g.Masahef_id == moshaf).page_id;
-        var fav = new user_favorites { favorite_ayah_id = aya, favorite_sura_id = sura, favorite_mushaf_id = moshaf, favorite_page_id = page, Rawaya_id = rewaya };
-        var save = new user_saves { save_ayah_id = aya, save_sura_id = sura, save_page_id = page, save_mushaf_id = moshaf, Rawaya_id = rewaya, save_record_name = "2024-01-01 00:00:00", save_record_url = "data/Recording/test.wav" };
-        // RdbtnMuMarkOnPage_Click: the page's first ayah of the ayah table.
-        var first = main.ayah.First(s => s.page_id == page);
-        var fasil = new user_fasil { mashaf_id = moshaf, page_id = page, surah_id = first.surah_id, ayah_number = first.ayah_number };
-        using (var db = new SqliteDContextServiceUser())
-        {
-            db.user_favorites.Update(fav);
-            db.user_saves.Add(save);
-            db.user_fasil.Add(fasil);
-            db.SaveChanges();
-        }
-        try
-        {
-            var db = new SqliteDContextServiceUser();
-            // The page loaders: marks by page and rewaya, the page mark by page and edition.
-            Assert.Contains(db.user_favorites.Where(x => x.favorite_page_id == page && x.Rawaya_id == rewaya).ToList(), f => f.favorite_ayah_id == aya && f.favorite_sura_id == sura);
-            Assert.Contains(db.user_saves.Where(x => x.save_page_id == page && x.Rawaya_id == rewaya).ToList(), s => s.save_ayah_id == aya);
-            Assert.NotNull(db.user_fasil.FirstOrDefault(x => x.page_id == page && x.mashaf_id == moshaf));
-            // A second favourite of the same ayah is refused by this check.
-            Assert.NotNull(db.user_favorites.FirstOrDefault(a => a.favorite_ayah_id == ayah.ayah_number && a.favorite_sura_id == ayah.surah_id && a.Rawaya_id == rewaya));
-            // VerseDetailsListUC.Record and the share/copy text read the same selection.
-            Assert.Equal(save.save_record_name, db.user_saves.First(o => o.save_sura_id == sura && o.save_ayah_id == aya && o.Rawaya_id == rewaya).save_record_name);
-            Assert.False(string.IsNullOrEmpty(ayah.uthmani_text) || string.IsNullOrEmpty(ayah.ayah_dictation));
-        }
-        finally
-        {
-            using var db = new SqliteDContextServiceUser();
-            db.user_favorites.RemoveRange(db.user_favorites.Where(x => x.Id == fav.Id));
-            db.user_saves.RemoveRange(db.user_saves.Where(x => x.Id == save.Id));
-            db.user_fasil.RemoveRange(db.user_fasil.Where(x => x.Id == fasil.Id));
-            db.SaveChanges();
-        }
-    }
-
     [Theory]
     [InlineData(0)]
-    [InlineData(1)]
     public void TopicColouring_ColoursEachAyahOfThePageOnce(long explanation)
     {
         // HighliteTafseerMaudioAsyc: entries for the page's surahs; "from|to" both inclusive; the

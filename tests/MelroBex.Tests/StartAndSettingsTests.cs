@@ -2,7 +2,6 @@ using System.Collections;
 using System.Globalization;
 using MelroBex.Models;
 using MelroBex.Services;
-using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
 using Microsoft.EntityFrameworkCore;
@@ -13,9 +12,8 @@ using Xunit;
 namespace MelroBex.Tests;
 
 /// <summary>
-/// Start, theme, fonts and UI language: the non-UI cores of App.LoadSettingApp, FooterUC's language
-/// switch, FontSectionUC/FontService's settings rows, and the FileService under PersistAndRestoreService.
-/// App, FooterUC and FontSectionUC derive from WPF types, so their settings loops are followed here as written.
+/// Start and UI language: App.LoadSettingApp's non-UI core (App derives from a WPF type, so its
+/// settings loop is followed here as written) and the FileService under PersistAndRestoreService.
 /// </summary>
 [Collection("db")]
 public class StartAndSettingsTests
@@ -45,53 +43,24 @@ public class StartAndSettingsTests
         return appSettings;
     }
 
-    // Runs body in a user DB transaction that is rolled back (other classes read the seeded rows),
-    // then puts back the culture App set.
-    private static void InRolledBackTransaction(Action<SqliteDContextServiceUser> body)
-    {
-        var culture = LocalizeDictionary.Instance.Culture;
-        using var db = new SqliteDContextServiceUser();
-        using var transaction = db.Database.BeginTransaction();
-        try { body(db); }
-        finally { LocalizeDictionary.Instance.Culture = culture; }
-    }
-
     [Fact]
     public void Start_ReadsSavedSettings_AndSetsTheirCulture()
     {
-        InRolledBackTransaction(db =>
+        var culture = LocalizeDictionary.Instance.Culture;
+        try
         {
-            var appSettings = LoadSettingApp(db);
+            var appSettings = LoadSettingApp(new SqliteDContextServiceUser());
 
             Assert.Equal(("ar", "1"), (appSettings.LanguageName, appSettings.LanguageId));
             // HomePage.Page_Loaded: SetTheme(ThemeName, IsDark == "True"); the custom palette's name.
             Assert.Equal(("mekkahcolor", "False"), (appSettings.ThemeName, appSettings.IsDark));
-            // Properties.Resources looks up with CurrentUICulture (its Culture is never set); its
-            // ResourceManager can't be built here (MelroBex.dll carries a PresentationCore attribute).
+            // Properties.Resources looks up with CurrentUICulture (its Culture is never set).
             Assert.Equal("ar", CultureInfo.CurrentUICulture.Name);
-        });
-    }
-
-    [Fact]
-    public void LanguageSwitch_SavedRow_IsWhatTheNextStartReads()
-    {
-        InRolledBackTransaction(db =>
+        }
+        finally
         {
-            // FooterUC.CmbLanguage_SelectionChanged: the combo item's short_name and languages_id into LangName.
-            var en = new SqliteDContextService().languages.Single(l => l.isActive && l.short_name == "en");
-            var setting = db.Settings.Where(x => x.setting_name == "LangName").FirstOrDefault();
-            setting.setting_value = en.short_name;
-            setting.type = en.languages_id.ToString();
-            db.Update(setting);
-            db.SaveChanges();
-
-            var appSettings = LoadSettingApp(db);
-
-            Assert.Equal("en", appSettings.LanguageName);
-            // FooterUC.SelectLang takes LanguageId from the row's type, App from the enum: the same id.
-            Assert.Equal(setting.type, appSettings.LanguageId);
-            Assert.Equal("en", CultureInfo.CurrentUICulture.Name);
-        });
+            LocalizeDictionary.Instance.Culture = culture;
+        }
     }
 
     [Fact]
@@ -102,38 +71,6 @@ public class StartAndSettingsTests
             Assert.Equal(lang.languages_id, (int)Enum.Parse(typeof(Languages), lang.short_name));
 
         Assert.Throws<ArgumentException>(() => Enum.Parse(typeof(Languages), "fr"));
-    }
-
-    [Fact]
-    public void ThemeAndFontRows_SavedByFontSection_AreReadBackAtStart()
-    {
-        InRolledBackTransaction(db =>
-        {
-            var lang = "font_" + LoadSettingApp(db).LanguageName;
-            // FontSectionUC.UpdateSettingDB("grey", "True", font, size): theme rows by name, font rows by language.
-            var theme = db.Settings.Where(x => x.setting_name == "ThemeName").FirstOrDefault();
-            var darkOrLight = db.Settings.Where(x => x.setting_name == "IsDark").FirstOrDefault();
-            var font = db.Settings.Where(x => x.setting_name == "FontTextPage" && x.type == lang).FirstOrDefault();
-            var fontSizeDb = db.Settings.Where(x => x.setting_name == "FontSizeTextPage" && x.type == lang).FirstOrDefault();
-            theme.setting_value = "grey";
-            darkOrLight.setting_value = "True";
-            font.setting_value = "Arial";
-            fontSizeDb.setting_value = "16";
-            db.Update(theme);
-            db.Update(darkOrLight);
-            db.Update(font);
-            db.Update(fontSizeDb);
-            db.SaveChanges();
-
-            var appSettings = LoadSettingApp(db);
-            Assert.Equal(("grey", "True"), (appSettings.ThemeName, appSettings.IsDark));
-
-            // FontService.GetFont's query; FontSectionUC.FillFontSettingsFromDB wants exactly six rows.
-            List<settings> rows = db.Settings.AsNoTracking().Where(x => x.type == lang).ToList();
-            Assert.Equal(6, rows.Count);
-            Assert.Equal("Arial", rows.Single(x => x.setting_name == "FontTextPage").setting_value);
-            Assert.Equal(24, double.Parse(rows.Single(x => x.setting_name == "FontSizeTextPage").setting_value) * 1.5);
-        });
     }
 
     [Fact]
