@@ -720,11 +720,6 @@ namespace MelroBex.UserControls
                 App.QuranSetting.ReciterID = int.Parse(settings.setting_value);
                 App.QuranSetting.RewayID = int.Parse(settings.type);
             }
-            // The expected local file is data\quran\reading\<reciter>\<rewaya>\<surah as 3
-            // digits>.mp3. For example, surah 2 gives 002.mp3.
-            string path = AppDomain.CurrentDomain.BaseDirectory + @"data\quran\reading\" + App.QuranSetting.ReciterID.ToString()
-                        + @"\" + App.QuranSetting.RewayID.ToString()
-                        + @"\" + App.QuranSetting.SuraID.ToString("D3") + ".mp3";
             if (DownloadModelSurah == null)
                 DownloadModelSurah = new DownloadModelSurah();
             sura_translations suratranslations = sqliteDContext.sura_translations
@@ -769,8 +764,12 @@ namespace MelroBex.UserControls
                 DownloadModelSurah.Audio_Tracks =
                     new SqliteDContextService().audio_tracks.Where(x => x.audio_reciters_id == App.QuranSetting.ReciterID && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
             }
-            // With no local file, play from the track's URL and mark the surah as waiting to
-            // download.
+            // The local file is data\quran\reading\<reciter>\<rewaya>\<last segment of the track
+            // URL>, the name DownloadOperation saves it under. With no local file, play from the
+            // track's URL and mark the surah as waiting to download.
+            string path = AppDomain.CurrentDomain.BaseDirectory + @"data\quran\reading\" + App.QuranSetting.ReciterID.ToString()
+                          + @"\" + App.QuranSetting.RewayID.ToString()
+                        + @"\" + DownloadModelSurah.Audio_Tracks.url.Remove(0, DownloadModelSurah.Audio_Tracks.url.LastIndexOf(@"/") + 1);
             if (!File.Exists(path))
             {
                 path = DownloadModelSurah.Audio_Tracks.url;
@@ -781,11 +780,6 @@ namespace MelroBex.UserControls
             }
             else
             {
-                // With a local file, the file name is taken from the last segment of the track
-                // URL, not from the 3-digit name checked above.
-                path = AppDomain.CurrentDomain.BaseDirectory + @"data\quran\reading\" + App.QuranSetting.ReciterID.ToString()
-                          + @"\" + App.QuranSetting.RewayID.ToString()
-                        + @"\" + DownloadModelSurah.Audio_Tracks.url.Remove(0, DownloadModelSurah.Audio_Tracks.url.LastIndexOf(@"/") + 1);
                 DownloadModelSurah.Status = DownloadStatus.downloaded;
                 downloadModelSurah.StatusDownloaded = Visibility.Collapsed;
                 DownloadModelSurah.IsInProgress = false;

@@ -336,9 +336,9 @@ namespace MelroBex.Views
             if (player != null)
                 player.Stop();
 
-            // When no suras remain, the reciter folder is removed only if it holds no loose files.
-            // Its narration subfolders are removed with it, because the delete is recursive. The
-            // reciter list is then reloaded and the narration list cleared.
+            // When no suras remain, the reciter folder is removed only if none of its narration
+            // folders holds a file, so the other narrations' downloads stay. The reciter list is
+            // then reloaded and the narration list cleared.
             if (itemControldl.Items.Count == 0)
             {
                 var _dir = System.AppDomain.CurrentDomain.BaseDirectory + @"data\quran\";
@@ -346,7 +346,7 @@ namespace MelroBex.Views
                 {
                     _dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString();
                     if (Directory.Exists(_dir))
-                        if (new DirectoryInfo(_dir).GetFiles().Count() == 0)
+                        if (new DirectoryInfo(_dir).GetFiles("*", SearchOption.AllDirectories).Count() == 0)
                             if (Directory.Exists(_dir))
                                 Directory.Delete(_dir, true);
                     Lst_QuranRecitersDownloadTelawa.ItemsSource = null;
@@ -361,7 +361,7 @@ namespace MelroBex.Views
                 {
                     _dir += @"reading\" + Audio_Reciters_Reading.audio_reciters_id.ToString();
                     if (Directory.Exists(_dir))
-                        if (new DirectoryInfo(_dir).GetFiles().Count() == 0)
+                        if (new DirectoryInfo(_dir).GetFiles("*", SearchOption.AllDirectories).Count() == 0)
                             if (Directory.Exists(_dir))
                                 Directory.Delete(_dir, true);
                     Lst_QuranRecitersDownloadReading.ItemsSource = null;
@@ -517,7 +517,7 @@ namespace MelroBex.Views
             {
                 _dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString();
                 if (Directory.Exists(_dir))
-                    if (new DirectoryInfo(_dir).GetFiles().Count() == 0)
+                    if (new DirectoryInfo(_dir).GetFiles("*", SearchOption.AllDirectories).Count() == 0)
                         if (Directory.Exists(_dir))
                             Directory.Delete(_dir, true);
                 Lst_QuranRecitersDownloadTelawa.ItemsSource = null;
@@ -530,7 +530,7 @@ namespace MelroBex.Views
             {
                 _dir += @"reading\" + Audio_Reciters_Reading.audio_reciters_id.ToString();
                 if (Directory.Exists(_dir))
-                    if (new DirectoryInfo(_dir).GetFiles().Count() == 0)
+                    if (new DirectoryInfo(_dir).GetFiles("*", SearchOption.AllDirectories).Count() == 0)
                         if (Directory.Exists(_dir))
                             Directory.Delete(_dir, true);
                 Lst_QuranRecitersDownloadReading.ItemsSource = null;

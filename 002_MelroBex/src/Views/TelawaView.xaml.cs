@@ -1037,14 +1037,13 @@ namespace MelroBex.Views
                 sortType = (cmbSortType.SelectedItem as System.Windows.Controls.ComboBoxItem).Tag as string;
 
             }
-            FilterAndSortTalawaList(DownloadModelAllSurah.DownloadOperation.DownloadSurahList.ToList());
+            FilterAndSortTalawaList(ReciterHaveAdioList.ToList());
 
         }
         /// <summary>
-        /// Both sorts are descending and read Reciters_without_timings, which is set only on
-        /// reciter rows. The sorted surah models are shown in the reciter list.
+        /// Both sorts are descending. The sorted reciters are shown in the reciter list.
         /// </summary>
-        private void FilterAndSortTalawaList(List<DownloadModelSurah> downloadModelTalawa)
+        private void FilterAndSortTalawaList(List<reciters_without_timings> downloadModelTalawa)
         {
             if (downloadModelTalawa.Count == 0)
             {
@@ -1052,11 +1051,11 @@ namespace MelroBex.Views
             }
             if (sortType == "Alfa")
             {
-                Lst_QuranReciters.ItemsSource = downloadModelTalawa.OrderByDescending(x => x.Reciters_without_timings.reciter_name).ToList();
+                Lst_QuranReciters.ItemsSource = downloadModelTalawa.OrderByDescending(x => x.reciter_name).ToList();
             }
             else
             {
-                Lst_QuranReciters.ItemsSource = downloadModelTalawa.OrderByDescending(s => s.Reciters_without_timings.rewaya_short_name).ToList();
+                Lst_QuranReciters.ItemsSource = downloadModelTalawa.OrderByDescending(s => s.rewaya_short_name).ToList();
             }
 
         }
@@ -1226,7 +1225,8 @@ namespace MelroBex.Views
 
             if (Rdo_VoiceTrans.IsChecked == true)
             {
-                QuranRecitersList = sqliteDContext.audio_reciters.OrderBy(o => o.ID).Where(q => q.language_id == IntegerLangID
+                QuranRecitersList = new List<audio_reciters>();
+                Reciters = sqliteDContext.audio_reciters.OrderBy(o => o.ID).Where(q => q.language_id == IntegerLangID
                                                                                           && q.audio_reciters_id > 1000
                                                                                           && q.name.ToLower().Contains(txtFilter.Text.ToLower())).ToList();
 
@@ -1243,7 +1243,7 @@ namespace MelroBex.Views
                 Reciters = Reciters.Where(Voicereciter => Regex.IsMatch(Voicereciter.name.ToLower(), searchTxt.ToLower())).ToList();
             }
 
-            int count = QuranRecitersList.Count();
+            int count = Reciters.Count();
 
             foreach (audio_reciters reciter in Reciters.Skip(currentReciterPage * pageSize).Take(pageSize).ToList())
             {
