@@ -104,13 +104,19 @@ app.MapMethods("/files/books/{id:long}.data.zip", getHead, (HttpContext c, long 
     : Zip([($"{id}.data.json", System.Text.Encoding.UTF8.GetBytes(Text(c, b)))]));
 app.MapMethods("/files/masahef/{name}.zip", getHead, (HttpContext c, string name) => Path.Combine(data, "files", "masahef", name) is var dir && Directory.Exists(dir)
     ? Zip(Directory.GetFiles(dir).Select(f => (Path.GetFileName(f), File.ReadAllBytes(f)))) : NotFound(c));
-// Any {n}.mp3 under /files/audio/ is one second of silence (MPEG-1 layer III, 128 kbit/s, 44.1 kHz, mono frames).
+// Any {n}.mp3 under /files/audio/ is a minute of silence (MPEG-1 layer III, 128 kbit/s, 44.1 kHz, mono frames),
+// longer than the seeded audio_timing of a track (up to 55 s), so the timed player can follow it.
 app.MapMethods("/files/audio/{**path}", getHead, (HttpContext c, string path) =>
 {
     if (!path.EndsWith(".mp3")) return NotFound(c);
-    var mp3 = new byte[417 * 39];
+    var mp3 = new byte[417 * 2297];
     for (var i = 0; i < mp3.Length; i += 417) new byte[] { 0xFF, 0xFB, 0x90, 0xC0 }.CopyTo(mp3, i);
     return Results.File(mp3, "audio/mpeg", enableRangeProcessing: true);
 });
+// The book's citation in RIS, from its catalogue entry (BookOpenUC's export).
+app.MapMethods("/storage/books/{id:long}/{file}.ris", getHead, (HttpContext c, long id) => Book(id) is not JsonNode b ? NotFound(c)
+    : Results.Text(string.Join("\r\n", new[] { "TY  - BOOK", $"TI  - {b["title"]}" }
+        .Concat(b["authors"]!.AsArray().Select(a => $"AU  - {a!["name"]}"))
+        .Concat([$"PY  - {((string?)b["published_at"])?[..4]}", $"PB  - {b["publisher"]}", $"LA  - {b["lang"]}", "ER  - ", ""])), "application/x-research-info-systems"));
 
 app.Run();

@@ -98,6 +98,9 @@ namespace MelroBex.UserControls.AlomQuran
                 lvBooks.Items.Clear();
             }
 
+            // A new context each load, so a book downloaded or synced since is read anew rather than
+            // returned as the copy the last load left tracked.
+            sqliteDContext = new SqliteDContextService();
             var books = sqliteDContext.Books;
             var categories = sqliteDContext.catagory_AlomQuran;
 

@@ -771,8 +771,9 @@ namespace MelroBex.UserControls.Book
                     if (d.ShowDialog() == true)
                     {
                         // Fetches the citation file for this book id straight into the chosen
-                        // path. Nothing is written if the dialog is cancelled.
-                        client.DownloadFile("https://backend.example/storage/books/" + Book.books_id + "/" + Book.books_id + ".ris", d.FileName);
+                        // path (from MELROBEX_STORAGE_URL when set). Nothing is written if the
+                        // dialog is cancelled.
+                        client.DownloadFile((Environment.GetEnvironmentVariable("MELROBEX_STORAGE_URL") ?? "https://backend.example/storage/") + "books/" + Book.books_id + "/" + Book.books_id + ".ris", d.FileName);
 
                         MessageBox.Show(Properties.Resources.SaveDone + "\r" + d.FileName, Properties.Resources.SaveDone, System.Windows.MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.RightAlign);
                     }

@@ -439,14 +439,18 @@ namespace MelroBex.UserControls.Main
                 App.QuranSetting.PageID = PageIdHighLine = selectAya.page_id;
                 var view = MelroBex.Views.Home.HomePage.ActivePage is MelroBex.Views.Home.HomePage.PageType.Tafseer or MelroBex.Views.Home.HomePage.PageType.Tarjama or MelroBex.Views.Home.HomePage.PageType.QuranListPage
                     ? QuranView3.ItemsControlCodeQuranPage?.Items.OfType<QuranViewUC>().FirstOrDefault(v => v.PageID == selectAya.page_id)
-                    : selectAya.page_id % 2 == 0 ? QuranView1.QuranViewUCCodeLeft : QuranView1.QuranViewUCCodeRight;
+                    // The spread page holding the ayah's runs; callers that give no page get the
+                    // spread's first page, so the parity choice is only the fallback.
+                    : new[] { QuranView1.QuranViewUCCodeRight, QuranView1.QuranViewUCCodeLeft }.FirstOrDefault(v => (v.flowDocumentScrollViewer.Document.Blocks.FirstBlock as Paragraph)?.Inlines.OfType<Run>()
+                          .Any(r => r.DataContext is ayah_madina a && a.ayah_number == selectAya.ayah_number && a.surah_id == selectAya.surah_id) == true)
+                      ?? (selectAya.page_id % 2 == 0 ? QuranView1.QuranViewUCCodeLeft : QuranView1.QuranViewUCCodeRight);
                 if (view == null)
                     return;
                 // The text loaders add their paragraph to the document, so it is emptied first.
                 if (FavOrNoteOrRec != null)
                 {
                     view.flowDocumentScrollViewer.Document.Blocks.Clear();
-                    view.LoadMoshaf(selectAya.page_id, App.QuranSetting.MoshafID);
+                    view.LoadMoshaf(view.PageID, App.QuranSetting.MoshafID);
                 }
                 if (view.flowDocumentScrollViewer.Document.Blocks.FirstBlock is not Paragraph paragraph)
                     return;

@@ -450,17 +450,17 @@ namespace MelroBex.UserControls.Tafseer
 
                 if (isNext)
                 {
-                    TextPages2.Add(new TextEditorUC(null, flowDocument));
+                    TextPages2.Add(new TextEditorUC(new Books { books_id = TextEditorUC.bookId }, flowDocument));
                 }
                 else
                 {
-                    TextPages2.Insert(0, new TextEditorUC(null, flowDocument));
+                    TextPages2.Insert(0, new TextEditorUC(new Books { books_id = TextEditorUC.bookId }, flowDocument));
                 }
                 TextPages = TextPages2;
             }
             else
             {
-                TextPages.Add(new TextEditorUC(null, flowDocument));
+                TextPages.Add(new TextEditorUC(new Books { books_id = TextEditorUC.bookId }, flowDocument));
             }
             lvPagesTafseerMaudio.ItemsSource = TextPages;
             ScrollViewerPages.ScrollToVerticalOffset(20);
