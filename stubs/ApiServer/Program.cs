@@ -48,6 +48,15 @@ IResult Zip(IEnumerable<(string Name, byte[] Bytes)> entries)
             using (var s = zip.CreateEntry(name).Open()) s.Write(bytes);
     return Results.File(ms.ToArray(), "application/zip", enableRangeProcessing: true);
 }
+// An image edition's folder holds one blank page image (001-...), highlights.csv and markerRectangles.csv; its zip
+// also holds that image under the number of every page the highlight rows name that has none of its own (002-mod@3x.png, ...).
+IEnumerable<(string Name, byte[] Bytes)> Edition(string dir)
+{
+    var files = Directory.GetFiles(dir).Select(f => (Name: Path.GetFileName(f), Bytes: File.ReadAllBytes(f))).ToList();
+    var blank = files.First(f => f.Name.StartsWith("001-"));
+    return files.Concat(File.ReadLines(Path.Combine(dir, "highlights.csv")).Skip(1).Select(l => int.Parse(l.Split(',')[4])).Distinct()
+        .Select(page => (Name: $"{page:D3}{blank.Name[3..]}", blank.Bytes)).Where(e => files.All(f => f.Name != e.Name)));
+}
 
 // Sync service: GETs answer {status, code, data}; the contact POST answers ReturnAPIs.
 var v1 = app.MapGroup("/v1");
@@ -103,7 +112,7 @@ v2.MapPost("/books/{id:long}/{action}", (HttpContext c, long id, string action) 
 app.MapMethods("/files/books/{id:long}.data.zip", getHead, (HttpContext c, long id) => Book(id) is not JsonNode b ? NotFound(c)
     : Zip([($"{id}.data.json", System.Text.Encoding.UTF8.GetBytes(Text(c, b)))]));
 app.MapMethods("/files/masahef/{name}.zip", getHead, (HttpContext c, string name) => Path.Combine(data, "files", "masahef", name) is var dir && Directory.Exists(dir)
-    ? Zip(Directory.GetFiles(dir).Select(f => (Path.GetFileName(f), File.ReadAllBytes(f)))) : NotFound(c));
+    ? Zip(Edition(dir)) : NotFound(c));
 // Any {n}.mp3 under /files/audio/ is a minute of silence (MPEG-1 layer III, 128 kbit/s, 44.1 kHz, mono frames),
 // longer than the seeded audio_timing of a track (up to 55 s), so the timed player can follow it.
 app.MapMethods("/files/audio/{**path}", getHead, (HttpContext c, string path) =>

@@ -104,7 +104,7 @@ public class ApiTests
         var api = new BooksServiceAPI();
         var book = await api.GetBooksAsync<Books>(600001L);
         Assert.Equal("مدخل إلى علوم القرآن", book.Title);
-        Assert.Equal(3, book.Books_Pages.Count);
+        Assert.Equal(5, book.Books_Pages.Count);
         Assert.Equal("علوم القرآن", book.Categories[0].Name);
         Assert.Contains("600001.data.zip?", book.DownloadBookFilesAPI.DownloadBookText.Url_Download_Text);
         Assert.Equal(book.Title, (await api.GetBookDetailsAsync<Books>("600001")).Title);
