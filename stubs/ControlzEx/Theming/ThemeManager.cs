@@ -1,5 +1,6 @@
 // Stand-in for ControlzEx's ThemeManager: keeps the known themes and the one applied to the application,
-// which DetectTheme gives back (null before any ChangeTheme).
+// which DetectTheme gives back (null before any ChangeTheme), and puts the applied base scheme's background
+// and foreground brushes into the application's resources (read by the MetroWindow stand-in's style).
 using System.Windows;
 using System.Windows.Media;
 
@@ -30,7 +31,13 @@ public class ThemeManager
         ChangeTheme(app, theme);
     }
 
-    public void ChangeTheme(Application app, Theme theme) => _applied = theme;
+    public void ChangeTheme(Application app, Theme theme)
+    {
+        _applied = theme;
+        var dark = theme.BaseColorScheme == "Dark";
+        app.Resources["MahApps.Brushes.ThemeBackground"] = dark ? new SolidColorBrush(Color.FromRgb(0x25, 0x25, 0x25)) : Brushes.White;
+        app.Resources["MahApps.Brushes.ThemeForeground"] = dark ? Brushes.White : Brushes.Black;
+    }
 
     public Theme DetectTheme(Application app) => _applied;
 }

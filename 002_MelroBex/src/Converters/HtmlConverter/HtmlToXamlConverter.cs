@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -10,9 +11,10 @@ namespace MelroBex.Converters.HtmlConverter;
 /// <summary>
 /// Turns the HTML of book pages into flow-document XAML for XamlReader.Parse. Block elements
 /// (div, body, table rows and cells) are flattened, so the top-level blocks are the paragraphs,
-/// headings and lists in document order. Inline styles (color, background-color, font-size,
-/// font-weight, font-style, text-align), font color, bgcolor and dir are kept; head, style and
-/// script are dropped, and other tags pass their content through.
+/// headings and lists in document order. Inline styles (color, background-color, font-family,
+/// font-size, font-weight, font-style, text-align, direction), font color, bgcolor and dir are kept,
+/// and so are the rules of &lt;style&gt; elements whose selectors are one element name or one class;
+/// head, style and script are dropped, and other tags pass their content through.
 /// </summary>
 public static class HtmlToXamlConverter
 {
@@ -20,6 +22,7 @@ public static class HtmlToXamlConverter
     {
         public string Tag;
         public string Text;
+        public Node Parent;
         public Dictionary<string, string> Attrs = new();
         public List<Node> Children = new();
     }
@@ -32,6 +35,7 @@ public static class HtmlToXamlConverter
     public static string ConvertHtmlToXaml(string html, bool asFlowDocument)
     {
         var root = Parse(html);
+        ApplyRules(root, Rules(root));
         var body = Find(root, "body") ?? root;
         var xaml = new StringBuilder();
         WriteBlocks(body.Children, new(), xaml);
@@ -60,7 +64,7 @@ public static class HtmlToXamlConverter
             }
             else
             {
-                var node = new Node { Tag = name };
+                var node = new Node { Tag = name, Parent = stack[^1] };
                 foreach (Match a in Regex.Matches(m.Groups[3].Value, @"([\w-]+)\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s""'>/]+))"))
                     node.Attrs[a.Groups[1].Value.ToLowerInvariant()] = WebUtility.HtmlDecode(a.Groups[2].Value + a.Groups[3].Value + a.Groups[4].Value);
                 stack[^1].Children.Add(node);
@@ -72,6 +76,32 @@ public static class HtmlToXamlConverter
 
     private static Node Find(Node node, string tag) =>
         node.Tag == tag ? node : node.Children.Select(c => Find(c, tag)).FirstOrDefault(n => n != null);
+
+    private static IEnumerable<Node> All(Node node) => node.Children.SelectMany(All).Prepend(node);
+
+    /// <summary>
+    /// Reads the rules of the &lt;style&gt; elements; only selectors that are one element name or one
+    /// class are kept, so at-rules, compound selectors and pseudo-classes are left out.
+    /// </summary>
+    private static List<(string Selector, string Declarations)> Rules(Node root)
+    {
+        var css = Regex.Replace(string.Concat(All(root).Where(n => n.Tag == "style").SelectMany(n => n.Children).Select(n => n.Text)), @"/\*.*?\*/", "", RegexOptions.Singleline);
+        return Regex.Matches(css, @"([^{}]+)\{([^{}]*)\}").SelectMany(m => m.Groups[1].Value.Split(',')
+            .Select(s => s.Trim()).Where(s => Regex.IsMatch(s, @"^\.?[a-zA-Z][\w-]*$")).Select(s => (s, m.Groups[2].Value))).ToList();
+    }
+
+    /// <summary>
+    /// Puts the declarations of the rules that select an element before its inline style, element
+    /// rules before class rules, so that later declarations win as they do in CSS.
+    /// </summary>
+    private static void ApplyRules(Node node, List<(string Selector, string Declarations)> rules)
+    {
+        var classes = node.Attrs.GetValueOrDefault("class", "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var declarations = rules.Where(r => r.Selector == node.Tag || r.Selector[0] == '.' && classes.Contains(r.Selector[1..]))
+            .OrderBy(r => r.Selector[0] == '.').Select(r => r.Declarations).ToList();
+        if (declarations.Count > 0) node.Attrs["style"] = string.Join(";", declarations.Append(node.Attrs.GetValueOrDefault("style", "")));
+        foreach (var child in node.Children.Where(c => c.Tag != null)) ApplyRules(child, rules);
+    }
 
     /// <summary>
     /// Writes block content: runs of inline nodes become one Paragraph, flattened containers pass
@@ -160,8 +190,9 @@ public static class HtmlToXamlConverter
         node.Tag == null ? string.IsNullOrWhiteSpace(node.Text) : node.Tag != "br" && !Void.Contains(node.Tag) && node.Children.All(IsBlank) || Skipped.Contains(node.Tag);
 
     /// <summary>
-    /// Maps the supported HTML attributes and CSS declarations to XAML property values. Values
-    /// XamlReader could not parse (unknown colours, relative sizes) are left out.
+    /// Maps the supported HTML attributes and CSS declarations to XAML property values. An em size
+    /// is taken from the nearest ancestor's size, in its unit; values XamlReader could not parse
+    /// (unknown colours, other relative sizes, em without a sized ancestor) are left out.
     /// </summary>
     private static Dictionary<string, string> Styles(Node node)
     {
@@ -183,17 +214,30 @@ public static class HtmlToXamlConverter
             var parts = declaration.Split(':', 2);
             if (parts.Length < 2) continue;
             var value = parts[1].Trim().ToLowerInvariant();
+            var em = Regex.Match(value, @"^(\d+(?:\.\d+)?)em$");
             switch (parts[0].Trim().ToLowerInvariant())
             {
+                case "font-family": styles["FontFamily"] = parts[1].Trim().Trim('"', '\''); break;
                 case "color": Colour("Foreground", value); break;
                 case "background-color": Colour("Background", value); break;
                 case "font-size" when Regex.IsMatch(value, @"^\d+(\.\d+)?(px|pt)?$"): styles["FontSize"] = value; break;
+                case "font-size" when em.Success && Ancestors(node).Select(a => Styles(a).GetValueOrDefault("FontSize")).FirstOrDefault(s => s != null) is { } size:
+                    var number = Regex.Match(size, @"^[\d.]+").Value;
+                    styles["FontSize"] = Math.Round(double.Parse(em.Groups[1].Value, CultureInfo.InvariantCulture) * double.Parse(number, CultureInfo.InvariantCulture), 2)
+                        .ToString(CultureInfo.InvariantCulture) + size[number.Length..];
+                    break;
                 case "font-weight" when value is "bold" or "bolder" || int.TryParse(value, out var weight) && weight >= 600: styles["FontWeight"] = "Bold"; break;
                 case "font-style" when value is "italic" or "oblique": styles["FontStyle"] = "Italic"; break;
                 case "text-align" when value is "left" or "right" or "center" or "justify": styles["TextAlignment"] = char.ToUpper(value[0]) + value[1..]; break;
+                case "direction" when value is "rtl" or "ltr": styles["FlowDirection"] = value == "rtl" ? "RightToLeft" : "LeftToRight"; break;
             }
         }
         return styles;
+    }
+
+    private static IEnumerable<Node> Ancestors(Node node)
+    {
+        for (var parent = node.Parent; parent != null; parent = parent.Parent) yield return parent;
     }
 
     private static Dictionary<string, string> Merge(Dictionary<string, string> inherited, Dictionary<string, string> own)
