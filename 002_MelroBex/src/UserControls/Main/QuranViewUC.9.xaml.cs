@@ -132,15 +132,14 @@ namespace MelroBex.UserControls.Main
                         QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage.IsChecked = true;
                     }
 
-                    // The right page is the spread's PageID and the left page is PageID + 1. For
-                    // example, with PageID 10, right gives page 10 and left gives page 11.
+                    // Each side marks the page it shows, its own PageID.
                     if (QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage.IsChecked == true)
                     {
-                        userFasil.page_id = App.QuranSetting.PageID;
+                        userFasil.page_id = QuranView1.QuranViewUCCodeRight.PageID;
                     }
                     else
                     {
-                        userFasil.page_id = App.QuranSetting.PageID + 1;
+                        userFasil.page_id = QuranView1.QuranViewUCCodeLeft.PageID;
                     }
                 }
             }
