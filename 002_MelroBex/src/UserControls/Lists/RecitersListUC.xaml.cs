@@ -93,6 +93,7 @@ namespace MelroBex.UserControls.Lists
                 // Runs after LoadData, so it stores whatever reciter and rewaya App.QuranSetting
                 // holds at that point.
                 SaveMoshafPageID();
+                Views.QuranView.PlayerUCCode.Load();
             }
 
 
