@@ -546,18 +546,17 @@ namespace MelroBex.UserControls.Search
                 if (_ayah == null)
                     return;
 
-                App.QuranSetting.AyaID = _ayah.ayah_id;
+                App.QuranSetting.AyaID = _ayah.ayah_number;
                 App.QuranSetting.SuraID = _ayah.surah_id;
-                // Odd pages are the right-hand page of a spread. For an even page, PageID is left
-                // unchanged here and is set to the odd page before it only in the QuranOnePage
-                // branch.
+                App.QuranSetting.PageID = _ayah.page_id;
+                // Odd pages are the right-hand page of a spread. For an even page, the QuranOnePage
+                // branch sets PageID to the odd page before it.
                 if (_ayah.page_id % 2 == 0)
                 {
                     App.QuranSetting.IsPageRightActive = false;
                 }
                 else
                 {
-                    App.QuranSetting.PageID = _ayah.page_id;
                     App.QuranSetting.IsPageRightActive = true;
                 }
                 if (HomePage.ActivePage == HomePage.PageType.QuranOnePage)
