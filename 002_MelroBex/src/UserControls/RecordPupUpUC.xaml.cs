@@ -467,8 +467,7 @@ namespace MelroBex.UserControls
             BtnRecording.IsEnabled = false;
 
 
-            // Mushaf ids up to 4 use text timing, and higher ids use image timing. GetTiming is
-            // then called again in both cases.
+            // Mushaf ids up to 4 use text timing, and higher ids use image timing.
             if (App.QuranSetting.MoshafID <= 4)
             {
                 PlayerUCCode.GetTiming();
@@ -477,7 +476,6 @@ namespace MelroBex.UserControls
             {
                 PlayerUCCode.GetTimingMoshafImag();
             }
-            PlayerUCCode.GetTiming();
             PlayerUCCode.SetCurrentHighliteAya();
 
             PlayerUCCode.Play();
