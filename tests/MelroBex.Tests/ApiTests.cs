@@ -71,7 +71,7 @@ public class ApiTests
     public async Task ContactMessage_StoredWhenComplete_RefusedWhenAFieldIsEmpty()
     {
         var contact = new AppContactUsServiceAPI();
-        var sent = await contact.PostSendMessageAsync<object>("Ali", "ali@example.com", "0500000000", "Hello", "Thanks", null);
+        var sent = await contact.PostSendMessageAsync<object>("Ali", "ali@example.com", "0500000000", "Tom & Jerry", "Thanks #1", null);
         Assert.Equal(("true", 200), (sent.status, sent.code));
 
         var refused = await contact.PostSendMessageAsync<object>("Ali", "", "0500000000", "Hello", "Thanks", null);
@@ -79,7 +79,7 @@ public class ApiTests
         Assert.Equal(["The email field is required."], refused.errors);
 
         var stored = (await contact.GetJsonAppContactUsAsync<object>()).MainData.data;
-        Assert.Contains(stored, m => m.title == "Hello" && m.content == "Thanks");
+        Assert.Contains(stored, m => m.title == "Tom & Jerry" && m.content == "Thanks #1");
     }
 
     [Fact]

@@ -35,17 +35,16 @@ namespace MelroBex.APIs.Services
             return await HttpService.GetAsync<AppContactUsModelAPI>(_apiAppContactUsService, false); ;
         }
         /// <summary>
-        /// The fields travel in the query string and are concatenated without escaping, so "&amp;"
-        /// or "#" inside a value splits or cuts it. The token parameter is not sent.
+        /// The fields travel in the query string, each value escaped. The token parameter is not sent.
         /// </summary>
         public async Task<Models.ReturnAPIs> PostSendMessageAsync<T>(string name, string email, string phone, string subject, string message, string token)
         {
             var request = await HttpService.PostAsync<ReturnAPIs>(_apiAppContactUsService
-                + "?name=" + name
-                + "&email=" + email
-                + "&phone=" + phone
-                + "&subject=" + subject
-                + "&message=" + message, null);
+                + "?name=" + Uri.EscapeDataString(name)
+                + "&email=" + Uri.EscapeDataString(email)
+                + "&phone=" + Uri.EscapeDataString(phone)
+                + "&subject=" + Uri.EscapeDataString(subject)
+                + "&message=" + Uri.EscapeDataString(message), null);
             // This blocks on .Result until the body has been read, even inside an async method.
             var resContent = request.Content.ReadAsStringAsync().Result;
             return JsonConvert.DeserializeObject<Models.ReturnAPIs>(resContent);
