@@ -1141,7 +1141,6 @@ namespace MelroBex.UserControls
             /// </summary>
             private void btnSetting_Click(object sender, RoutedEventArgs e)
             {
-                HeaderUC headerUC1 = new HeaderUC();
                 if(DownloadPlayer != null)
                 {
                     DownloadPlayer.Stop();
@@ -1182,7 +1181,7 @@ namespace MelroBex.UserControls
                 }
                 else
                 {
-                    if (headerUC1.rdbAlomQurn.IsChecked == true
+                    if (HeaderMainUCCode.rdbAlomQurn.IsChecked == true
                         || HomePage.ActivePage == PageType.AlomQurn)
                     {
                         if (BookPagesUC.GridCheck.Visibility == Visibility.Visible)
