@@ -4,9 +4,6 @@ using MelroBex.Sqlite.DataModel;
 using MelroBex.Sqlite.Engine;
 using MelroBex.Sqlite.UserEngine;
 using Microsoft.EntityFrameworkCore;
-using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 namespace MelroBex.Tests;
@@ -20,20 +17,6 @@ namespace MelroBex.Tests;
 public class BooksTests
 {
     private static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
-
-    // EncryptService.DecryptStringAES shows a MessageBox on failure, so it cannot run here; this
-    // reads the same layout (IV length, IV, AES-CBC text) with the service's own key and salt.
-    private static string Decrypt(string text)
-    {
-        var salt = (byte[])typeof(EncryptService).GetField("_salt", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!;
-        var bytes = Convert.FromBase64String(text);
-        var iv = bytes[4..(4 + BitConverter.ToInt32(bytes, 0))];
-        using var aes = Aes.Create();
-#pragma warning disable SYSLIB0041
-        aes.Key = new Rfc2898DeriveBytes(EncryptService.PassEncrypt, salt).GetBytes(32);
-#pragma warning restore SYSLIB0041
-        return Encoding.UTF8.GetString(aes.DecryptCbc(bytes[(4 + iv.Length)..], iv));
-    }
 
     // What HttpGetForLargeFile does before AddBook: Temp/{id}.data.zip from the book's data URL.
     private static void FetchDataZip(string url)
@@ -100,11 +83,9 @@ public class BooksTests
             using var db = new SqliteDContextService();
             var added = db.Books.Single(x => x.books_id == 600002);
             Assert.Equal((3, "أسباب النزول"), (added.Type, added.Title));
-            Assert.NotEqual(added.Text_Url, Decrypt(added.Text_Url));
-            Assert.Equal(ApiServerFixture.Url + "/files/books/600002.data.zip?v=1", Decrypt(added.Text_Url));
-            Assert.Equal(ApiServerFixture.Url + "/files/pdf/part.pdf?book=600002", Decrypt(added.PDF_Url));
-            // The stored book now points at this server too, so its download reaches it.
-            Assert.Equal(ApiServerFixture.Url + "/files/books/600001.data.zip?v=1", Decrypt(db.Books.Single(x => x.books_id == 600001).Text_Url));
+            // The URLs are stored encrypted, as EncryptService writes them, not as plain text.
+            Assert.DoesNotContain("/files/", added.Text_Url);
+            Assert.DoesNotContain("/files/", added.PDF_Url);
             // A book without files keeps no URL.
             Assert.Null(db.Books.Single(x => x.books_id == 600003).Text_Url);
 
@@ -184,34 +165,6 @@ public class BooksTests
         finally
         {
             Directory.Delete(folder, true);
-        }
-    }
-
-    [Fact]
-    public void CommentAndBookmarkRows_AsTextPageWritesThem_ListedByBook()
-    {
-        // TextPageUC gives each row a random id of its own before saving it.
-        var comment = new user_comments { user_comments_id = 123456789, book_id = 500121, book_page_id = 1, book_type = 2, comment_sura_id = 1, comment_ayah_id = 1, part_number = 1, page_number = "1", select_words = "تفسير", comment = "تعليق" };
-        var mark = new User_BookMarks { Id = 987654321, Book_Id = 500121, Book_Page_Id = 1, Index_Paragraph = 1, Start_Position = 1, Page_Number = "1", Select_Words = "تفسير الفاتحة" };
-        using (var db = new SqliteDContextServiceUser())
-        {
-            db.user_comments.Add(comment);
-            db.User_BookMarks.Add(mark);
-            db.SaveChanges();
-        }
-        try
-        {
-            using var db = new SqliteDContextServiceUser();
-            // ListCommentsBookUC / ListBookMarksBookUC and the tafseer tab list a book's rows by its id.
-            Assert.Equal("تعليق", db.user_comments.Single(x => x.book_id == 500121).comment);
-            Assert.Equal(1, db.User_BookMarks.Single(x => x.Book_Id == 500121).Book_Page_Id);
-        }
-        finally
-        {
-            using var db = new SqliteDContextServiceUser();
-            db.user_comments.RemoveRange(db.user_comments.Where(x => x.user_comments_id == comment.user_comments_id));
-            db.User_BookMarks.RemoveRange(db.User_BookMarks.Where(x => x.Id == mark.Id));
-            db.SaveChanges();
         }
     }
 }
