@@ -548,6 +548,11 @@ namespace MelroBex.UserControls
             // point.
             sqliteDContextService.SaveChanges();
 
+            TextPageUC.BookMarkListChangedDelegate bookMarkListChangedEvent = TextPageUC.BookMarkListChangedEvent;
+            if (bookMarkListChangedEvent != null)
+            {
+                bookMarkListChangedEvent(User_BookMarks);
+            }
         }
         /// <summary>
         /// Static because it is attached to buttons made at run time; all state comes from the

@@ -52,8 +52,8 @@ namespace MelroBex.Views
 
         private void MainAppTilte_Click(object sender, MouseButtonEventArgs e)
         {
-            // Creates a new HeaderUC instance rather than finding one already on screen.
-            var service = new HeaderUC();
+            // Acts on the header on screen, so HeaderUC's statics keep pointing at it.
+            var service = Home.HomePage.HeaderMainUCCode;
             service.rdbQuran.IsChecked = true;
             service.HeaderOptions();
         }
