@@ -404,7 +404,7 @@ namespace MelroBex.APIs.Services
         public async Task<ReturnAPIs> PostSendBookReportAsync<T>(string bookId, string name, string email, string type, string text, string token)
         {
             var list = await HttpService.PostAsync<T>(
-            $"{_apiBooksService}{bookId}{"/report"}{"?name="}{name}{"&email="}{email}{"&type="}{type}{"&text="}{text}");
+            $"{_apiBooksService}{bookId}{"/report"}{"?name="}{Uri.EscapeDataString(name ?? "")}{"&email="}{Uri.EscapeDataString(email ?? "")}{"&type="}{Uri.EscapeDataString(type ?? "")}{"&text="}{Uri.EscapeDataString(text ?? "")}");
 
             if (list == null)
             {
@@ -430,7 +430,7 @@ namespace MelroBex.APIs.Services
         /// </summary>
         public async Task<ReturnAPIs> PostCommentAsync<T>(long bookId, long comment_id, long pageId, string text, string comment, string color, long similarity_index, string token)
         {
-            var list = await HttpService.PostAsync<string>($"{_apiBooksService}{bookId}{"/comment?page_id="}{pageId}{"&comment_id="}{comment_id}{"&text="}{text}{"&comment="}{comment}{"&color="}{color}{"&similarity_index="}{similarity_index}", token);
+            var list = await HttpService.PostAsync<string>($"{_apiBooksService}{bookId}{"/comment?page_id="}{pageId}{"&comment_id="}{comment_id}{"&text="}{Uri.EscapeDataString(text ?? "")}{"&comment="}{Uri.EscapeDataString(comment ?? "")}{"&color="}{Uri.EscapeDataString(color ?? "")}{"&similarity_index="}{similarity_index}", token);
 
             if (list == null)
             {
@@ -454,7 +454,7 @@ namespace MelroBex.APIs.Services
         /// </summary>
         public async Task<ReturnAPIs> PostBookMarkAsync<T>(long bookId, long bookmark_id, long pageId, string text, long similarity_index, string token)
         {
-            var list = await HttpService.PostAsync<string>($"{_apiBooksService}{bookId}{"/bookmark?page_id="}{pageId}{"&bookmark_id="}{bookmark_id}{"&text="}{text}{"&similarity_index="}{similarity_index}", token);
+            var list = await HttpService.PostAsync<string>($"{_apiBooksService}{bookId}{"/bookmark?page_id="}{pageId}{"&bookmark_id="}{bookmark_id}{"&text="}{Uri.EscapeDataString(text ?? "")}{"&similarity_index="}{similarity_index}", token);
 
             if (list == null)
             {
