@@ -26,9 +26,8 @@ namespace MelroBex.APIs.Services
             client = new HttpClient();
             if (!string.IsNullOrEmpty(_defaultBaseUrl))
             {
-                // The base address gets an extra slash appended, so a value already ending in "/"
-                // yields a double slash.
-                client.BaseAddress = new Uri(_defaultBaseUrl + '/');
+                // The default base URL already ends in "/", so it is used as the base address as is.
+                client.BaseAddress = new Uri(_defaultBaseUrl);
             }
             responseCache = new Dictionary<string, object?>();
         }
@@ -123,38 +122,39 @@ namespace MelroBex.APIs.Services
             return value;
         }
         /// <summary>
-        /// Caches the raw JSON string in the same dictionary as typed values, so a typed GetAsync
-        /// with the same uri reads the string back and the cast fails.
+        /// Caches the raw JSON string in the same dictionary as typed values, under its own key
+        /// so a typed GetAsync with the same uri does not read the string back.
         /// </summary>
         public async Task<string?> GetJsonAsync<T>(string uri, bool forceRefresh = false)
         {
             string? value = null;
             if (!NetworkInterface.GetIsNetworkAvailable())
                 return null;
-            if (forceRefresh || !responseCache.ContainsKey(_defaultBaseUrl + uri))
+            var key = "json:" + _defaultBaseUrl + uri;
+            if (forceRefresh || !responseCache.ContainsKey(key))
             {
                 AddAuthorizationHeader(null);
                 value = client.GetStringAsync(new Uri(_defaultBaseUrl + uri)).Result;
                 //check response cache contains this uri added before
                 //then update it with new value or add new item
-                if (responseCache.ContainsKey(_defaultBaseUrl + uri))
+                if (responseCache.ContainsKey(key))
                 {
-                    responseCache[_defaultBaseUrl + uri] = value;
+                    responseCache[key] = value;
                 }
                 else
                 {
-                    responseCache.Add(_defaultBaseUrl + uri, value);
+                    responseCache.Add(key, value);
                 }
             }
             else
             {
-                value = (string?)responseCache[_defaultBaseUrl + uri];
+                value = (string?)responseCache[key];
             }
             return value;
         }
         /// <summary>
-        /// Reads nothing from the cache and never stores into it; forceRefresh only decides whether
-        /// the body is parsed.
+        /// Never stores into the cache; unless forceRefresh is set, a cached value of type T is
+        /// returned, otherwise the body is parsed.
         /// </summary>
         public async Task<T?> GetAsync1<T>(string uri, bool forceRefresh = false)
         {
@@ -162,7 +162,7 @@ namespace MelroBex.APIs.Services
             HttpResponseMessage response = await client.GetAsync(_defaultBaseUrl + uri);
             if (response.IsSuccessStatusCode)
             {
-                if (forceRefresh || !responseCache.ContainsKey(_defaultBaseUrl + uri))
+                if (forceRefresh || !(responseCache.TryGetValue(_defaultBaseUrl + uri, out var cached) && cached is T))
                 {
                     var result = await response.Content.ReadAsStringAsync();
                     // Strips the first eight characters and the last one before parsing, so the
@@ -171,9 +171,19 @@ namespace MelroBex.APIs.Services
                     var resultObject = JsonConvert.DeserializeObject<T?>(result.Remove(result.Length - 1));
                     value = resultObject;
                 }
+                else
+                {
+                    value = (T?)cached;
+                }
             }
 
             return value;
+        }
+        void AddJsonAcceptHeader()
+        {
+            var json = new MediaTypeWithQualityHeaderValue("application/json");
+            if (!client.DefaultRequestHeaders.Accept.Contains(json))
+                client.DefaultRequestHeaders.Accept.Add(json);
         }
         /// <summary>
         /// The API key is added once per client; the bearer header is cleared when the token is
@@ -198,11 +208,10 @@ namespace MelroBex.APIs.Services
         {
             try
             {
-                // Each call adds another Accept entry to the shared default headers, so the header
-                // grows with every post.
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                // The Accept entry is added to the shared default headers only once.
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(_defaultBaseUrl + uri, null).Result;
+                var res = client.PostAsync(_defaultBaseUrl + uri, item).Result;
                 return res;
             }
             catch
@@ -213,18 +222,19 @@ namespace MelroBex.APIs.Services
 
         public async Task<HttpResponseMessage?> PostAsync<T>(string uri, string? accessToken = null)
         {
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            AddJsonAcceptHeader();
             AddAuthorizationHeader(accessToken);
             return client.PostAsync(_defaultBaseUrl + uri, null).Result;
         }
         /// <summary>
-        /// Body is sent as raw UTF-8 bytes with no Content-Type header set.
+        /// Body is sent as raw UTF-8 bytes with an application/json Content-Type header.
         /// </summary>
         public async Task<HttpResponseMessage?> PostAsync<T>(string uri, T? item, string? accessToken = null)
         {
             var serializedItem = JsonConvert.SerializeObject(item);
             var byteContent = new ByteArrayContent(Encoding.UTF8.GetBytes(serializedItem));
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            byteContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            AddJsonAcceptHeader();
             AddAuthorizationHeader(accessToken);
 
             var res = client.PostAsync(_defaultBaseUrl + uri, byteContent).Result;
