@@ -19,6 +19,7 @@ namespace MelroBex.APIs.Services
     {
         readonly Dictionary<string, object?> responseCache;
         readonly HttpClient client;
+        readonly string baseUrl;
         public static readonly string _defaultBaseUrl = Environment.GetEnvironmentVariable("MELROBEX_BOOKS_URL") ?? "https://backend.books.example/api/v2/";
         public HttpServiceQuranwindosBooks()
         {
@@ -28,6 +29,7 @@ namespace MelroBex.APIs.Services
                 client.BaseAddress = new Uri(_defaultBaseUrl + '/');
             }
             responseCache = new Dictionary<string, object?>();
+            baseUrl = _defaultBaseUrl;
         }
         public HttpServiceQuranwindosBooks(string defaultBaseUrl = "")
         {
@@ -37,6 +39,7 @@ namespace MelroBex.APIs.Services
                 client.BaseAddress = new Uri(defaultBaseUrl + "/");
             }
             responseCache = new Dictionary<string, object?>();
+            baseUrl = string.IsNullOrEmpty(defaultBaseUrl) ? _defaultBaseUrl : defaultBaseUrl + "/";
         }
         public async Task<T?> GetAsync<T>(string uri, string? accessToken = null, bool forceRefresh = false)
         {
@@ -45,7 +48,7 @@ namespace MelroBex.APIs.Services
             {
                 AddAuthorizationHeader(accessToken);
 
-                var response = await client.GetStringAsync(_defaultBaseUrl + uri);
+                var response = await client.GetStringAsync(baseUrl + uri);
                 var json = response;
 
                 value = await Task.Run(() =>
@@ -83,7 +86,7 @@ namespace MelroBex.APIs.Services
                     AddAuthorizationHeader(accessToken);
                     // Result blocks on the request and rethrows failures wrapped in
                     // AggregateException, which the catch below absorbs.
-                    var stringResult = client.GetStringAsync(new Uri(_defaultBaseUrl + uri));
+                    var stringResult = client.GetStringAsync(new Uri(baseUrl + uri));
                     if (stringResult.Result != null)
                     {
                         value = JsonConvert.DeserializeObject<T>(stringResult.Result, new JsonSerializerSettings()
@@ -127,24 +130,25 @@ namespace MelroBex.APIs.Services
             {
                 if (!NetworkInterface.GetIsNetworkAvailable())
                     return null;
-                if (forceRefresh || !responseCache.ContainsKey(_defaultBaseUrl + uri))
+                var key = "json:" + _defaultBaseUrl + uri;
+                if (forceRefresh || !responseCache.ContainsKey(key))
                 {
                     AddAuthorizationHeader(null);
-                    value = client.GetStringAsync(new Uri(_defaultBaseUrl + uri)).Result;
+                    value = client.GetStringAsync(new Uri(baseUrl + uri)).Result;
                     //check response cache contains this uri added before
                     //then update it with new value or add new item
-                    if (responseCache.ContainsKey(_defaultBaseUrl + uri))
+                    if (responseCache.ContainsKey(key))
                     {
-                        responseCache[_defaultBaseUrl + uri] = value;
+                        responseCache[key] = value;
                     }
                     else
                     {
-                        responseCache.Add(_defaultBaseUrl + uri, value);
+                        responseCache.Add(key, value);
                     }
                 }
                 else
                 {
-                    value = (string?)responseCache[_defaultBaseUrl + uri];
+                    value = (string?)responseCache[key];
                 }
                 return value;
             }
@@ -156,7 +160,7 @@ namespace MelroBex.APIs.Services
         public async Task<T?> GetAsync1<T>(string uri, bool forceRefresh = false)
         {
             T? value = default;
-            HttpResponseMessage response = await client.GetAsync(_defaultBaseUrl + uri);
+            HttpResponseMessage response = await client.GetAsync(baseUrl + uri);
             if (response.IsSuccessStatusCode)
             {
                 if (forceRefresh || !responseCache.ContainsKey(_defaultBaseUrl + uri))
@@ -168,9 +172,19 @@ namespace MelroBex.APIs.Services
                     var resultObject = JsonConvert.DeserializeObject<T?>(result.Remove(result.Length - 1));
                     value = resultObject;
                 }
+                else
+                {
+                    value = (T?)responseCache[_defaultBaseUrl + uri];
+                }
             }
 
             return value;
+        }
+        void AddJsonAcceptHeader()
+        {
+            var json = new MediaTypeWithQualityHeaderValue("application/json");
+            if (!client.DefaultRequestHeaders.Accept.Contains(json))
+                client.DefaultRequestHeaders.Accept.Add(json);
         }
         void AddAuthorizationHeader(string? token)
         {
@@ -195,11 +209,11 @@ namespace MelroBex.APIs.Services
             item.Headers.ContentType = MediaTypeHeaderValue.Parse("application/x-www-form-urlencoded");
             // Sits outside the try, so an Accept header is added even when the request later
             // fails.
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            AddJsonAcceptHeader();
             try
             {
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(_defaultBaseUrl + uri, item).Result;
+                var res = client.PostAsync(baseUrl + uri, item).Result;
                 return res;
             }
             catch
@@ -213,9 +227,9 @@ namespace MelroBex.APIs.Services
         {
             try
             {
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                return client.PostAsync(_defaultBaseUrl + uri, null).Result;
+                return client.PostAsync(baseUrl + uri, null).Result;
             }
             catch
             {
@@ -226,9 +240,9 @@ namespace MelroBex.APIs.Services
         {
             try
             {
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                return client.PutAsync(_defaultBaseUrl + uri, null).Result;
+                return client.PutAsync(baseUrl + uri, null).Result;
             }
             catch
             {
@@ -239,9 +253,9 @@ namespace MelroBex.APIs.Services
         {
             try
             {
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                return client.DeleteAsync(_defaultBaseUrl + uri).Result;
+                return client.DeleteAsync(baseUrl + uri).Result;
             }
             catch
             {
@@ -266,10 +280,10 @@ namespace MelroBex.APIs.Services
                 byteContent.Headers.ContentType = MediaTypeHeaderValue.Parse("multipart/form-data");
                 formData.Add(byteContent, "file", $"{bookId}.ktb");
 
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
 
-                var res = client.PostAsync(_defaultBaseUrl + uri, formData).Result;
+                var res = client.PostAsync(baseUrl + uri, formData).Result;
                 return res;
             }
             catch
@@ -288,9 +302,9 @@ namespace MelroBex.APIs.Services
                 // boundary.
                 var byteContent = new StringContent(serializedItem, Encoding.UTF8, "multipart/form-data");
 
-                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(_defaultBaseUrl + uri, byteContent).Result;
+                var res = client.PostAsync(baseUrl + uri, byteContent).Result;
                 return res;
             }
             catch
