@@ -9,17 +9,17 @@ namespace MelroBex.Helpers
     public static class DocumentExtensions
     {
         /// <summary>
-        /// Maps a screen point to a TextPointer by taking the length of text from the hit point to
-        /// the end of the document.
+        /// Maps a screen point to a TextPointer by taking the length of text from the start of the
+        /// document to the hit point.
         /// </summary>
         public static TextPointer ScreenPointToTextPointer(this FlowDocument document, Point screenPoint)
         {
             DocumentAutomationPeer peer = new(document);
             ITextProvider textProvider = (ITextProvider)peer.GetPattern(PatternInterface.Text);
             ITextRangeProvider position = textProvider.RangeFromPoint(screenPoint);
-            // Extends the range to the document end so its text length gives the offset from the
-            // hit point.
-            position.MoveEndpointByUnit(TextPatternRangeEndpoint.Start, TextUnit.Document, 1);
+            // Extends the range back to the document start so its text length gives the offset of
+            // the hit point.
+            position.MoveEndpointByUnit(TextPatternRangeEndpoint.Start, TextUnit.Document, -1);
             int endIndex = position.GetText(int.MaxValue).Length;
 
             TextPointer pos = document.ContentStart.GetPositionAtOffset(endIndex);
