@@ -21,12 +21,12 @@ public class FlowDocumenDocument : DependencyObject
     /// callback are tied to that type rather than the class declaring the field.
     /// </summary>
     public static readonly DependencyProperty FlowDocumentProperty =
-        DependencyProperty.RegisterAttached("FlowDocument", typeof(FlowDocument),
+        DependencyProperty.RegisterAttached("FlowDocument", typeof(object),
         typeof(FlowDocumenPageText), new UIPropertyMetadata(null, OnValueChanged));
 
     public static FlowDocument GetFlowDocument(FlowDocumentScrollViewer o)
     {
-        return (FlowDocument)o.GetValue(FlowDocumentProperty);
+        return o.GetValue(FlowDocumentProperty) as FlowDocument;
     }
 
     public static void SetFlowDocument(FlowDocumentScrollViewer o, FlowDocument value)
@@ -38,8 +38,12 @@ public class FlowDocumenDocument : DependencyObject
     {
         var fdscReceiver = (FlowDocumentScrollViewer)dependencyObject;
 
-        // The property is declared as FlowDocument but the value is read as a TextPage, so
-        // whatever is bound must actually be a TextPage.
+        // A FlowDocument value is shown as it is; any other value is read as a TextPage.
+        if (e.NewValue is FlowDocument document)
+        {
+            fdscReceiver.Document = document;
+            return;
+        }
         var text = e.NewValue as TextPage;
 
         #region HTML
@@ -258,7 +262,7 @@ div-main
 
         // Page content is appended raw inside the body, so any class names it uses pick up the
         // styles above, all sized from the reader's chosen font. text must be non-null here; a
-        // value that is not a TextPage ends in a NullReferenceException.
+        // value that is neither a FlowDocument nor a TextPage ends in a NullReferenceException.
         html = (html + text!.Content + "</body></html>").ToString();
 
         System.Text.RegularExpressions.Regex exp = new("class=\"g-cell\"");
