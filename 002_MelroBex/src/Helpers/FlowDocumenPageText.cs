@@ -318,7 +318,7 @@ direction: rtl;
             {
                 xaml = regxfont.Replace(xaml, "FontSize=\"{DynamicResource FontSizeTextPage}\"", 50);
             }
-            while (xaml.Contains("FontSize=\"([0-9]*[.])?[0-9]+px\""));
+            while (regxfont.IsMatch(xaml));
 
             // XamlReader.Parse returns an object, and the as cast leaves document null if the
             // result is not a FlowDocument. The later assignments to IsOptimalParagraphEnabled
@@ -474,11 +474,8 @@ direction: rtl;
 
 
             TextPointer position = doc.ContentStart;
-            TextRange optionsTextRange = new TextRange(doc.ContentStart, doc.ContentEnd);
-            // Clearing all properties over the whole document removes highlights applied earlier,
-            // so with several items only the last highlight stays at character level. Paragraph
-            // backgrounds remain, because they are set on paragraphs afterwards.
-            optionsTextRange.ClearAllProperties();
+            // Formatting and highlights applied earlier are kept. Paragraph backgrounds are set
+            // on paragraphs afterwards.
             while (position != null)
             {
                 // Find the starting index of any substring that matches "match".
