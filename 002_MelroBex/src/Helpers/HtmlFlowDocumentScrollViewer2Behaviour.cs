@@ -35,8 +35,7 @@ public class
             new UIPropertyMetadata(null, OnValueChanged));
 
     /// <summary>
-    /// Unlike the search-result behaviour there is no null check, so clearing the value throws on
-    /// ToString.
+    /// Clearing the value renders an empty page with the same header.
     /// </summary>
     private static void OnValueChanged(
         DependencyObject dependencyObject,
@@ -275,7 +274,7 @@ direction: rtl;
 	</style>
 </head>
 <body>";
-        string content = e.NewValue.ToString();
+        string content = e.NewValue?.ToString() ?? string.Empty;
         // Wraps the content only when it does not already start with the wrapper div; content with
         // leading whitespace or other text before it is wrapped again, nesting two wrappers.
         if (content.IndexOf("<div class=\"page-content-wrapper\"") != 0)
