@@ -24,14 +24,15 @@ namespace MelroBex.Helpers
         }
 
         /// <summary>
-        /// Any new value, including the empty default, is passed to NavigateToString, so clearing
-        /// the property shows a blank page.
+        /// Any new value is passed to NavigateToString, with null or empty text passed as a single
+        /// space, so clearing the property shows a blank page.
         /// </summary>
         private static void OnHtmlStringChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if (d is WebBrowser webBrowser)
             {
-                webBrowser.NavigateToString((string)e.NewValue);
+                string html = (string)e.NewValue;
+                webBrowser.NavigateToString(string.IsNullOrEmpty(html) ? " " : html);
             }
         }
     }
