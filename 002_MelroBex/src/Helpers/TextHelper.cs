@@ -24,30 +24,31 @@ namespace MelroBex.Helpers
 
 
                     string patternMatch = "";
+                    var escapedText = Regex.Escape(searchText);
                     // Diacritics are added before hamza and vowel-letter variants, so the variant
                     // step sees letters followed by the diacritic class rather than bare letters.
                     if (isTashkeel & isSwaabqLwaahq)
                     {
 
-                        patternMatch = AllowHamzatAndAlela(AddTashkeel(searchText, isElastic), isSwaabqLwaahq, isSwaabqLwaahq);
+                        patternMatch = AllowHamzatAndAlela(AddTashkeel(escapedText, isElastic), isSwaabqLwaahq, isSwaabqLwaahq);
                     }
 
                     else if (isTashkeel == true && isSwaabqLwaahq == false)
                     {
 
-                        patternMatch = AddTashkeel(searchText, isElastic);
+                        patternMatch = AddTashkeel(escapedText, isElastic);
                     }
                     else if (isTashkeel == false && isSwaabqLwaahq == true)
                     {
-                        patternMatch = AllowHamzatAndAlela(searchText, isSwaabqLwaahq, isSwaabqLwaahq);
+                        patternMatch = AllowHamzatAndAlela(escapedText, isSwaabqLwaahq, isSwaabqLwaahq);
                     }
                     else
                     {
-                        patternMatch = searchText;
+                        patternMatch = escapedText;
                     }
 
-                    // The search word is used as a regular expression, so characters such as '('
-                    // or '*' in the input change the pattern or make Regex throw.
+                    // The search word is escaped before the pattern is built, so characters such
+                    // as '(' or '*' in the input match themselves.
                     var v = Regex.Matches(text, patternMatch);
                     foreach (Match match in v)
                     {
@@ -75,7 +76,7 @@ namespace MelroBex.Helpers
 
             if (!string.IsNullOrEmpty(highlightText) &&  highlightText.Length > 1)
             {
-
+                highlightText = Regex.Escape(highlightText.Trim());
 
                 string patternMatch = "";
                 if (isTashkeel & isSwaabqLwaahq)
@@ -120,9 +121,8 @@ namespace MelroBex.Helpers
         {
             text = text.TrimStart().TrimEnd();
             string result = "";
-            // One "(" is added for each word after the first, up to seven, and each space emits "
-            // )", so for up to eight words the brackets balance; for example three words give "(("
-            // and two " )".
+            // One "(" is added for each word after the first, and each space emits " )", so the
+            // brackets balance; for example three words give "((" and two " )".
             if (isElasticOrSqlite)
             {
                 var texts = text.Split(' ');
@@ -160,6 +160,11 @@ namespace MelroBex.Helpers
                 {
                     result += "(";
                 }
+
+                for (var i = 8; i < texts.Length; i++)
+                {
+                    result += "(";
+                }
             }
 
             foreach (var c in text)
@@ -177,6 +182,10 @@ namespace MelroBex.Helpers
                         // group ends with its separating space.
                         result += @" )";
                     }
+                    else
+                    {
+                        result += c;
+                    }
 
                 }
                 else
@@ -190,7 +199,7 @@ namespace MelroBex.Helpers
 
         /// <summary>
         /// The two flags choose which equivalence class replaces each letter; when a flag is off,
-        /// the hamza forms and ة/ه are dropped from the output entirely, not kept as themselves.
+        /// the hamza forms and ة/ه are kept as themselves.
         /// </summary>
         public static string AllowHamzatAndAlela(string text, bool isAllowHamzat, bool isAllowAlela)
         {
@@ -238,6 +247,10 @@ namespace MelroBex.Helpers
                         {
                             result += @"[اأإآؤئء]";
                         }
+                        else
+                        {
+                            result += c;
+                        }
 
                         break;
                     case 'أ':
@@ -245,6 +258,10 @@ namespace MelroBex.Helpers
                         if (isAllowHamzat)
                         {
                             result += @"[اأإآؤئء]";
+                        }
+                        else
+                        {
+                            result += c;
                         }
 
                         break;
@@ -254,6 +271,10 @@ namespace MelroBex.Helpers
                         {
                             result += @"[اأإآؤئء]";
                         }
+                        else
+                        {
+                            result += c;
+                        }
 
                         break;
                     case 'ؤ':
@@ -262,6 +283,10 @@ namespace MelroBex.Helpers
                         {
                             result += @"[وأإآؤئء]";
                         }
+                        else
+                        {
+                            result += c;
+                        }
 
                         break;
                     case 'ئ':
@@ -269,6 +294,10 @@ namespace MelroBex.Helpers
                         if (isAllowHamzat)
                         {
                             result += @"[أىإآؤئءي]";
+                        }
+                        else
+                        {
+                            result += c;
                         }
 
                         break;
@@ -350,6 +379,10 @@ namespace MelroBex.Helpers
                         {
                             result += @"[أإآؤئء]";
                         }
+                        else
+                        {
+                            result += c;
+                        }
 
                         break;
                     case 'ة':
@@ -360,6 +393,10 @@ namespace MelroBex.Helpers
                         {
                             result += @"[ةه]";
                         }
+                        else
+                        {
+                            result += c;
+                        }
 
                         break;
                     case 'ه':
@@ -367,6 +404,10 @@ namespace MelroBex.Helpers
                         if (isAllowHamzat)
                         {
                             result += @"[ةه]";
+                        }
+                        else
+                        {
+                            result += c;
                         }
 
                         break;
@@ -416,7 +457,7 @@ namespace MelroBex.Helpers
         {
             if (!string.IsNullOrEmpty(searchText))
             {
-                var pattern = AllowHamzatAndAlela(searchText, isAllowHamzat, isAllowAlela);
+                var pattern = AllowHamzatAndAlela(Regex.Escape(searchText.Trim()), isAllowHamzat, isAllowAlela);
                 foreach (var textRange in GetAllWordRanges(Document, pattern))
                 {
                     textRange.ApplyPropertyValue(TextElement.ForegroundProperty, Brushes.Red);
@@ -438,8 +479,9 @@ namespace MelroBex.Helpers
                     // found; text and pattern are both lower-cased, which matters only for Latin
                     // text.
                     var matches = Regex.Matches(pointer.GetTextInRun(LogicalDirection.Forward).ToLower(), pattern.ToLower());
-                    foreach (Match match in matches)
+                    for (var i = matches.Count - 1; i >= 0; i--)
                     {
+                        var match = matches[i];
                         var startIndex = match.Index;
                         var length = match.Length;
                         // Offsets are counted from the start of the run, which is correct while
