@@ -156,7 +156,7 @@ namespace MelroBex.Models
             FontSearchResult.FontName = FontFootNote.FontName = FontTextPage.FontName;
             // When Mehr Nastaliq Web is missing, this builds a FontFamily from the previous
             // FontTextPage name.
-            FontSearchResult.FontFamily = FontFootNote.FontFamily = new FontFamily(FontTextPage.FontName);
+            FontSearchResult.FontFamily = FontFootNote.FontFamily = FontTextPage.FontName is null ? System.Windows.SystemFonts.MessageFontFamily : new FontFamily(FontTextPage.FontName);
 
 
             nafeesQuranFontFamily = System.Drawing.FontFamily.Families
@@ -175,7 +175,7 @@ namespace MelroBex.Models
             // All three general fonts end up with the text-page font name, so the Nafees_Quran
             // name set above is overwritten here.
             FontTreeview.FontName = FontGeneral.FontName = FontComment.FontName = FontTextPage.FontName;
-            FontTreeview.FontFamily = FontGeneral.FontFamily = FontComment.FontFamily = new FontFamily(FontTextPage.FontName);
+            FontTreeview.FontFamily = FontGeneral.FontFamily = FontComment.FontFamily = FontTextPage.FontName is null ? System.Windows.SystemFonts.MessageFontFamily : new FontFamily(FontTextPage.FontName);
             FontsApp.AddFont();
         }
         /// <summary>
