@@ -11,14 +11,13 @@ namespace MelroBex.Services
         public static AppAbout GetAboutFromAPIs()
         {
             AppAboutServiceAPI SystemService = new("");
-            // This blocks on the async call. The cache is written before the null checks run.
+            // This blocks on the async call. The null checks run before the cache is written.
             var SystemResult = SystemService.GetJsonAppAboutAsync<AboutApp>().Result;
-            string aboutJson = JsonConvert.SerializeObject(SystemResult.AppAbout);
-            // This writes to a path relative to the current directory, while the read below uses
-            // the base directory.
-            File.WriteAllText(@"data/About.json", aboutJson); ;
             if (SystemResult == null) return default!;
             if (SystemResult.AppAbout == null) return default!;
+            string aboutJson = JsonConvert.SerializeObject(SystemResult.AppAbout);
+            // This writes to the base directory, where the read below looks.
+            File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + @"/data/About.json", aboutJson); ;
             return SystemResult.AppAbout;
         }
 
