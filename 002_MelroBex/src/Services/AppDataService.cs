@@ -81,7 +81,7 @@ public class NewsApp
 
         if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "/data/AppNews.json"))
         {
-            var result = JsonConvert.DeserializeObject<AppNews>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "/data/AppNews.json"), new JsonSerializerSettings
+            var result = JsonConvert.DeserializeObject<List<AppNews>>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "/data/AppNews.json"), new JsonSerializerSettings
             {
                 NullValueHandling = NullValueHandling.Ignore,
                 MissingMemberHandling = MissingMemberHandling.Ignore,
@@ -93,6 +93,8 @@ public class NewsApp
             {
                 return null;
             }
+
+            return result;
         }
         else
         {
@@ -157,7 +159,7 @@ public class FQSApp
 
         if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "/data/AppFQS.json"))
         {
-            var result = JsonConvert.DeserializeObject<AppFQS>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "/data/AppFQS.json"), new JsonSerializerSettings
+            var result = JsonConvert.DeserializeObject<List<AppFQS>>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "/data/AppFQS.json"), new JsonSerializerSettings
             {
                 NullValueHandling = NullValueHandling.Ignore,
                 MissingMemberHandling = MissingMemberHandling.Ignore,
@@ -169,6 +171,8 @@ public class FQSApp
             {
                 return null;
             }
+
+            return result;
         }
         else
         {
