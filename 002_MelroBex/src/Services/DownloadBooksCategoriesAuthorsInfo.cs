@@ -287,13 +287,14 @@ public class DownloadBooksCategoriesAuthorsInfo
 
         try
         {
-            // Both contexts are saved at the end. A failure in either save is swallowed, and the
-            // book changes may be saved while the comment removals are not.
+            // Both contexts are saved at the end. A failure in either save is passed on to the
+            // caller, and the book changes may be saved while the comment removals are not.
             dbBook.SaveChanges();
             dbUser.SaveChanges();
         }
         catch
         {
+            throw;
         }
     }
 }
