@@ -183,9 +183,9 @@ namespace MelroBex.Services
             int count = 0;
             foreach (var downloadPart in DownloadParts)
             {
-                // Only waiting parts are downloaded; every other part is shown as downloaded and
-                // readable.
-                if (downloadPart.Status == DownloadStatus.waiting)
+                // Waiting, canceled and failed parts are downloaded; every other part is shown as
+                // downloaded and readable.
+                if (downloadPart.Status == DownloadStatus.waiting || downloadPart.Status == DownloadStatus.cancled || downloadPart.Status == DownloadStatus.failed)
                 {
                     downloadPart.IsInProgress = false;
                     downloadPart.StatusDownloaded = Visibility.Visible;
@@ -197,8 +197,7 @@ namespace MelroBex.Services
                     // cancellation or failure.
                     if (e.Argument.ToString() == "Canceled")
                     {
-                        // Status was already checked as waiting above, so only the waiting branch
-                        // of this test can apply here.
+                        // Canceled, failed and waiting parts are restarted here.
                         if (downloadPart.Status == DownloadStatus.cancled || downloadPart.Status == DownloadStatus.failed || downloadPart.Status == DownloadStatus.waiting)
                         {
                             downloadPart.Status = DownloadStatus.inprogress;
@@ -329,17 +328,15 @@ namespace MelroBex.Services
                             {
                                 try
                                 {
-                                    // A cancellation before a read ends the method quietly, with
-                                    // no exception, so the caller goes on as if the part had
-                                    // finished.
+                                    // A cancellation before a read is passed on to the caller.
                                     token.ThrowIfCancellationRequested();
                                 }
                                 catch
                                 {
-                                    return;
+                                    throw;
                                 }
                                 // A cancellation during the read throws; the outer catch below
-                                // swallows it as well.
+                                // passes it on as well.
                                 var read = await stream.ReadAsync(buffer, 0, buffer.Length,token);
                                 if (read == 0)
                                 {
@@ -424,7 +421,7 @@ namespace MelroBex.Services
                 }
                 catch (Exception)
                 {
-                    return;
+                    throw;
                 }
             }
             Task.CompletedTask.Wait();
