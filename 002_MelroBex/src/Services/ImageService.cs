@@ -20,9 +20,9 @@ public class ImageService
 
         var newUrl = imageUrl;
 
-        // Keeps everything after the last dot. With no dot, LastIndexOf gives -1 and the whole URL
-        // is kept.
-        string extension = imageUrl.Remove(0, imageUrl.LastIndexOf(".") + 1);
+        // Keeps the extension of the last path segment, ignoring any query string or fragment.
+        // With no dot in that segment, the extension is empty.
+        string extension = Path.GetExtension(imageUrl.Split('?', '#')[0]).TrimStart('.');
         string baseDirectory = Path.TrimEndingDirectorySeparator(Path.GetFullPath(System.AppDomain.CurrentDomain.BaseDirectory)) + Path.DirectorySeparatorChar;
         string tempPath = Path.GetFullPath(System.AppDomain.CurrentDomain.BaseDirectory + filename + "temp." + extension);
         // Rejects a filename whose resolved path leaves the base directory, such as one climbing
