@@ -1,5 +1,6 @@
 // Stand-in for MaterialDesignThemes.Wpf's theme types: ITheme (the palette colours PaletteHelper reads and
-// writes), ColorPair, and the light/dark base themes 002 only constructs.
+// writes), ColorPair, and the light/dark base themes whose paper, body and selection colours SetBaseTheme
+// copies into a theme.
 using System.Windows.Media;
 
 namespace MaterialDesignThemes.Wpf;
@@ -46,12 +47,31 @@ public class ColorPair
 
 public interface IBaseTheme
 {
+    Color Background { get; }
+    Color BodyLight { get; }
+    Color Selection { get; }
 }
 
 public class MaterialDesignLightTheme : IBaseTheme
 {
+    public Color Background => Colors.White;
+    public Color BodyLight => Colors.Gray;
+    public Color Selection => Colors.LightGray;
 }
 
 public class MaterialDesignDarkTheme : IBaseTheme
 {
+    public Color Background => Color.FromRgb(0x30, 0x30, 0x30);
+    public Color BodyLight => Colors.LightGray;
+    public Color Selection => Colors.DimGray;
+}
+
+public static class ThemeExtensions
+{
+    public static void SetBaseTheme(this ITheme theme, IBaseTheme baseTheme)
+    {
+        theme.Background = baseTheme.Background;
+        theme.BodyLight = baseTheme.BodyLight;
+        theme.Selection = baseTheme.Selection;
+    }
 }

@@ -28,8 +28,7 @@ namespace MelroBex.Services
 
         public bool SetTheme(AppTheme? theme = null)
         {
-            // With high contrast on and no theme given, theme stays null, and the name comparison
-            // below runs against an empty string.
+            // With high contrast on and no theme given, theme stays null and nothing is changed.
             if (!IsHighContrastActive && theme == null)
             {
 
@@ -45,6 +44,10 @@ namespace MelroBex.Services
                     theme = AppTheme.Light;
                 }
 
+            }
+            if (theme == null)
+            {
+                return false;
             }
 
             var isTheme = ThemeManager.Current.DetectTheme(System.Windows.Application.Current);
@@ -137,10 +140,12 @@ namespace MelroBex.Services
             if (isDark is false)
             {
                 IBaseTheme temp_ = new MaterialDesignLightTheme();
+                theme.SetBaseTheme(temp_);
             }
             else
             {
                 IBaseTheme temp_ = new MaterialDesignDarkTheme();
+                theme.SetBaseTheme(temp_);
             }
 
             // Indices 0, 5 and 9 assume a swatch has at least ten primary hues, as the standard
