@@ -26,8 +26,8 @@ namespace MelroBex.Services
             // This blocks on the async call with .Result. If a SynchronizationContext is captured,
             // running it on the UI thread can deadlock.
             var SystemResult = SystemService.GetJsonAppUpgradesAsync<AppUpgrade>().Result;
-            // The cache is written before the null checks. A null result would be dereferenced
-            // here first.
+            // A null result returns before the cache is written.
+            if (SystemResult == null) return default!;
             string upgradeJson = JsonConvert.SerializeObject(SystemResult.AppUpgrades);
             File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory+@"/data/AppUpgrade.json", upgradeJson); ;
             if (SystemResult == null) return default!;
