@@ -124,7 +124,7 @@ namespace MelroBex.UserControls.AlomQuran
             {
                 // The search text is turned into a regex pattern by TextHelper and matched
                 // case-insensitively by lowering both sides.
-                string searchTxt = TextHelper.AllowHamzatAndAlela(this.txtBookName.Text, true, false);
+                string searchTxt = TextHelper.AllowHamzatAndAlela(Regex.Escape(this.txtBookName.Text.Trim()), true, false);
                 bookCats = bookCats.Where(book => Regex.IsMatch(book.book_Info.Title.ToLower(), searchTxt.ToLower())).ToList();
             }
 
@@ -174,9 +174,9 @@ namespace MelroBex.UserControls.AlomQuran
             RefrechBookOpening();
 
             lvBooks.ItemsSource = this.BooksListView;
-            // Selecting index 0 raises lvBooks_SelectionChanged, which may toggle that row's tick
-            // and then clears the selection.
-            lvBooks.SelectedIndex = 0;
+            // No row is selected after a load, so lvBooks_SelectionChanged leaves every tick as it
+            // is.
+            lvBooks.SelectedIndex = -1;
             txtCurrentPage.Text = visiblePage.ToString();
             int pagesCount = PagingHelper.GetPagesCount(totalCount, pageSize);
             txtTotalPage.Text = pagesCount.ToString();
@@ -280,12 +280,8 @@ namespace MelroBex.UserControls.AlomQuran
 
         private void txtBookName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Clearing the box does not reset the page, so the reload keeps the current page
-            // number.
-            if (!string.IsNullOrWhiteSpace(this.txtBookName.Text.Trim()))
-            {
-                ResetCurrentPage();
-            }
+            // Both typing and clearing the box go back to page one before the reload.
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
@@ -373,36 +369,41 @@ namespace MelroBex.UserControls.AlomQuran
         }
 
         /// <summary>
-        /// These sort buttons do not reset the page, so the current page of the newly sorted list
-        /// is reloaded.
+        /// These sort buttons reset to page one, so the newly sorted list is reloaded from its
+        /// start.
         /// </summary>
         private void SortBy_Alphabetic(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.Name;
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
         private void SortBy_AuthorName(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.AuthorName;
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
         private void SortBy_Downloaded(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.Downloaded;
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
         private void SortBy_Reads(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.Order;
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
         private void SortBy_UpdatedBooks(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.UpdatedBook;
+            ResetCurrentPage();
             LoadBooksSqliteAsync();
         }
 
