@@ -126,15 +126,16 @@ namespace MelroBex.UserControls.Book
                 List<user_text_colors> textColorPageList = BookDetails.UserColorTextList.Where(x => x.page_id == page.Id).ToList();
                 List<Books_Index> indexList = BookDetails.Books_Indexs.Where(x => x.page_id == page.Id).ToList();
 
-                // The assignment also sets startPage to this page id, so PreviousButton_Click
-                // never goes below the first page loaded here.
-                TextPageList.Add(new TextPage { Id = startPage = page.Id, BookId = BookDetails.books_id, Book_Type = 4, IsBookMark = bookMarkPageList.Count > 0 ? true : false, Content = page.Content, Content_Html = page.Content_Html, PageNumber = (int)(page.Page == 0 ? page.Id : page.Page), Part = page.Book_Part, CommentList = commentPageList.Count > 0 ? commentPageList : new List<user_comments>(), BookMarkList = bookMarkPageList.Count > 0 ? bookMarkPageList : new List<User_BookMarks>(), TextColorList = textColorPageList.Count > 0 ? textColorPageList : new List<user_text_colors>(), Source = BookDetails.Source, IndexList = indexList });
+                // startPage is set below from the lowest page id, so PreviousButton_Click
+                // can reach every page of the book.
+                TextPageList.Add(new TextPage { Id = page.Id, BookId = BookDetails.books_id, Book_Type = 4, IsBookMark = bookMarkPageList.Count > 0 ? true : false, Content = page.Content, Content_Html = page.Content_Html, PageNumber = (int)(page.Page == 0 ? page.Id : page.Page), Part = page.Book_Part, CommentList = commentPageList.Count > 0 ? commentPageList : new List<user_comments>(), BookMarkList = bookMarkPageList.Count > 0 ? bookMarkPageList : new List<User_BookMarks>(), TextColorList = textColorPageList.Count > 0 ? textColorPageList : new List<user_text_colors>(), Source = BookDetails.Source, IndexList = indexList });
             }
             var pageNumber = response.Count > 0 ? response[0].Page.ToString() : "";
             BookDetails.Books_Pages = BookDetails.Books_Pages.OrderBy(x => x.Id).ToList();
             // totalPages holds the highest page id, not a count, because paging walks ids; with
             // ids 5 to 120 it is 120 even if some ids are missing.
             totalPages = BookDetails.Books_Pages.Count > 0 ? BookDetails.Books_Pages[BookDetails.Books_Pages.Count - 1].Id : 0;
+            startPage = BookDetails.Books_Pages.Count > 0 ? BookDetails.Books_Pages[0].Id : 1;
             Dispatcher.InvokeAsync(() =>
             {
 
@@ -255,8 +256,7 @@ namespace MelroBex.UserControls.Book
 
         private void PreviousButton_Click(object sender, RoutedEventArgs e)
         {
-            // startPage is the id of the page loaded first, so the reader cannot page back before
-            // it.
+            // startPage is the book's lowest page id, so the reader cannot page back before it.
             if (currentPage <= startPage)
             {
                 return;
@@ -598,9 +598,9 @@ namespace MelroBex.UserControls.Book
         public void Comment(user_comments userComment)
         {
             currentPage = (int)userComment.book_page_id;
-            // Targets at or past the second-to-last id are ignored, so the list keeps its current
+            // Targets past the last id are ignored, so the list keeps its current
             // page; Comment does not sync the part picker or the PDF.
-            if (currentPage >= totalPages - 1)
+            if (currentPage > totalPages)
             {
                 return;
             }
@@ -615,7 +615,7 @@ namespace MelroBex.UserControls.Book
         public void BookMark(User_BookMarks userBookMark)
         {
             currentPage = (int)userBookMark.Book_Page_Id;
-            if (currentPage >= totalPages - 1)
+            if (currentPage > totalPages)
             {
                 return;
             }
@@ -652,7 +652,7 @@ namespace MelroBex.UserControls.Book
             // before a load set them.
             BookDetails.Books_Pages = BookDetails.Books_Pages.OrderBy(x => x.Id).ToList();
             totalPages = BookDetails.Books_Pages.Count > 0 ? BookDetails.Books_Pages[BookDetails.Books_Pages.Count-1].Id : 0;
-            if (currentPage >= totalPages - 1)
+            if (currentPage > totalPages)
             {
                 return;
             }
@@ -985,16 +985,9 @@ namespace MelroBex.UserControls.Book
             }
             ResetCurrentPage();
 
-            if (pageNumber > 1)
-            {
-                // Set one below the target row id because NextButton_Click increments before
-                // loading; for a row with Id 57, currentPage becomes 56, then 57.
-                currentPage = pages.Id - 1;
-            }
-            else
-            {
-                currentPage = 0;
-            }
+            // Set one below the target row id because NextButton_Click increments before
+            // loading; for a row with Id 57, currentPage becomes 56, then 57.
+            currentPage = pages.Id - 1;
             NextButton_Click(new object(), new RoutedEventArgs());
         }
 
