@@ -125,8 +125,17 @@ namespace MelroBex.UserControls.Book
             string searchTxt = TextHelper.AllowHamzatAndAlela(TextHelper.AddTashkeel(txtCommentSearch.Text, true), true, false);
             // AsEnumerable brings the rows into memory, because Regex.IsMatch runs there and
             // cannot be translated into SQLite. Every comment row is read, then filtered by book.
-            var list = new SqliteDContextServiceUser().user_comments.AsEnumerable()
-                .Where(x => x.book_id == this.BookDetails.books_id && Regex.IsMatch(x.comment.ToLower(), searchTxt.ToLower())).ToList();
+            List<user_comments> list;
+            try
+            {
+                list = new SqliteDContextServiceUser().user_comments.AsEnumerable()
+                    .Where(x => x.book_id == this.BookDetails.books_id && Regex.IsMatch(x.comment.ToLower(), searchTxt.ToLower())).ToList();
+            }
+            catch (ArgumentException)
+            {
+                // An incomplete pattern leaves the current list shown.
+                return;
+            }
             // Search results are shown in database order and are not stored in CommentList, so the
             // next load replaces them.
             this.lbCommentsListBox.ItemsSource = list;
