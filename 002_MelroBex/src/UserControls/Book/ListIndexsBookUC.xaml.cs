@@ -130,8 +130,8 @@ namespace MelroBex.UserControls.Book
                 }
             }
 
-            // FillIndex runs on every call, including when the tree was cached, so the "ج-" prefix
-            // is added again each time.
+            // FillIndex runs on every call, including when the tree was cached; the "ج-" prefix
+            // is added only once.
             FillIndex(book.Books_Indexs);
             BookIndexList = book.Books_Indexs;
             Dispatcher.InvokeAsync(() =>
@@ -157,7 +157,10 @@ namespace MelroBex.UserControls.Book
                     index.page = page.Page;
                 }
                 index.books_id = Book.books_id;
-                index.Part_Name = "ج-" + index.Part_Name;
+                if (index.Part_Name == null || !index.Part_Name.StartsWith("ج-"))
+                {
+                    index.Part_Name = "ج-" + index.Part_Name;
+                }
                 currentItem++;
 
                 if (index.Children != null && index.Children.Count > 0)
@@ -203,8 +206,15 @@ namespace MelroBex.UserControls.Book
                 var SearchTxt = TextHelper.AllowHamzatAndAlela(TextHelper.AddTashkeel(txtIndexName.Text, true), true, false);
                 // The search text is used as a regex pattern. Only top-level entries are searched,
                 // so matches among children are never found.
-                var list = BookIndexList.Where(index => Regex.IsMatch(index.title.ToLower(), SearchTxt.ToLower()));
-                TreeIndexBook.ItemsSource = list.ToList();
+                try
+                {
+                    var list = BookIndexList.Where(index => Regex.IsMatch(index.title.ToLower(), SearchTxt.ToLower()));
+                    TreeIndexBook.ItemsSource = list.ToList();
+                }
+                catch (ArgumentException)
+                {
+                    // An incomplete pattern leaves the current list in place.
+                }
             }
             else
             {
