@@ -84,7 +84,7 @@ namespace MelroBex.UserControls
       
         private void SetFont()
         {
-            if (cmbFontTextPages.SelectedItem == null)
+            if (cmbFontTextPages.SelectedItem == null || cmbFontSizeTextPages.SelectedItem == null)
             {
                 if (Properties.Resources.FlowDirection == "RightToLeft")
                 {
@@ -182,10 +182,9 @@ namespace MelroBex.UserControls
             if (fontTP != null)
             {
                 cmbFontTextPages.SelectedItem = fontTP;
-                // This assigns a double while the size combo's items are strings, so the item it
-                // names is not one of the listed entries; the selection made in FillFontSize comes
-                // from the string value.
-                cmbFontSizeTextPages.SelectedItem = double.Parse(FontSettings.Where(s => s.setting_name == "FontSizeTextPage").FirstOrDefault().setting_value);
+                // The stored size string is assigned, so it matches one of the size combo's string
+                // items.
+                cmbFontSizeTextPages.SelectedItem = FontSettings.Where(s => s.setting_name == "FontSizeTextPage").FirstOrDefault().setting_value;
             }
 
             #region Theme
@@ -199,9 +198,11 @@ namespace MelroBex.UserControls
             // is saved in lower case. FindIndex gives -1 when no swatch matches.
             int index = new SwatchesProvider().Swatches.ToList().FindIndex(x => x.Name.ToLower() == Theme.setting_value);
             if (index==-1) { return;}
-            // Setting SelectedIndex raises lstThemeName_SelectionChanged, which applies the theme,
-            // writes the settings again and shows a message while the control is being built.
+            // lstThemeName_SelectionChanged is detached while SelectedIndex is set, so loading
+            // neither writes the settings nor shows a message.
+            lstThemeName.SelectionChanged -= lstThemeName_SelectionChanged;
             lstThemeName.SelectedIndex = index;
+            lstThemeName.SelectionChanged += lstThemeName_SelectionChanged;
 
             #endregion
         }
