@@ -413,7 +413,7 @@ namespace MelroBex.UserControls
                 About.WebView2Code.Source = new Uri("http://localhost");
 
 
-            ayah ayah = new ayah();
+            ayah ayah = null;
 
             // An AyahSelect of 1 or more means a specific ayah is selected. Otherwise the first
             // ayah of the current page in the current surah is used.
@@ -698,6 +698,11 @@ namespace MelroBex.UserControls
 
             if (e.Key == Key.Enter)
             {
+                if (string.IsNullOrWhiteSpace(txtSearch.Text) || txtSearch.Text.Length < 3)
+                {
+                    btnSearch_Click(sender, e);
+                    return;
+                }
                 if (!HomePage.DrawerHostBodyCode.IsLeftDrawerOpen)
                 {
                     HomePage.DrawerHostBodyCode.IsLeftDrawerOpen = true;
@@ -705,8 +710,7 @@ namespace MelroBex.UserControls
                 }
 
 
-                // Enter searches without the empty-text and 3-character checks that the search
-                // button applies.
+                // Empty and short text is handled above by the search button's own checks.
                 SearchTextAsync();
 
             }
