@@ -54,13 +54,14 @@ namespace MelroBex.UserControls
                 {
                     GridWebViewCode = GridWebView;
                     WebView2Code = webView2;
-                    // The translation is applied before the null check, so missing help data fails
-                    // inside GetLangStaticPage rather than returning here.
-                    AppHelpList = GetLangStaticPage(HelpApp.GetAppHelpsFromLocal());
+                    // The translation is applied after the null check, so missing help data
+                    // returns here before GetLangStaticPage is called.
+                    AppHelpList = HelpApp.GetAppHelpsFromLocal();
                     if (AppHelpList == null)
                     {
                         return;
                     }
+                    AppHelpList = GetLangStaticPage(AppHelpList);
                     LoadHtml();
 
                     txtTitle.Text = AppHelpList.title;
