@@ -202,7 +202,7 @@ public partial class MoshafsListUC : UserControl
                     App.QuranSetting.PageID = page_Hfs.page_id;
                 }
                 // This is the reverse mapping into edition 4. A row matches when its
-                // ayaNumberInHafs equals the ayah or contains it followed by "|", as in "12|13".
+                // ayaNumberInHafs equals the ayah or lists it among "|"-separated numbers, as in "12|13".
                 if(App.QuranSetting.MoshafID != 4 && item.Masahef.masahef_id == 4)
                 {
                     // Surah 1, ayah 1 is looked up as ayah 2 in edition 4.
@@ -210,7 +210,7 @@ public partial class MoshafsListUC : UserControl
                     {
                         App.QuranSetting.AyahSelect = 2;
                     }
-                    var page_mad = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == App.QuranSetting.AyahSelect.ToString() || x.ayaNumberInHafs.Contains(App.QuranSetting.AyahSelect + "|")) && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == item.Masahef.masahef_id).FirstOrDefault();
+                    var page_mad = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == App.QuranSetting.AyahSelect.ToString() || ("|" + x.ayaNumberInHafs + "|").Contains("|" + App.QuranSetting.AyahSelect + "|")) && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == item.Masahef.masahef_id).FirstOrDefault();
                     if(page_mad == null)
                     {
                         return;
@@ -281,8 +281,12 @@ public partial class MoshafsListUC : UserControl
                         }
                         // For image editions (id 11 and up), the page comes from the type-0 marker
                         // rectangle of the selected ayah. The first highlight on that page then
-                        // supplies the ayah. Both lookups are dereferenced without a null check.
+                        // supplies the ayah. The highlight lookup is dereferenced without a null check.
                         var ayahtInfo = sqliteDContextUser.markerRectangles.OrderBy(a => a.aya_id).Where(x => x.sura_id == App.QuranSetting.SuraID && x.type == 0 && x.aya_id == App.QuranSetting.AyahSelect && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                        if (ayahtInfo == null)
+                        {
+                            return;
+                        }
                         var ayah = sqliteDContextUser.highlights.OrderBy(a => a.aya_id).Where(x => x.sura_id == App.QuranSetting.SuraID && x.page_id == ayahtInfo.page_id && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
                         App.QuranSetting.PageID = ayah.page_id;
                         if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID != 19 && App.QuranSetting.MoshafID != 21)
