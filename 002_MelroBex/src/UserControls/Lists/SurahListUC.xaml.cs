@@ -792,9 +792,9 @@ namespace MelroBex.UserControls.Lists
                         App.QuranSetting.AyahSelect = ayah.ayah_number = highlightList.aya_id;
                         ayah.surah_id = highlightList.sura_id;
                         
-                        // Here the page is set one below the highlight's page, and FillView then
+                        // Here the page is set to the highlight's page, and FillView then
                         // picks the spread side from that value.
-                        ayah.page_id = highlightList.page_id-1;  //-1
+                        ayah.page_id = highlightList.page_id;
                         
                         ayah.masahef_id = highlightList.moshaf_id;
                     }
