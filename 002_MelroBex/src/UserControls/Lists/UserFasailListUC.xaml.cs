@@ -105,17 +105,20 @@ namespace MelroBex.UserControls.Lists
                         sura = sqliteDContext.sura_translations.Where(s => s.sura_id == item.favorite_sura_id && s.language_id == 4).FirstOrDefault();
                     }
                 }
-                //If current status vaiabel already content an item
-                if (surawithayas.AyahList != null && surawithayas.AyahList.Count > 0)
+                if (surawithayas.Surah == null || surawithayas.Surah.sura_id != item.favorite_sura_id)
                 {
-                    //Save was created sura in list
-                    SuraWithAyasList.Add(surawithayas);
+                    //If current status vaiabel already content an item
+                    if (surawithayas.AyahList != null && surawithayas.AyahList.Count > 0)
+                    {
+                        //Save was created sura in list
+                        SuraWithAyasList.Add(surawithayas);
+                    }
+                    //Create new surawithtayas
+                    surawithayas = new SuraWithAyas();
+                    surawithayas.AyahList = new ObservableCollection<AyaWithData>();
+                    sura.name = Regex.Replace(sura.name, @"\(.*?\)", string.Empty);
+                    surawithayas.Surah = sura;
                 }
-                //Create new surawithtayas
-                surawithayas = new SuraWithAyas();
-                surawithayas.AyahList = new ObservableCollection<AyaWithData>();
-                sura.name = Regex.Replace(sura.name, @"\(.*?\)", string.Empty);
-                surawithayas.Surah = sura;
                 //Add ayah in surawithayas AyahList
                 surawithayas.AyahList.Add(new AyaWithData() { UserFavorites = item });
             }
@@ -149,7 +152,7 @@ namespace MelroBex.UserControls.Lists
                     }
                     //Get Aya From database
                     var Ayah = sqliteDContext.ayah.Where(x => x.ayah_number == long.Parse(ayaList[0])
-                        && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
+                        && x.surah_id == ayaWithData.UserFavorites.favorite_sura_id).FirstOrDefault();
                     if (Ayah != null)
                     {
                         ayaWithData.Ayah = Ayah;
@@ -167,6 +170,10 @@ namespace MelroBex.UserControls.Lists
             var lba = (exp.Content) as ListBox;
             foreach (var ayaWithData in surawithayas.AyahList)
             {
+                if (ayaWithData.Ayah == null)
+                {
+                    continue;
+                }
                 //Get Uthmani Text
                 ayaWithData.Ayah.uthmani_text = ayaWithData.Ayah.uthmani_text + " " + GetArabicNumber(ayaWithData.Ayah.ayah_number.ToString());
             }
@@ -188,7 +195,7 @@ namespace MelroBex.UserControls.Lists
                 if (App.QuranSetting.MoshafID == 4)
                 {
                     var ayaMadina = (from x in sqliteDContext.ayah_madina
-                                     where (x.ayaNumberInHafs == get.ayah_number.ToString()? true : x.ayaNumberInHafs.Contains(get.ayah_number + "|"))
+                                     where (x.ayaNumberInHafs == get.ayah_number.ToString()? true : ("|" + x.ayaNumberInHafs + "|").Contains("|" + get.ayah_number + "|"))
                                      && x.surah_id == get.surah_id
                                      && x.Masahef_id == App.QuranSetting.MoshafID
                                      select x).FirstOrDefault();
@@ -225,7 +232,7 @@ namespace MelroBex.UserControls.Lists
                 if (App.QuranSetting.RewayID == 2)
                 {
                     //Get Madina Aya From database
-                    var ayaMadina = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == item.Ayah.ayah_number.ToString()? true: x.ayaNumberInHafs.Contains(item.Ayah.ayah_number + "|")) && x.surah_id == item.Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    var ayaMadina = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == item.Ayah.ayah_number.ToString()? true: ("|" + x.ayaNumberInHafs + "|").Contains("|" + item.Ayah.ayah_number + "|")) && x.surah_id == item.Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                     var get = sqliteDContext.ayah.Where(x => x.ayah_number == ayaMadina.ayah_number
                         && x.surah_id == ayaMadina.surah_id).FirstOrDefault();
                     get.page_id = ayaMadina.page_id;
