@@ -99,9 +99,8 @@ namespace MelroBex.UserControls.Lists
                             // lvCategories.ItemsSource unset for this pass.
                             return;
                         }
-                        // This lookup filters by App.QuranSetting.SuraID, the chapter currently
-                        // open, not by the note's own chapter.
-                        Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
+                        // This lookup filters by the note's own chapter.
+                        Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == UserNote.notes_sura_id).FirstOrDefault();
                     }
 
                     // Each note gets its own SuraWithAyas entry holding exactly one verse, so the
@@ -162,7 +161,7 @@ namespace MelroBex.UserControls.Lists
                         {
                             return;
                         }
-                        Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
+                        Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == UserNote.notes_sura_id).FirstOrDefault();
                     }
                     SurahComments = new SuraWithAyas();
                     SurahComments.AyahList = new ObservableCollection<AyaWithData>();
@@ -216,7 +215,7 @@ namespace MelroBex.UserControls.Lists
                         // Reverse of the mapping in Comments(): finds the style-2 verse whose
                         // ayaNumberInHafs is exactly the shown verse number or lists it followed
                         // by "|".
-                        var ayahwarsh = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == CommentsSelect.AyahList[0].Ayah.ayah_number.ToString() || x.ayaNumberInHafs.Contains(CommentsSelect.AyahList[0].Ayah.ayah_number+"|")) && x.surah_id == CommentsSelect.AyahList[0].Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                        var ayahwarsh = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == CommentsSelect.AyahList[0].Ayah.ayah_number.ToString() || ("|" + x.ayaNumberInHafs + "|").Contains("|" + CommentsSelect.AyahList[0].Ayah.ayah_number + "|")) && x.surah_id == CommentsSelect.AyahList[0].Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                         ayah w = sqliteDContext.ayah.Where(x => x.ayah_number == ayahwarsh.ayah_number && x.surah_id == ayahwarsh.surah_id).FirstOrDefault();
                         // The page comes from the ayah_madina row because page numbering differs
                         // for this mushaf.
@@ -236,6 +235,10 @@ namespace MelroBex.UserControls.Lists
                     // highlight row for this note's verse and mushaf; App.QuranSetting is updated
                     // before navigating so the new QuranView1 opens on that page.
                     var h = sqliteDContextUser.highlights.Where(x => x.sura_id == CommentsSelect.AyahList[0].user_Notes.notes_sura_id && x.aya_id == CommentsSelect.AyahList[0].user_Notes.notes_ayah_id && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    if (h == null)
+                    {
+                        return;
+                    }
                     App.QuranSetting.PageID = h.page_id;
                     App.QuranSetting.AyahSelect = h.aya_id;
                     App.QuranSetting.SuraID = h.sura_id;
