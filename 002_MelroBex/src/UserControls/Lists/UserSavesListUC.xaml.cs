@@ -129,9 +129,8 @@ namespace MelroBex.UserControls.Lists
                     if (ayas.ayaList.Count() is 0)
                     { return; }
 
-                    // This looks the verse up by the mapped number in the chapter held in
-                    // App.QuranSetting.SuraID, not the saved chapter.
-                    var aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayas.ayaList[0]) && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
+                    // This looks the verse up by the mapped number in the saved chapter.
+                    var aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayas.ayaList[0]) && x.surah_id == surahWithAyas.UserSaves.save_sura_id).FirstOrDefault();
 
                     if (aya is not null)
                     {
@@ -140,7 +139,7 @@ namespace MelroBex.UserControls.Lists
                 }
                 else
                 {
-                    var aya = sqliteDContext.ayah.Where(s => s.surah_id == surahWithAyas.UserSaves.save_sura_id
+                    var aya = new SqliteDContextService().ayah.Where(s => s.surah_id == surahWithAyas.UserSaves.save_sura_id
                                                 && s.ayah_number == surahWithAyas.UserSaves.save_ayah_id).FirstOrDefault();
                     if (aya is not null)
                     {
@@ -177,7 +176,7 @@ namespace MelroBex.UserControls.Lists
                     // This finds the rewaya 2 verse whose Hafs mapping covers this Hafs number.
                     // That means either an exact match, or a list containing it followed by "|",
                     // for example "5|6" matches 5.
-                    var ayaWarsh = sqliteDContext.ayah_madina.Where(x =>(x.ayaNumberInHafs == ayaDoc.Ayah.ayah_number.ToString() || x.ayaNumberInHafs.Contains(ayaDoc.Ayah.ayah_number+"|")) 
+                    var ayaWarsh = sqliteDContext.ayah_madina.Where(x =>(x.ayaNumberInHafs == ayaDoc.Ayah.ayah_number.ToString() || ("|" + x.ayaNumberInHafs + "|").Contains("|" + ayaDoc.Ayah.ayah_number + "|")) 
                                                 && x.surah_id == ayaDoc.Ayah.surah_id
                                                 && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
 
@@ -445,10 +444,9 @@ namespace MelroBex.UserControls.Lists
             { return; }
 
 
-            // Finds the save by chapter and verse. The dialog is only opened when that save has a
+            // Finds the save shown in this row. The dialog is only opened when that save has a
             // non-blank recording path.
-            var file = sqliteDContextUser.user_saves.Where(s => s.save_ayah_id == ayaDoc.Ayah.ayah_number
-                                                                && s.save_sura_id == ayaDoc.Ayah.surah_id).FirstOrDefault();
+            var file = sqliteDContextUser.user_saves.Where(s => s.Id == ayaDoc.UserSaves.Id).FirstOrDefault();
             if(file is null)
             { return; }
             if (!string.IsNullOrEmpty(file.save_record_url) && !string.IsNullOrWhiteSpace(file.save_record_url))
