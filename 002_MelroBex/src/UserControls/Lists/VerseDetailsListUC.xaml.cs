@@ -387,12 +387,12 @@ namespace MelroBex.UserControls.Lists
         }
 
         /// <summary>
-        /// Plays the stored recording of the shown verse; the query keys on Ayah rather than on the
-        /// current selection, and no dialog opens when the record has no URL.
+        /// Plays the stored recording of the shown verse; the query keys on the current selection
+        /// and riwaya, and no dialog opens when the record has no URL.
         /// </summary>
         private void btn_HearRecord_Click(object sender, RoutedEventArgs e)
         {
-            user_saves ush = sqliteDContextUser.user_saves.Where(s => s.save_ayah_id == Ayah.ayah_number && s.save_sura_id == Ayah.surah_id && s.Rawaya_id == Ayah.rewaya_id).FirstOrDefault();
+            user_saves ush = sqliteDContextUser.user_saves.Where(s => s.save_ayah_id == App.QuranSetting.AyahSelect && s.save_sura_id == App.QuranSetting.SuraID && s.Rawaya_id == App.QuranSetting.RewayID).FirstOrDefault();
             if (ush == null)
                 return;
 
