@@ -474,7 +474,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
     /// </summary>
     public void SaveMoshafPageIDAsyc()
     {
-        sqliteDContextUser = new SqliteDContextServiceUser();
+        var sqliteDContextUser = new SqliteDContextServiceUser();
 
         // The method assumes the "defultMoshafIDPageID" setting row already exists. If it doesn't,
         // the next line throws.
