@@ -37,9 +37,11 @@ namespace MelroBex.UserControls.Main
             if (pageNumber > App.QuranSetting.MoshafLastPage)
                 return;
 
-            // If no download row exists for the edition, `masahef_download` is null and building
-            // the image path below throws.
+            // If no download row exists for the edition, `masahef_download` is null and nothing
+            // is drawn.
             var masahef_download = sqliteDContextUser.masahef_download.Where(m => m.masahef_id == mushfeId).FirstOrDefault();
+            if (masahef_download == null)
+                return;
             flowDocumentScrollViewer.Width = App.QuranSetting.Width;
             flowDocumentScrollViewer.Height = App.QuranSetting.Hight;
 
