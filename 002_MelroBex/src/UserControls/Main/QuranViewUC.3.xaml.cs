@@ -124,7 +124,10 @@ namespace MelroBex.UserControls.Main
             paragraph.LineHeight = HeadfolenHightLineSpacing;
             paragraph.TextAlignment = TextAlignment.Center;
             paragraph.Inlines.Add(new Run(ayahTexture) { FontFamily = GeneralSetting.HafsFont, FontSize = HeadfolenSize });
-            flowDocumentScrollViewer.Document.Blocks.Add(paragraph);
+            if (!flowDocumentScrollViewer.Document.Blocks.Contains(paragraph))
+            {
+                flowDocumentScrollViewer.Document.Blocks.Add(paragraph);
+            }
 
             if (ayahsPage.Count > 0)
             {
