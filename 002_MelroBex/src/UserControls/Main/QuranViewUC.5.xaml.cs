@@ -305,7 +305,8 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
                 var lastTextElement = paragraphAyah.Inlines.LastOrDefault() as Run;
                 // The closing marker of that ayah is added here. The loop never reaches another
                 // ayah change for it, so it would otherwise get none.
-                if ((lastTextElement.DataContext as ayah_madina).line_number == currentAyah.line_number)
+                if ((lastTextElement.DataContext as ayah_madina).line_number == currentAyah.line_number
+                    && item == ayahDataLst.LastOrDefault(a => a.surah_id == currentAyah.surah_id && a.ayah_number == currentAyah.ayah_number && a.Masahef_id == currentAyah.Masahef_id))
                 {
                     var lastran = lastTextElement;
                     if (lastran != null)
