@@ -274,7 +274,8 @@ namespace MelroBex.UserControls.Main
                     Run? r = paragraph1.Inlines.LastOrDefault() as Run;
                     // The cast expects a Run with an ayah_madina DataContext. Every Run added in
                     // the Type 1 branch has one.
-                    if (((Sqlite.DataModel.ayah_madina)r.DataContext).line_number == ayahTemp.line_number && !string.IsNullOrEmpty(r.Text))
+                    if (((Sqlite.DataModel.ayah_madina)r.DataContext).line_number == ayahTemp.line_number && !string.IsNullOrEmpty(r.Text)
+                        && item == ayahWarkMadina.LastOrDefault(a => a.surah_id == ayahTemp.surah_id && a.ayah_number == ayahTemp.ayah_number && a.Masahef_id == ayahTemp.Masahef_id))
                     {
                         string ss = "";
                         if (r.Text.Length == 1)
@@ -359,7 +360,7 @@ namespace MelroBex.UserControls.Main
             }
 
             // Last line for QCF Font
-            if (!string.IsNullOrEmpty(LineNumberTemp))
+            if (ayahWarkMadina.Count > 0)
             {
                 paragraph1.TextAlignment = TextAlignment.Center;
                 paragraph1.LineStackingStrategy= LineStackingStrategy.MaxHeight;
