@@ -358,12 +358,12 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
         get => (long)GetValue(TafseerMaudioProperty);
         set
         {
-            if (TafseerMaudio >= 0)
+            SetValue(TafseerMaudioProperty, value);
+
+            if (value >= 0)
             {
                 HighliteTafseerMaudioAsyc();
             }
-
-            SetValue(TafseerMaudioProperty, value);
         }
     }
 
