@@ -226,6 +226,7 @@ namespace MelroBex.UserControls.Main
                   {
                     // The image is drawn at its pixel size, so the box coordinates are in image
                     // pixels, not device-independent units.
+                    drawingContext.PushTransform(new ScaleTransform(96.0 / (child.Source as BitmapFrame).DpiX, 96.0 / (child.Source as BitmapFrame).DpiY));
                     drawingContext.DrawImage(child.Source, new Rect(0.0, 0.0, (double) (child.Source as BitmapFrame).PixelWidth, (double) (child.Source as BitmapFrame).PixelHeight));
                     // The opacity is pushed after the page image is drawn. It affects only the
                     // boxes, not the page underneath.
