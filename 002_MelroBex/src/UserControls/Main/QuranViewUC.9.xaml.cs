@@ -149,14 +149,17 @@ namespace MelroBex.UserControls.Main
             if (userFasil.page_id != 0)
             {
                 // These setting values are overwritten just below by the first ayah found on the
-                // chosen page. The bookmark therefore records where the page starts, not the
-                // selected ayah.
+                // chosen page, when the ayah table has one. The bookmark therefore records where
+                // the page starts, not the selected ayah.
                 userFasil.ayah_number = App.QuranSetting.AyaID;
                 userFasil.surah_id = App.QuranSetting.SuraID;
                 //ayah
                 var ayah = sqliteDContext.ayah.Where(s => s.page_id == userFasil.page_id).FirstOrDefault();
-                userFasil.ayah_number = ayah.ayah_number;
-                userFasil.surah_id = ayah.surah_id;
+                if (ayah != null)
+                {
+                    userFasil.ayah_number = ayah.ayah_number;
+                    userFasil.surah_id = ayah.surah_id;
+                }
 
                 //write index for suranumber and page
                 dataContext.user_fasil.Add(userFasil);
