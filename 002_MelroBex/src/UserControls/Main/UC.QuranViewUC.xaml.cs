@@ -291,7 +291,8 @@ namespace MelroBex.UserControls.Main
                     // closing number marker is appended here. No later ayah on the page will emit
                     // it. This assumes the last inline is a Run whose DataContext is an
                     // ayah_madina.
-                    if ((lastrun.DataContext as ayah_madina).line_number == aya.line_number && !string.IsNullOrEmpty(lastrun.Text))
+                    if ((lastrun.DataContext as ayah_madina).line_number == aya.line_number && !string.IsNullOrEmpty(lastrun.Text)
+                        && item == data.LastOrDefault(a => a.surah_id == aya.surah_id && a.ayah_number == aya.ayah_number && a.Masahef_id == aya.Masahef_id))
                     {
                         object dataContext = lastrun.DataContext;
                         FontFamily fontFamily = lastrun.FontFamily;
@@ -336,6 +337,10 @@ namespace MelroBex.UserControls.Main
                         {
                             paragraph.Inlines.Add(grid);
                         }
+                        else
+                        {
+                            paragraph.Inlines.Add(new Run(str) { FontFamily = fontFamily, FlowDirection = FlowDirection.LeftToRight, FontSize = fontSize, DataContext = dataContext, Tag = "number" });
+                        }
                     }
                 }
             }
@@ -372,10 +377,8 @@ namespace MelroBex.UserControls.Main
                 user_record1 = null;
             }
 
-            // The paragraph is added to the document only when the last row processed left line
-            // text pending in testsrt. If the page ends on a title or a Type 4 row, nothing is
-            // added.
-            if (!string.IsNullOrEmpty(testsrt))
+            // The paragraph is added to the document only when it holds at least one inline.
+            if (paragraph.Inlines.Count > 0)
             {
                 paragraph.TextAlignment = TextAlignment.Center;
                 paragraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
