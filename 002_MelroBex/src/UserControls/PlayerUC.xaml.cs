@@ -524,9 +524,8 @@ namespace MelroBex.UserControls
             bool isValid = false;
             try
             {
-                // The file is checked on a background task that is not awaited, so this method
-                // returns true before the check ends. It may also fail later without being
-                // reported.
+                // The file is checked on a background task that is waited for, so a failure is
+                // caught below and this method returns false.
                 Task.Run(() =>
                 {
                     using (var fileReader = new MediaFoundationReader(file))
@@ -535,11 +534,11 @@ namespace MelroBex.UserControls
                         InputPath = file;
                         isValid = true;
                     }
-                });
+                }).Wait();
                 isValid = true;
                 // Writing the field directly skips InputPath's setter, so no history entry or
-                // change notification happens here. The background task may set the property
-                // afterwards.
+                // change notification happens here. The background task has already set the
+                // property.
                 this.inputPath = file;
             }
             catch (Exception)
@@ -786,6 +785,7 @@ namespace MelroBex.UserControls
             }
             if (this.reader != null)
             {
+                Stop();
                 this.reader.Dispose();
                 this.reader = null;
             }
@@ -835,8 +835,8 @@ namespace MelroBex.UserControls
                     //تلاوة الصفحة
                     TelawaStartEnd.AyahList = sqliteDContext.ayah_madina.Where(a =>
                   a.Masahef_id == App.QuranSetting.MoshafID
-                  && a.ayah_number >= aya.ayah_number
-                  && a.surah_id >= aya.surah_id
+                  && (a.surah_id > aya.surah_id
+                  || (a.surah_id == aya.surah_id && a.ayah_number >= aya.ayah_number))
                   && a.page_id == aya.page_id).OrderBy(x => x.surah_id).ThenBy(s => s.ayah_number).ToList();
                     TelawaStartEnd.TelawaStartEndType = 1;
                 }
@@ -877,15 +877,13 @@ namespace MelroBex.UserControls
                     && quarters.Contains(a.quarter_id)
                     ).OrderBy(x => x.surah_id)
                     .ThenBy(x => x.ayah_number).FirstOrDefault();
-                    // Surah and verse bounds are applied separately. A range that spans two surahs
-                    // therefore also drops later verses in the first surah and earlier verses in
-                    // the last one.
+                    // The verse bounds apply only within the first and last surahs of the range.
                     TelawaStartEnd.AyahList = sqliteDContext.ayah_madina.Where(a =>
                  a.Masahef_id == App.QuranSetting.MoshafID
-                 && a.surah_id >= QuraterAyahsFrist.surah_id
-                 && a.surah_id <= QuraterAyahsLast.surah_id
-                 && a.ayah_number >= QuraterAyahsFrist.ayah_number
-                 && a.ayah_number <= QuraterAyahsLast.ayah_number
+                 && (a.surah_id > QuraterAyahsFrist.surah_id
+                 || (a.surah_id == QuraterAyahsFrist.surah_id && a.ayah_number >= QuraterAyahsFrist.ayah_number))
+                 && (a.surah_id < QuraterAyahsLast.surah_id
+                 || (a.surah_id == QuraterAyahsLast.surah_id && a.ayah_number <= QuraterAyahsLast.ayah_number))
                  ).OrderBy(x => x.surah_id)
                  .ThenBy(x => x.ayah_number).ToList();
                     TelawaStartEnd.TelawaStartEndType = 2;
@@ -904,7 +902,7 @@ namespace MelroBex.UserControls
                     //تلاوة السورة
                     TelawaStartEnd.AyahList = sqliteDContext.ayah_madina.Where(a =>
                a.Masahef_id == App.QuranSetting.MoshafID
-               && a.surah_id >= App.QuranSetting.SuraID
+               && a.surah_id == App.QuranSetting.SuraID
                && a.ayah_number >= App.QuranSetting.AyahSelect).OrderBy(x => x.surah_id)
                  .ThenBy(x => x.ayah_number).ToList();
                     TelawaStartEnd.TelawaStartEndType = 4;
