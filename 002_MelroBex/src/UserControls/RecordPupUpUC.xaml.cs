@@ -194,7 +194,7 @@ namespace MelroBex.UserControls
             RecordOpreation();
         }
         /// <summary>
-        /// Starting a new recording first removes the record and file named by
+        /// Starting a new recording removes the record and file named by
         /// fileNameDeleteReplay, so a verse keeps at most one recording from this popup.
         /// </summary>
         public void RecordOpreation()
@@ -209,15 +209,6 @@ namespace MelroBex.UserControls
                 {
                     Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "\\data\\Recording\\");
                 }
-                var saveRecord = sqliteDContextUser.user_saves.Where(g => g.save_record_url == fileNameDeleteReplay).FirstOrDefault();
-                if (saveRecord != null)
-                {
-                    File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileNameDeleteReplay);
-                    sqliteDContextUser.user_saves.Remove(saveRecord);
-                    sqliteDContextUser.SaveChanges();
-                    txtHearText.Text = Properties.Resources.NewRecording;
-                }
-
                 // The file name takes the UTC time to the second. Two recordings started within
                 // the same second would get the same name.
                 string fileName = string.Format(new CultureInfo("en-US"), "MelroBex-{0:yyy-MM-dd HH-mm-ss}",
@@ -241,6 +232,14 @@ namespace MelroBex.UserControls
                 writer = new WaveFileWriter(AppDomain.CurrentDomain.BaseDirectory + this.fileName, capture.WaveFormat);
 
                 capture.StartRecording();
+                var saveRecord = sqliteDContextUser.user_saves.Where(g => g.save_record_url == fileNameDeleteReplay).FirstOrDefault();
+                if (saveRecord != null)
+                {
+                    File.Delete(AppDomain.CurrentDomain.BaseDirectory + fileNameDeleteReplay);
+                    sqliteDContextUser.user_saves.Remove(saveRecord);
+                    sqliteDContextUser.SaveChanges();
+                    txtHearText.Text = Properties.Resources.NewRecording;
+                }
                 // Handlers are attached after StartRecording. The first buffers are only captured
                 // if they arrive after this line runs.
                 capture.DataAvailable += Capture_DataAvailable;
@@ -370,6 +369,7 @@ namespace MelroBex.UserControls
             // data\Recording\X.wav.
             string saveFile = fileName.Remove(fileName.Length - 4) + ".wav";
             Resample(fileName, saveFile);
+            if (!File.Exists(AppDomain.CurrentDomain.BaseDirectory + saveFile)) return;
 
             // With no user_saves object to fill, the .wav file is still produced but no record is
             // stored.
@@ -644,8 +644,8 @@ namespace MelroBex.UserControls
         #endregion
 
         /// <summary>
-        /// Both paths are relative to the base directory. Errors are shown and swallowed, so the
-        /// caller still continues with the rest of saving.
+        /// Both paths are relative to the base directory. Errors are shown and swallowed, and no
+        /// saved file is left behind, so the caller checks that the saved file exists.
         /// </summary>
         private void Resample(string InputFile, string saveFile)
         {
@@ -660,6 +660,7 @@ namespace MelroBex.UserControls
                     }
                     catch (Exception ex)
                     {
+                        File.Delete(AppDomain.CurrentDomain.BaseDirectory + saveFile);
                         MessageBox.Show(ex.Message + "\n" + saveFile + "\n 3333 Resample Func Error");
                     }
 
