@@ -65,14 +65,13 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
     }
     private void btnDownloadBookInfoTafseer_Click(object sender, RoutedEventArgs e)
     {
-        // type and cat are shared by all three workers and are read inside DoWork. Pressing
-        // another category's button during a run changes the category used by that running loop's
-        // remaining pages.
+        // type and cat are shared by all three workers. Each run copies them when it starts, so
+        // pressing another category's button during a run does not change that run's category.
         type = 1;
         cat = "304";
         this.DownloadBookInfoTafseer();
     }
-    private void DownloadBookInfoTafseer()
+    private async void DownloadBookInfoTafseer()
     {
         // The page size is also the multiplier in the progress text. A full update uses 10 per
         // page and a last update uses 5, so a full update reports in steps of 10.
@@ -95,26 +94,27 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             // since the stored date. Because this writes to the tracked settings entity, the
             // stored date is lost in memory until the completion handler overwrites it.
             this.SettingsUpdatedBookTafseer.setting_value = this.RdbLastUpdateInfo.IsChecked == true ? this.SettingsUpdatedBookTafseer.setting_value : null;
-            // The first page is fetched synchronously on the UI thread through .Result, only to
-            // read Meta, which holds Total, CurrentPage and LastPage. The UI stays blocked until
-            // the service answers.
-            BooksModelAPI BookModel = new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
+            // The first page is fetched without blocking the UI thread, only to read Meta, which
+            // holds Total, CurrentPage and LastPage.
+            string category = cat;
+            int bookType = type;
+            BooksModelAPI BookModel = await new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
             {
                 limit = BookLimitTafseer,
                 pageIndex = 0,
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookTafseer.setting_value,
-                categories = cat,
+                categories = category,
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }).Result;
+            });
             if (BookModel == null)
                 return;
 
-            // MetaBookAPI is also shared and read by every DoWork loop and completion handler. The
-            // most recent click decides LastPage and Total for any worker still running.
+            // MetaBookAPI is also shared and read by every completion handler. The most recent
+            // click decides the Total shown there; each DoWork loop uses its own copy.
             MetaBookAPI = BookModel.Meta;
             // A Total of zero sets the limit to 1 rather than 0, so the limit is never zero.
             // Otherwise the page size is capped at Total, so with 3 matching books and a limit of
@@ -141,7 +141,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             // the icon still switches to Stop.
             if (!this.workerBookTafseer.IsBusy)
             {
-                this.workerBookTafseer.RunWorkerAsync();                
+                this.workerBookTafseer.RunWorkerAsync(new object[] { category, bookType, MetaBookAPI });
             }
             this.iconDownloadedBookTafseer.Kind = MaterialDesignThemes.Wpf.PackIconKind.Stop;
         }
@@ -155,14 +155,15 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
 
         // Runs LastPage + 1 times: i goes from 1 to LastPage + 1, so pageIndex covers 0 through
         // LastPage. With LastPage = 3 that makes four fetches, for pages 0, 1, 2 and 3.
-        for (int i = 1; i <= MetaBookAPI.LastPage + 1 ; i = i + 1)
+        object[] args = (object[])e.Argument;
+        for (int i = 1; i <= ((MetaModelAPI)args[2]).LastPage + 1 ; i = i + 1)
         {
             (sender as BackgroundWorker).ReportProgress(i - 1);
             if (workerBookTafseer.CancellationPending)
                 break;            
 
-            // The returned task is not awaited, so the page fetches overlap one another. The loop,
-            // and with it the completion handler, can finish before the data is stored.
+            // Each page is stored before the next is fetched, so the loop, and with it the
+            // completion handler, finishes only after the data is stored.
             MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI
             {
                 isSortTypeASC = true,
@@ -171,11 +172,11 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookTafseer.setting_value,
-                categories = cat,
+                categories = (string)args[0],
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }, true , type);
+            }, true , (int)args[1]);
         }
     }
     private void worker_ProgressChangedBookTafseer(object sender, ProgressChangedEventArgs e)
@@ -204,7 +205,9 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         this.txtCurrentBookTafseer.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.From;
         // The timestamp is written in UTC with a fixed format and culture, "2024-01-05 13:07:09"
         // style, so the next last_update request gets a machine-independent value. It is saved
-        // even after a stop, so the next "Last update" starts from now.
+        // only when the run ends without a stop or an error, so unfetched pages are requested again.
+        if (workerBookTafseer.CancellationPending || e.Error != null)
+            return;
         this.SettingsUpdatedBookTafseer.setting_value = DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CreateSpecificCulture("en"));
         this.dbUser.Settings.Update(SettingsUpdatedBookTafseer);
         this.dbUser.SaveChanges();
@@ -217,7 +220,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         cat = "306";
         this.DownloadBookInfoTarjama();
     }
-    private void DownloadBookInfoTarjama()
+    private async void DownloadBookInfoTarjama()
     {
         this.BookLimitTarjama = this.RdbFullUpdateInfo.IsChecked == true ? 10 : 5;
         if (this.iconDownloadedBookTarjama.Kind == MaterialDesignThemes.Wpf.PackIconKind.Stop)
@@ -233,18 +236,20 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             }
             this.SettingsUpdatedBookTarjama = dbUser.Settings.Where(x => x.setting_name == "UpdatedDateBooksTarjama").FirstOrDefault();
             this.SettingsUpdatedBookTarjama.setting_value = this.RdbLastUpdateInfo.IsChecked == true ? this.SettingsUpdatedBookTarjama.setting_value : null;
-            BooksModelAPI BookModel = new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
+            string category = cat;
+            int bookType = type;
+            BooksModelAPI BookModel = await new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
             {
                 limit = BookLimitTarjama,
                 pageIndex = 0,
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookTarjama.setting_value,
-                categories = cat,
+                categories = category,
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }).Result;
+            });
             if (BookModel == null)
                 return;
 
@@ -266,7 +271,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
 
             if (!this.workerBookTarjama.IsBusy)
             {
-                this.workerBookTarjama.RunWorkerAsync();
+                this.workerBookTarjama.RunWorkerAsync(new object[] { category, bookType, MetaBookAPI });
             }
             this.iconDownloadedBookTarjama.Kind = MaterialDesignThemes.Wpf.PackIconKind.Stop;
         }
@@ -276,7 +281,8 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         if (workerBookTarjama.CancellationPending)
             return;
 
-        for (int i = 1; i <= MetaBookAPI.LastPage + 1; i = i + 1)
+        object[] args = (object[])e.Argument;
+        for (int i = 1; i <= ((MetaModelAPI)args[2]).LastPage + 1; i = i + 1)
         {
             (sender as BackgroundWorker).ReportProgress(i - 1);
             if (workerBookTarjama.CancellationPending)
@@ -290,11 +296,11 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookTarjama.setting_value,
-                categories = cat,
+                categories = (string)args[0],
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }, true, type);
+            }, true, (int)args[1]);
         }
     }
     private void worker_ProgressChangedBookTarjama(object sender, ProgressChangedEventArgs e)
@@ -313,6 +319,8 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         }
         this.iconDownloadedBookTarjama.FlowDirection = System.Windows.FlowDirection.LeftToRight;
         this.txtCurrentBookTarjama.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.From;
+        if (workerBookTarjama.CancellationPending || e.Error != null)
+            return;
         this.SettingsUpdatedBookTarjama.setting_value = DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CreateSpecificCulture("en"));
         this.dbUser.Settings.Update(SettingsUpdatedBookTarjama);
         this.dbUser.SaveChanges();
@@ -325,7 +333,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         cat = "3";
         this.DownloadBookInfoAloum();
     }
-    private void DownloadBookInfoAloum()
+    private async void DownloadBookInfoAloum()
     {
         // This category uses larger page sizes than the other two: 100 for a full update and 10
         // for a last update.
@@ -343,18 +351,20 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             }
             this.SettingsUpdatedBookAloum = dbUser.Settings.Where(x => x.setting_name == "UpdatedDateBooksAloum").FirstOrDefault();
             this.SettingsUpdatedBookAloum.setting_value = this.RdbLastUpdateInfo.IsChecked == true ? this.SettingsUpdatedBookAloum.setting_value : null;
-            BooksModelAPI BookModel = new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
+            string category = cat;
+            int bookType = type;
+            BooksModelAPI BookModel = await new BooksServiceAPI().GetBooksAsync<Books>(new BookCriteriaServiceAPI
             {
                 limit = BookLimitAloum,
                 pageIndex = 0,
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookAloum.setting_value,
-                categories = cat,
+                categories = category,
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }).Result;
+            });
             if (BookModel == null)
                 return;
 
@@ -376,7 +386,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
 
             if (!this.workerBookAloum.IsBusy)
             {
-                this.workerBookAloum.RunWorkerAsync();
+                this.workerBookAloum.RunWorkerAsync(new object[] { category, bookType, MetaBookAPI });
             }
             this.iconDownloadedBookAloum.Kind = MaterialDesignThemes.Wpf.PackIconKind.Stop;
         }
@@ -386,7 +396,8 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         if (workerBookAloum.CancellationPending)
             return;
 
-        for (int i = 1; i <= MetaBookAPI.LastPage + 1; i = i + 1)
+        object[] args = (object[])e.Argument;
+        for (int i = 1; i <= ((MetaModelAPI)args[2]).LastPage + 1; i = i + 1)
         {
             (sender as BackgroundWorker).ReportProgress(i - 1);
             if (workerBookAloum.CancellationPending)
@@ -400,11 +411,11 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
                 isSortByUpdatedAt = true,
                 isSortTypeDESC = true,
                 last_update = SettingsUpdatedBookAloum.setting_value,
-                categories = cat,
+                categories = (string)args[0],
                 is_active = "1",
                 with_books_having_docs = 0,
                 lang = string.Empty
-            }, true, type);
+            }, true, (int)args[1]);
         }
     }
     private void worker_ProgressChangedBookAloum(object sender, ProgressChangedEventArgs e)
@@ -423,6 +434,8 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
         }
         this.iconDownloadedBookAloum.FlowDirection = System.Windows.FlowDirection.LeftToRight;
         this.txtCurrentBookAloum.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.From;
+        if (workerBookAloum.CancellationPending || e.Error != null)
+            return;
         this.SettingsUpdatedBookAloum.setting_value = DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CreateSpecificCulture("en"));
         this.dbUser.Settings.Update(SettingsUpdatedBookAloum);
         this.dbUser.SaveChanges();
