@@ -146,9 +146,24 @@ namespace MelroBex.UserControls.Tafseer
             if (!string.IsNullOrWhiteSpace(txtSearchTafseerName.Text.Trim()))
             {
                 var searchTxt = TextHelper.AllowHamzatAndAlela(txtSearchTafseerName.Text, true, false);
-                var filterlist = TafseerListView.Where(item => Regex.IsMatch(item.Book.Title.ToLower(), searchTxt.ToLower()));
+                List<DownloadModelTafseer> filterlist;
+                try
+                {
+                    filterlist = TafseerListView.Where(item => Regex.IsMatch(item.Book.Title.ToLower(), searchTxt.ToLower())).ToList();
+                }
+                catch (ArgumentException)
+                {
+                    return;
+                }
 
-                FilterAndSortTafseerList(filterlist.ToList());
+                if (filterlist.Count == 0)
+                {
+                    lvTafseers.ItemsSource = filterlist;
+                    txtTotal.Text = "0";
+                    return;
+                }
+
+                FilterAndSortTafseerList(filterlist);
             }
             else
             {
