@@ -52,6 +52,7 @@ namespace MelroBex.UserControls.Tafseer
         public long CurrentPage = 1;
         public long LastPage = 604;
         long lastAyaNumber = -1;
+        long lastAyaSuraId = -1;
 
         SqliteDContextService SqliteDContext = new SqliteDContextService();
         ListBookMarksBookUC listBookMarksBookUC = new ListBookMarksBookUC();
@@ -249,8 +250,11 @@ namespace MelroBex.UserControls.Tafseer
         }
         public void DisplayTafseerPageByPageId(long pageNumber)
         {
-            // The first verse found on the page stands for the whole page.
-            var aya = new SqliteDContextService().ayah.Where(x => x.page_id == pageNumber).FirstOrDefault();
+            // The selected verse stands for the page when it is on it; else the first verse found.
+            var ayasOnPage = new SqliteDContextService().ayah.Where(x => x.page_id == pageNumber).ToList();
+            var aya = ayasOnPage.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault()
+                ?? ayasOnPage.Where(x => x.ayah_number == App.QuranSetting.AyahSelect).FirstOrDefault()
+                ?? ayasOnPage.FirstOrDefault();
             if (aya == null)
                 return;
             var surah = new SqliteDContextService().surah.Where(x => x.surah_id == aya.surah_id).FirstOrDefault();
@@ -666,21 +670,23 @@ namespace MelroBex.UserControls.Tafseer
                 return;
             }
             // lastAyaNumber is -1 until the first call. After that it holds the last verse number
-            // of the surah in App.QuranSetting.SuraID. It is refreshed only when this method
-            // advances to the next surah, so it is not recomputed if the surah changes some other
-            // way.
-            if (lastAyaNumber == -1)
+            // of the surah in App.QuranSetting.SuraID, and it is recomputed whenever that surah
+            // changes.
+            if (lastAyaNumber == -1 || lastAyaSuraId != App.QuranSetting.SuraID)
             {
                 var lastAyaList = SqliteDContext.ayah.Where(x => x.surah_id == App.QuranSetting.SuraID).OrderBy(x => x.ayah_number).LastOrDefault();
                 lastAyaNumber = lastAyaList.ayah_number;
+                lastAyaSuraId = App.QuranSetting.SuraID;
             }
-            // At the last verse of a surah, this moves to the next surah. AyahSelect is not reset
-            // here, so the verse lookup below uses the old verse number inside the new surah.
+            // At the last verse of a surah, this moves to the next surah. AyahSelect is reset to
+            // 1, so the verse lookup below opens the new surah at its first verse.
             if (App.QuranSetting.AyahSelect == lastAyaNumber && App.QuranSetting.SuraID < 114)
             {
                 App.QuranSetting.SuraID += 1;
+                App.QuranSetting.AyahSelect = 1;
                 var lastAyaList2 = SqliteDContext.ayah.Where(x => x.surah_id == App.QuranSetting.SuraID).OrderBy(x => x.ayah_number).LastOrDefault();
                 lastAyaNumber = lastAyaList2.ayah_number;
+                lastAyaSuraId = App.QuranSetting.SuraID;
             }
             else if (App.QuranSetting.AyahSelect < lastAyaNumber)
             {
