@@ -193,7 +193,14 @@ namespace MelroBex.UserControls.Tarjama
                 // both lowercased, so the match ignores letter case.
                 string searchTxt = TextHelper.AllowHamzatAndAlela(txtSearchTarjamaName.Text, true, false);
                 var results = TarjamaListView.Where(item => Regex.IsMatch(item.Book.Title.ToLower(), searchTxt.ToLower()));
-                lvTarjamas.ItemsSource = results.ToList();
+                try
+                {
+                    lvTarjamas.ItemsSource = results.ToList();
+                }
+                catch (ArgumentException)
+                {
+                    // An incomplete pattern leaves the current view as it is.
+                }
             }
             else
             {
@@ -225,7 +232,8 @@ namespace MelroBex.UserControls.Tarjama
             // list is then ticked too, in case the sender is bound to a different object.
             if (item.IsCheck)
             {
-                TarjamaView.TarjamaOpenUCCode.AddTarjamaWithRemoveByBookId(item.Book.books_id, true);
+                if (TarjamaView.TarjamaOpenUCCode != null)
+                    TarjamaView.TarjamaOpenUCCode.AddTarjamaWithRemoveByBookId(item.Book.books_id, true);
 
                 var tarjama = TarjamaListView.Where(x => x.Book.books_id == item.Book.books_id).FirstOrDefault();
                 if (tarjama != null)
