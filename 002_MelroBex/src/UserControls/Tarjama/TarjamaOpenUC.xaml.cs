@@ -52,6 +52,7 @@ namespace MelroBex.UserControls.Tarjama
         public long LastPage = 604;
         public Frame FrameQuranView3Code;
         long lastAyaNumber = -1;
+        long lastAyaSuraId = -1;
 
 
         SqliteDContextService SqliteDContext = new SqliteDContextService();
@@ -224,7 +225,10 @@ namespace MelroBex.UserControls.Tarjama
         public void DisplayTarjamaPageByPageId(long pageNumber)
         {
 
-            var Aya = new SqliteDContextService().ayah.Where(x => x.page_id == pageNumber).FirstOrDefault();
+            var ayasOnPage = new SqliteDContextService().ayah.Where(x => x.page_id == pageNumber).ToList();
+            var Aya = ayasOnPage.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault()
+                ?? ayasOnPage.Where(x => x.ayah_number == App.QuranSetting.AyahSelect).FirstOrDefault()
+                ?? ayasOnPage.FirstOrDefault();
             if (Aya == null)
             {
                 return;
@@ -245,6 +249,10 @@ namespace MelroBex.UserControls.Tarjama
             if (App.QuranSetting.MoshafID == 4)
             {
                 var ayaMadina = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                if (ayaMadina == null)
+                {
+                    return;
+                }
                 var ayaListWarsh = ayaMadina.ayaNumberInHafs.ToString().Split("|");
                 var ayaHafs = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == long.Parse(ayaListWarsh[0]) && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                 if (ayaHafs == null)
@@ -552,19 +560,22 @@ namespace MelroBex.UserControls.Tarjama
             {
                 return;
             }
-            if (lastAyaNumber == -1)
+            if (lastAyaNumber == -1 || lastAyaSuraId != App.QuranSetting.SuraID)
             {
                 var lastAya = SqliteDContext.ayah.Where(x => x.surah_id == App.QuranSetting.SuraID).OrderBy(x => x.ayah_number).ToList().LastOrDefault();
                 lastAyaNumber = lastAya.ayah_number;
+                lastAyaSuraId = App.QuranSetting.SuraID;
             }
-            // On the last verse of a sura, this step only moves SuraID on by one and refreshes
-            // lastAyaNumber; AyahSelect keeps its old value, and the lookup below uses the new
-            // sura with that number.
+            // On the last verse of a sura, this step moves SuraID on by one, starts AyahSelect
+            // at 1 and refreshes lastAyaNumber; the lookup below uses the first verse of the new
+            // sura.
             if (App.QuranSetting.AyahSelect == lastAyaNumber && App.QuranSetting.SuraID < 114)
             {
                 App.QuranSetting.SuraID += 1;
+                App.QuranSetting.AyahSelect = 1;
                 var lastAya = SqliteDContext.ayah.Where(x => x.surah_id == App.QuranSetting.SuraID).OrderBy(x => x.ayah_number).ToList().LastOrDefault();
                 lastAyaNumber = lastAya.ayah_number;
+                lastAyaSuraId = App.QuranSetting.SuraID;
             }
             else
             {
