@@ -142,8 +142,8 @@ namespace MelroBex.UserControls
                     if (item == flowDocumentScrollViewer.Selection.End.Paragraph)
                     {
                         UserTextColor.index_paragraph = i;
-                        // This is null when the paragraph's DataContext is not an ayah.
-                        ayah = item.DataContext as ayah;
+                        // When the paragraph's DataContext is not an ayah, the blank instance is kept.
+                        ayah = item.DataContext as ayah ?? ayah;
                     }
                     i++;
                 }
@@ -183,10 +183,10 @@ namespace MelroBex.UserControls
                     SqliteDContextServiceUser newsqliteDContext = new SqliteDContextServiceUser();
                     if (undo)
                     {
-                        // Undo deletes every stored colour row for this page_id, whatever its
-                        // book, ayah or paragraph. Changes are saved once per deleted row.
+                        // Undo deletes every stored colour row for this page_id, book and ayah,
+                        // whatever its paragraph. Changes are saved once per deleted row.
                         foreach (var item in newsqliteDContext.user_text_colors
-                                                    .Where(x => x.page_id == UserTextColor.page_id).ToList())
+                                                    .Where(x => x.page_id == UserTextColor.page_id && x.book_id == UserTextColor.book_id && x.ayah_number == UserTextColor.ayah_number).ToList())
                         {
                             if (item != null)
                             {
@@ -277,7 +277,7 @@ namespace MelroBex.UserControls
             {
                 if (item == flowDocumentScrollViewer.Selection.End.Paragraph)
                 {
-                    ayah = item.DataContext as ayah;
+                    ayah = item.DataContext as ayah ?? ayah;
                 }
             }
 
@@ -352,9 +352,9 @@ namespace MelroBex.UserControls
             {
                 // The book is reloaded by its current id and replaces the field. The result can be
                 // null if no row matches.
-                Book = sqliteDContext.Books.Where(x => x.books_id == Book.books_id).FirstOrDefault();
+                Book = Book == null ? null : sqliteDContext.Books.Where(x => x.books_id == Book.books_id).FirstOrDefault();
                 string txtRange = new TextRange(flowDocumentScrollViewer.Selection.Start, flowDocumentScrollViewer.Selection.End).Text;
-                string textContent = $"{Properties.Resources.BookNameText} ( {Book.Title} )\r\n{Properties.Resources.QutationText} ( {txtRange} ) \r\n{Properties.Resources.MelroBexApp} https://mushaf-app.example/ \r\n";
+                string textContent = $"{Properties.Resources.BookNameText} ( {Book?.Title} )\r\n{Properties.Resources.QutationText} ( {txtRange} ) \r\n{Properties.Resources.MelroBexApp} https://mushaf-app.example/ \r\n";
                 var share = new Services.ShareDataService($"{Properties.Resources.MushafWindows}", textContent, ShareMode.Text);
                 // The share source must be tied to the main window before Show is called.
                 share.EnsureDataTransferManager(System.Windows.Application.Current.MainWindow);
