@@ -360,17 +360,16 @@ namespace MelroBex.UserControls
                     if (this.TextPage.Book_Type == 4L || this.TextPage.Book_Type == 0L)
                     {
                         // Count > 0 only shows that some tab is open, not that this book's tab is;
-                        // if it is missing, FirstOrDefault returns null and this throws, with no
-                        // catch here.
+                        // if it is missing, FirstOrDefault returns null and nothing is added.
                         if(booksOpenPage.BookListTabs.Count>0)
-                            this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserCommentList.Add(commentDialog.UserComment);
+                            this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault()?.Book.UserCommentList.Add(commentDialog.UserComment);
                     }
                     if (this.TextPage.Book_Type == 2L)
                         if (tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Count > 0)
-                           this. tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserCommentList.Add(commentDialog.UserComment);
+                           this. tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault()?.Book.UserCommentList.Add(commentDialog.UserComment);
                     if (this.TextPage.Book_Type == 3L)
                         if (tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Count > 0)
-                            this.tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserCommentList.Add(commentDialog.UserComment);
+                            this.tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault()?.Book.UserCommentList.Add(commentDialog.UserComment);
 
                     PackIcon packIcon = new PackIcon();
                     Button button = new Button();
@@ -533,10 +532,9 @@ namespace MelroBex.UserControls
                 {
 
 
-                    // bookmarks[0] is read even when the query found nothing, and then this
-                    // throws. Only the 0 and 4 book types are updated in memory here, and only one
+                    // Only the 0 and 4 book types are updated in memory here, and only one
                     // matching entry is removed.
-                    var book_item = (this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserBookMarkList.Where(x => x.Book_Page_Id == bookmarks[0].Book_Page_Id).ToList());
+                    var book_item = (this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserBookMarkList.Where(x => x.Book_Page_Id == this.TextPage.Id).ToList());
                     if (book_item != null && book_item.Count > 0)
                         this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserBookMarkList.Remove(book_item[0]);
 
