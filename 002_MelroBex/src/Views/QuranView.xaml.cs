@@ -111,6 +111,10 @@ namespace MelroBex.Views
                 }
             }
             SurahName.Text = sura.name;
+            if (AudioTitle == null)
+            {
+                return;
+            }
             string Url = "";
             Url = AppDomain.CurrentDomain.BaseDirectory + @"data\quran\reading\" + audio_reciters_id + @"\" + rewayaName.rewaya_id + @"\" + AudioTitle.url.Remove(0, AudioTitle.url.LastIndexOf("/") + 1);
             if (!File.Exists(Url))
