@@ -206,11 +206,11 @@ namespace MelroBex.Views
                     FooterUC.DisplayForOnePage(App.QuranSetting.PageID);
                 }
 
-                // This separate counter moves the footer one page per wheel notch, on top of any
-                // page change made above.
-                if (pageNumber < App.QuranSetting.MoshafLastPage - 1)
+                // This separate counter follows PageID and updates the footer only when the page
+                // has changed.
+                if (pageNumber != App.QuranSetting.PageID)
                 {
-                    FooterUC.DisplayForOnePage(++pageNumber);
+                    FooterUC.DisplayForOnePage(pageNumber = App.QuranSetting.PageID);
                 }
             }
             else
