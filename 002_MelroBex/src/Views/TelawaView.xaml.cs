@@ -105,11 +105,11 @@ namespace MelroBex.Views
             {
                 defultReciters = sqliteDContext.reciters_without_timings.OrderBy(o => o.ID).OrderByDescending(d => d.rewaya_id == 10).Where(r => r.langauge_id == QuranView.Language_Defult && r.reciters_without_timings_id < 1000).ToList();
             }
-            // The search text, after TextHelper.AllowHamzatAndAlela, is used as a regular
-            // expression pattern, not as a literal substring.
+            // The search text is escaped and, after TextHelper.AllowHamzatAndAlela, used as a
+            // regular expression pattern, so characters such as '(' match themselves.
             if (!string.IsNullOrWhiteSpace(txtFilter.Text.Trim()))
             {
-                string searchTxt = TextHelper.AllowHamzatAndAlela(txtFilter.Text, true, false);
+                string searchTxt = TextHelper.AllowHamzatAndAlela(Regex.Escape(txtFilter.Text.Trim()), true, false);
                 defultReciters = defultReciters.Where(reciter => Regex.IsMatch(reciter.reciter_name.ToLower(), searchTxt.ToLower())).ToList();
             }
 
@@ -187,7 +187,7 @@ namespace MelroBex.Views
             }
             if (!string.IsNullOrWhiteSpace(txtFilter.Text.Trim()))
             {
-                string searchTxt = TextHelper.AllowHamzatAndAlela(txtFilter.Text, true, false);
+                string searchTxt = TextHelper.AllowHamzatAndAlela(Regex.Escape(txtFilter.Text.Trim()), true, false);
                 defultReciters = defultReciters.Where(reciter => Regex.IsMatch(reciter.reciter_name.ToLower(), searchTxt.ToLower())).ToList();
             }
            
@@ -274,7 +274,7 @@ namespace MelroBex.Views
                 }
                 if (!string.IsNullOrWhiteSpace(txtSearchSurah.Text.Trim()))
                 {
-                    string searchTxt = TextHelper.AllowHamzatAndAlela(txtSearchSurah.Text, true, false);
+                    string searchTxt = TextHelper.AllowHamzatAndAlela(Regex.Escape(txtSearchSurah.Text.Trim()), true, false);
                     surah = surah.Where(surah => Regex.IsMatch(surah.name.ToLower(), searchTxt.ToLower())).ToList();
                 }
 
@@ -730,9 +730,8 @@ namespace MelroBex.Views
             TryOpenInputFile(pathFile);
         }
         /// <summary>
-        /// The MediaFoundationReader probe runs on a background task that is not awaited. The
-        /// method sets inputPath and returns true before the probe ends, and the history entry and
-        /// format are filled in later from that task.
+        /// The MediaFoundationReader probe runs on a background task that is waited for, so a
+        /// failure reaches the catch below; the history entry and format are filled in by that task.
         /// </summary>
         private bool TryOpenInputFile(string file)
         {
@@ -747,7 +746,7 @@ namespace MelroBex.Views
                         InputPath = file;
                         isValid = true;
                     }
-                });
+                }).Wait();
                 isValid = true;
                 inputPath = file;
                
@@ -1239,7 +1238,7 @@ namespace MelroBex.Views
             }
             if (!string.IsNullOrWhiteSpace(txtFilter.Text.Trim()))
             {
-                string searchTxt = TextHelper.AllowHamzatAndAlela(txtFilter.Text, true, false);
+                string searchTxt = TextHelper.AllowHamzatAndAlela(Regex.Escape(txtFilter.Text.Trim()), true, false);
                 Reciters = Reciters.Where(Voicereciter => Regex.IsMatch(Voicereciter.name.ToLower(), searchTxt.ToLower())).ToList();
             }
 
