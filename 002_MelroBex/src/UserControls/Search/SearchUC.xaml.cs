@@ -124,7 +124,7 @@ namespace MelroBex.UserControls.Search
                 // The pattern comes from TextHelper and is used as a regex, not as a literal
                 // string. RightToLeft only changes the direction of the scan, not whether IsMatch
                 // finds a match.
-                var search = TextHelper.AllowHamzatAndAlela(TextHelper.AddTashkeel(Text, true), true, true);
+                var search = TextHelper.AllowHamzatAndAlela(TextHelper.AddTashkeel(Regex.Escape(Text.Trim()), true), true, true);
                 // The masahef_id filter runs in SQL. The regex runs in memory after AsEnumerable,
                 // because Regex.IsMatch cannot be translated to SQL. The sequence is deferred, so
                 // each Count() call below runs the regex over every ayah again.
@@ -169,7 +169,7 @@ namespace MelroBex.UserControls.Search
                 var dbContext = new SqliteDContextService();
                 var dbUserContext = new SqliteDContextServiceUser();
 
-                var search = TextHelper.AllowHamzatAndAlela(Text, true, true);
+                var search = TextHelper.AllowHamzatAndAlela(Regex.Escape(Text.Trim()), true, true);
                 var books = dbContext.Books.Where(x => x.Type == 1 && x.is_free == 1).AsEnumerable();
 
                 List<long> list = new List<long>();
@@ -264,7 +264,7 @@ namespace MelroBex.UserControls.Search
                 var dbContext = new SqliteDContextService();
                 var dbUserContext = new SqliteDContextServiceUser();
 
-                var search = Text;
+                var search = Regex.Escape(Text);
                 var books = dbContext.Books.Where(x => x.Type == 2 && x.is_free == 1).AsEnumerable();
 
                 List<long> list = new List<long>();
@@ -345,7 +345,7 @@ namespace MelroBex.UserControls.Search
             {
                 var dbContext = new SqliteDContextService();
 
-                var search = Text;
+                var search = Regex.Escape(Text);
 
                 // Only the given book's already loaded pages are searched, in page Id order. No
                 // query is sent to the database here.
@@ -418,7 +418,7 @@ namespace MelroBex.UserControls.Search
                 var dbContext = new SqliteDContextService();
                 var dbUserContext = new SqliteDContextServiceUser();
 
-                var search = Text;
+                var search = Regex.Escape(Text);
                 // Every call re-queries the database, with no cache gate. Only ids outside the
                 // 500000 to 500250 range are searched.
                 var pages = dbUserContext.books_pages.Where(x => x.Books_Id < 500000 || x.Books_Id > 500250).AsEnumerable();
