@@ -126,5 +126,8 @@ public class ApiTests
 
         var report = await api.PostSendBookReportAsync<string>("500201", "Ali", "ali@example.com", "1", "", null);
         Assert.Equal(("false", 404), (report.status, report.code));
+        // A '#' in the text would otherwise end the query string and drop the text.
+        report = await api.PostSendBookReportAsync<string>("500201", "Ali", "ali@example.com", "1", "#3 is wrong", null);
+        Assert.Equal(("true", 200), (report.status, report.code));
     }
 }

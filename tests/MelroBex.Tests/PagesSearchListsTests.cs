@@ -83,5 +83,9 @@ public class SearchAndListsTests
         // ه finds ة, and alif finds the و written in ٱلصَّلَوٰةَ.
         Assert.Equal([(2, 3)], SearchInQuran("الصلاه"));
         Assert.Empty(SearchInQuran("زكريا"));
+        // Nine words: each space closes a group that AddTashkeel opened.
+        Assert.Equal([(1, 7)], SearchInQuran("صراط الذين انعمت عليهم غير المغضوب عليهم ولا الضالين"));
+        // BookPagesUC's highlight of a book search: the typed '(' is a plain character.
+        Assert.Contains(">(كتب</span>", TextHelper.HighlightText("(كتب) الفقه", "(كتب", false, true, false));
     }
 }
