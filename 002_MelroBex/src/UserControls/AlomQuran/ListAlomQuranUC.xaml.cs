@@ -67,7 +67,7 @@ namespace MelroBex.UserControls.AlomQuran
                 return;
 
             // Categories whose parent_id is 1 are left out of the filter list.
-            List<category_translation>类别译文 = new SqliteDContextService().category_translation.Where(x => x.parent_id != (long?)1).ToList();
+            List<category_translation> filterCategories = new SqliteDContextService().category_translation.Where(x => x.parent_id != (long?)1).ToList();
             // Placeholder entry with category_id 0. Choosing it sets CatID to 0, which turns the
             // category filter off.
             CategoryTranslations.Add(new category_translation
@@ -76,7 +76,7 @@ namespace MelroBex.UserControls.AlomQuran
                 category_translation_id = 0,
                 category = Properties.Resources.DefulteFilter,
             });
-            foreach (category_translation item in 类别译文)
+            foreach (category_translation item in filterCategories)
             {
                 CategoryTranslations.Add(item);
             }

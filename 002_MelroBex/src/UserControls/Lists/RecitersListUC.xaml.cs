@@ -103,10 +103,10 @@ namespace MelroBex.UserControls.Lists
         {
             // The default reciter and rewaya share one settings row: the reciter goes in
             // setting_value, the rewaya in type.
-            var qcountries = sqliteDContextUser.Settings.Where(d => d.setting_name == "defultReciterIDRawyaId").FirstOrDefault();
-            qcountries.setting_value = App.QuranSetting.ReciterID.ToString(); ;
-            qcountries.type = App.QuranSetting.RewayID.ToString();
-            sqliteDContextUser.Update(qcountries);
+            var defaultReciterSetting = sqliteDContextUser.Settings.Where(d => d.setting_name == "defultReciterIDRawyaId").FirstOrDefault();
+            defaultReciterSetting.setting_value = App.QuranSetting.ReciterID.ToString(); ;
+            defaultReciterSetting.type = App.QuranSetting.RewayID.ToString();
+            sqliteDContextUser.Update(defaultReciterSetting);
             sqliteDContextUser.SaveChanges();
         }
 
