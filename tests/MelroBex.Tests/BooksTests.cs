@@ -73,7 +73,7 @@ public class BooksTests
         try
         {
             // UpdateAppUC "Aloum": category 3, type 3, full update, books without documents too.
-            var synced = DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI
+            var synced = DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooks(new BookCriteriaServiceAPI
             {
                 isSortTypeASC = true, limit = 100, pageIndex = 0, isSortByUpdatedAt = true, isSortTypeDESC = true,
                 last_update = null, categories = "3", is_active = "1", with_books_having_docs = 0, lang = string.Empty
@@ -89,7 +89,7 @@ public class BooksTests
             // A book without files keeps no URL.
             Assert.Null(db.Books.Single(x => x.books_id == 600003).Text_Url);
 
-            // ListAlomQuranUC.LoadBooksSqliteAsync: type 3 books joined with their category links.
+            // ListAlomQuranUC.LoadBooksSqlite: type 3 books joined with their category links.
             var listed = db.Books.Join(db.catagory_AlomQuran, b => b.books_id, c => c.book_Id, (b, c) => new { b, c })
                 .Where(x => x.b.Type == 3).Select(x => x.b.books_id).ToList();
             Assert.Equal([600001L, 600002L, 600003L], listed.Order());
@@ -132,7 +132,7 @@ public class BooksTests
             Assert.False(new SqliteDContextServiceUser().user_comments.Any(x => x.book_id == 700001));
 
             // One book asked by an id the server does not know: the sync gives up quietly.
-            Assert.Null(DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI { id = "999" }, false, 3));
+            Assert.Null(DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooks(new BookCriteriaServiceAPI { id = "999" }, false, 3));
         }
         finally
         {

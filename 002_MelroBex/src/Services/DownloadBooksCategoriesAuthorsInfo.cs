@@ -24,7 +24,7 @@ public class DownloadBooksCategoriesAuthorsInfo
     /// category 304 without 306, and 2 (hadith) for category 306. Any exception is swallowed and
     /// yields null.
     /// </summary>
-    public static List<Books> FillElasticDataBooksAsync(BookCriteriaServiceAPI bookCriteria, bool? isList = true, int type = 3)
+    public static List<Books> FillElasticDataBooks(BookCriteriaServiceAPI bookCriteria, bool? isList = true, int type = 3)
     {
         try
         {

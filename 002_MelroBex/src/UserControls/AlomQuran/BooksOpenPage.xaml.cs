@@ -199,7 +199,7 @@ namespace MelroBex.UserControls.AlomQuran
                 return;
             }
             ListAlomQuranXaml.ResetCurrentPage();
-            ListAlomQuranXaml.LoadBooksSqliteAsync();
+            ListAlomQuranXaml.LoadBooksSqlite();
             ListAlomQuranXaml.RefrechBookOpening();
             DrawHostListUserBooks.IsLeftDrawerOpen = true;
         }

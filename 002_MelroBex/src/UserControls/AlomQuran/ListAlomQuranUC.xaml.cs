@@ -86,7 +86,7 @@ namespace MelroBex.UserControls.AlomQuran
         /// <summary>
         /// Load Books
         /// </summary>
-        public void LoadBooksSqliteAsync()
+        public void LoadBooksSqlite()
         {
 
             // Only a reset to the first page clears the list. Next and Previous clear
@@ -256,7 +256,7 @@ namespace MelroBex.UserControls.AlomQuran
             }
 
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void cmbSortType_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -275,14 +275,14 @@ namespace MelroBex.UserControls.AlomQuran
             }
 
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void txtBookName_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Both typing and clearing the box go back to page one before the reload.
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void NextButton_Click(object sender, RoutedEventArgs e)
@@ -293,7 +293,7 @@ namespace MelroBex.UserControls.AlomQuran
             {
                 BooksListView.Clear();
                 IncrementCurrentPage();
-                LoadBooksSqliteAsync();
+                LoadBooksSqlite();
             }
         }
 
@@ -303,7 +303,7 @@ namespace MelroBex.UserControls.AlomQuran
             {
                 BooksListView.Clear();
                 DecrementCurrentPage();
-                LoadBooksSqliteAsync();
+                LoadBooksSqlite();
             }
         }
 
@@ -376,35 +376,35 @@ namespace MelroBex.UserControls.AlomQuran
         {
             SortBy = BookOrder.Name;
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void SortBy_AuthorName(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.AuthorName;
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void SortBy_Downloaded(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.Downloaded;
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void SortBy_Reads(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.Order;
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         private void SortBy_UpdatedBooks(object sender, RoutedEventArgs e)
         {
             SortBy = BookOrder.UpdatedBook;
             ResetCurrentPage();
-            LoadBooksSqliteAsync();
+            LoadBooksSqlite();
         }
 
         #endregion
@@ -425,7 +425,7 @@ namespace MelroBex.UserControls.AlomQuran
                     if (currentPage < int.Parse(txtTotalPage.Text) - 1)
                     {
                         IncrementCurrentPage();
-                        LoadBooksSqliteAsync();
+                        LoadBooksSqlite();
                     }
                 }
             }
@@ -467,7 +467,7 @@ namespace MelroBex.UserControls.AlomQuran
                 if (currentPage < int.Parse(txtTotalPage.Text) - 1)
                 {
                     IncrementCurrentPage();
-                    LoadBooksSqliteAsync();
+                    LoadBooksSqlite();
 
                 }
             }

@@ -153,7 +153,7 @@ namespace MelroBex.UserControls.Main
 
             // Saving runs off the UI thread so the page turn does not wait on it; the handler does
             // not await it or observe its errors.
-            Task.Run(() => SaveMoshafPageIDAsyc());
+            Task.Run(() => SaveMoshafPageID());
         }
 
         private void BtnNext_Click(object sender, RoutedEventArgs e)
@@ -166,7 +166,7 @@ namespace MelroBex.UserControls.Main
             else
                 FooterUC.BackPage();
 
-            Task.Run(() => SaveMoshafPageIDAsyc());
+            Task.Run(() => SaveMoshafPageID());
         }
 
         private void AyahTarjama_Click(object sender, RoutedEventArgs e)

@@ -464,7 +464,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
         // The save runs on a worker thread so the page turn isn't held up by the database write.
         Task.Run(() =>
         {
-            SaveMoshafPageIDAsyc();
+            SaveMoshafPageID();
         });
     }
 
@@ -472,7 +472,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
     /// This runs synchronously despite its name. It builds its own context, since it is called from
     /// Task.Run while the shared one belongs to the UI.
     /// </summary>
-    public void SaveMoshafPageIDAsyc()
+    public void SaveMoshafPageID()
     {
         var sqliteDContextUser = new SqliteDContextServiceUser();
 

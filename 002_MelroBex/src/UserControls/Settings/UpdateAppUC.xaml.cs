@@ -164,7 +164,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
 
             // Each page is stored before the next is fetched, so the loop, and with it the
             // completion handler, finishes only after the data is stored.
-            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI
+            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooks(new BookCriteriaServiceAPI
             {
                 isSortTypeASC = true,
                 limit = BookLimitTafseer,
@@ -288,7 +288,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             if (workerBookTarjama.CancellationPending)
                 break;
 
-            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI
+            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooks(new BookCriteriaServiceAPI
             {
                 isSortTypeASC = true,
                 limit = BookLimitTarjama,
@@ -403,7 +403,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             if (workerBookAloum.CancellationPending)
                 break;
 
-            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(new BookCriteriaServiceAPI
+            MelroBex.Services.DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooks(new BookCriteriaServiceAPI
             {
                 isSortTypeASC = true,
                 limit = BookLimitAloum,
