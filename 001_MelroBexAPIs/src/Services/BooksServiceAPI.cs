@@ -201,8 +201,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         public async Task<ReturnAPIs> PostDecreaseDownloadBookAsync<T>(long id)
@@ -223,8 +222,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         public async Task<ReturnAPIs> PostIncreaseViewBookAsync<T>(long id, string token)
@@ -244,8 +242,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         public async Task<ReturnAPIs> PostReadBookAsync<T>(long book_id, string token)
@@ -265,8 +262,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         public async Task<ReturnAPIs> PostUnReadBookAsync<T>(long book_id, string token)
@@ -286,8 +282,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         /// <summary>
@@ -419,8 +414,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
 
         }
@@ -445,8 +439,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
         /// <summary>
@@ -469,8 +462,7 @@ namespace MelroBex.APIs.Services
             }
             else
             {
-                var returnApi = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
-                return returnApi;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnAPIs>(content);
             }
         }
 

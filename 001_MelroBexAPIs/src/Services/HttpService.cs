@@ -211,8 +211,7 @@ namespace MelroBex.APIs.Services
                 // The Accept entry is added to the shared default headers only once.
                 AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(_defaultBaseUrl + uri, item).Result;
-                return res;
+                return client.PostAsync(_defaultBaseUrl + uri, item).Result;
             }
             catch
             {
@@ -237,8 +236,7 @@ namespace MelroBex.APIs.Services
             AddJsonAcceptHeader();
             AddAuthorizationHeader(accessToken);
 
-            var res = client.PostAsync(_defaultBaseUrl + uri, byteContent).Result;
-            return res;
+            return client.PostAsync(_defaultBaseUrl + uri, byteContent).Result;
         }
     }
 }

@@ -213,8 +213,7 @@ namespace MelroBex.APIs.Services
             try
             {
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(baseUrl + uri, item).Result;
-                return res;
+                return client.PostAsync(baseUrl + uri, item).Result;
             }
             catch
             {
@@ -283,8 +282,7 @@ namespace MelroBex.APIs.Services
                 AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
 
-                var res = client.PostAsync(baseUrl + uri, formData).Result;
-                return res;
+                return client.PostAsync(baseUrl + uri, formData).Result;
             }
             catch
             {
@@ -304,8 +302,7 @@ namespace MelroBex.APIs.Services
 
                 AddJsonAcceptHeader();
                 AddAuthorizationHeader(accessToken);
-                var res = client.PostAsync(baseUrl + uri, byteContent).Result;
-                return res;
+                return client.PostAsync(baseUrl + uri, byteContent).Result;
             }
             catch
             {

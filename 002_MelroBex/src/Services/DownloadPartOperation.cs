@@ -154,7 +154,7 @@ namespace MelroBex.Services
         public async Task DownloadContentAsyc(string status, bool? isDownloadList = false)
         {
             // A null argument counts as false.
-            IsDownloadList = isDownloadList == true ? true : false;
+            IsDownloadList = isDownloadList == true;
             _worker.RunWorkerAsync(status);
         }
 

@@ -139,13 +139,11 @@ namespace MelroBex.Services
             var theme = paletteHelper.GetTheme();
             if (isDark is false)
             {
-                IBaseTheme temp_ = new MaterialDesignLightTheme();
-                theme.SetBaseTheme(temp_);
+                theme.SetBaseTheme(new MaterialDesignLightTheme());
             }
             else
             {
-                IBaseTheme temp_ = new MaterialDesignDarkTheme();
-                theme.SetBaseTheme(temp_);
+                theme.SetBaseTheme(new MaterialDesignDarkTheme());
             }
 
             // Indices 0, 5 and 9 assume a swatch has at least ten primary hues, as the standard

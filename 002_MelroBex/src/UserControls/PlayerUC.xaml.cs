@@ -713,7 +713,7 @@ namespace MelroBex.UserControls
             // Surah 1 while on a later page means the page, not the surah, says where to start.
             // The surah comes from the page's first verse, and the reciter and rewaya come from
             // the default setting, stored as "reciter" in setting_value and "rewaya" in type.
-            if (App.QuranSetting.SuraID == (long)1 && App.QuranSetting.PageID != 1)
+            if (App.QuranSetting.SuraID == 1 && App.QuranSetting.PageID != 1)
             {
                 App.QuranSetting.SuraID = ayah.surah_id;
                 App.QuranSetting.ReciterID = int.Parse(settings.setting_value);

@@ -88,7 +88,7 @@ namespace MelroBex.Views
         /// </summary>
         private void btnSendMessage(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(txtName.Text.ToString()))
+            if (string.IsNullOrEmpty(txtName.Text))
             {
                 txt_ErrorNameMess.Text = "* " + Properties.Resources.MsgTitleReguerd;
                 return;
@@ -104,7 +104,7 @@ namespace MelroBex.Views
             Regex regexAR = new Regex(@"^[\u0621-\u064A\u0660-\u0669 ]+$");
             if (keyboardLanguage == "eng")
             {
-                if (!regexEN.IsMatch(txtName.Text.ToString()))
+                if (!regexEN.IsMatch(txtName.Text))
                 {
                     txt_ErrorNameMess.Text = "* " + Properties.Resources.Error;
                     return;
@@ -112,7 +112,7 @@ namespace MelroBex.Views
             }
             else if (keyboardLanguage == "ara")
             {
-                if (!regexAR.IsMatch(txtName.Text.ToString()))
+                if (!regexAR.IsMatch(txtName.Text))
                 {
                     txt_ErrorNameMess.Text = "* " + Properties.Resources.Error;
                     return;
@@ -125,7 +125,7 @@ namespace MelroBex.Views
             }
             txt_ErrorNameMess.Text = "";
 
-            if (string.IsNullOrEmpty(txtEmail.Text.ToString()))
+            if (string.IsNullOrEmpty(txtEmail.Text))
             {
                 txt_ErrorEmailMess.Text = "* " + Properties.Resources.MsgTitleReguerd;
                 return;
@@ -133,7 +133,7 @@ namespace MelroBex.Views
             else
             {
                 Regex regexEmail = new Regex(@"^[\w-\.]+@([\w-]+\.)+[\w-]{1,15}$");
-                if (!regexEmail.IsMatch(txtEmail.Text.ToString()))
+                if (!regexEmail.IsMatch(txtEmail.Text))
                 {
                     txt_ErrorEmailMess.Text = "* " + Properties.Resources.Error;
                     return;
@@ -151,7 +151,7 @@ namespace MelroBex.Views
                 // The pattern has no anchors, so any text with a match inside it passes. For
                 // example, "x5551234y" matches through "555" and "1234".
                 Regex regexPhone = new Regex(@"\s*(?:\+?(\d{1,3}))?([-. (]*(\d{3})[-. )]*)?((\d{3})[-. ]*(\d{2,4})(?:[-.x ]*(\d+))?)\s*");
-                if (!regexPhone.IsMatch(txtPhoneNum.Text.ToString()))
+                if (!regexPhone.IsMatch(txtPhoneNum.Text))
                 {
                     txt_ErrorPhone.Text = "* " + Properties.Resources.Error;
                     return;
@@ -163,7 +163,7 @@ namespace MelroBex.Views
             // An empty country fails here, because both patterns need at least one character.
             if (keyboardLanguage == "eng")
             {
-                if (!regexEN.IsMatch(txtCountry.Text.ToString()))
+                if (!regexEN.IsMatch(txtCountry.Text))
                 {
                     txt_ErrorCountry.Text = "* " + Properties.Resources.Error;
                     return;
@@ -171,7 +171,7 @@ namespace MelroBex.Views
             }
             else if (keyboardLanguage == "ara")
             {
-                if (!regexAR.IsMatch(txtCountry.Text.ToString()))
+                if (!regexAR.IsMatch(txtCountry.Text))
                 {
                     txt_ErrorCountry.Text = "* " + Properties.Resources.Error;
                     return;
@@ -184,14 +184,14 @@ namespace MelroBex.Views
             }
             txt_ErrorCountry.Text = "";
 
-            if (string.IsNullOrEmpty(txtSubject.Text.ToString()))
+            if (string.IsNullOrEmpty(txtSubject.Text))
             {
                 txt_ErrorSubMess.Text = "* " + Properties.Resources.MsgTitleReguerd;
                 return;
             }
             txt_ErrorSubMess.Text = "";
 
-            if (string.IsNullOrEmpty(txtMessage.Text.ToString()))
+            if (string.IsNullOrEmpty(txtMessage.Text))
             {
                 txt_ErrorMessage.Text = "* " + Properties.Resources.MsgTitleReguerd;
                 return;
@@ -199,7 +199,7 @@ namespace MelroBex.Views
             else
             {
                 // The message must be at least 3 characters long; "hi" is rejected.
-                if (txtMessage.Text.ToString().Length <= 2)
+                if (txtMessage.Text.Length <= 2)
                 {
                     txt_ErrorMessage.Text = "* " + Properties.Resources.MoreThan2Char;
                     return;

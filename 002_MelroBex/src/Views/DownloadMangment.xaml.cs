@@ -609,7 +609,7 @@ namespace MelroBex.Views
         {
             lvCategories.ItemsSource = null;
             lvCategories.Items.Clear();
-            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == (long?)1 && d.Type == 1).ToList();
+            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == 1 && d.Type == 1).ToList();
             lvCategories.ItemsSource = BooksInfo2;
         }
 
@@ -620,7 +620,7 @@ namespace MelroBex.Views
         {
             lvCategories.ItemsSource = null;
             lvCategories.Items.Clear();
-            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == (long?)1 && d.Type == 2).ToList();
+            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == 1 && d.Type == 2).ToList();
             lvCategories.ItemsSource = BooksInfo2;
         }
 
@@ -631,7 +631,7 @@ namespace MelroBex.Views
         {
             lvCategories.ItemsSource = null;
             lvCategories.Items.Clear();
-            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == (long?)1 && d.Type == 3).ToList();
+            var BooksInfo2 = sqliteDContext.Books.Where(d => d.Download_Status == 1 && d.Type == 3).ToList();
             lvCategories.ItemsSource = BooksInfo2;
         }
 

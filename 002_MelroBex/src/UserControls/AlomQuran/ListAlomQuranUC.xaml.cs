@@ -67,7 +67,7 @@ namespace MelroBex.UserControls.AlomQuran
                 return;
 
             // Categories whose parent_id is 1 are left out of the filter list.
-            List<category_translation> filterCategories = new SqliteDContextService().category_translation.Where(x => x.parent_id != (long?)1).ToList();
+            List<category_translation> filterCategories = new SqliteDContextService().category_translation.Where(x => x.parent_id != 1).ToList();
             // Placeholder entry with category_id 0. Choosing it sets CatID to 0, which turns the
             // category filter off.
             CategoryTranslations.Add(new category_translation

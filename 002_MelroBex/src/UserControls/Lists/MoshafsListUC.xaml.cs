@@ -188,7 +188,7 @@ public partial class MoshafsListUC : UserControl
                     var ayah_Select = sqliteDContext.ayah_madina.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                     // For example, "7|8" gives ayah 7 in the target edition. This dereference
                     // assumes a row exists for the current surah, ayah and edition.
-                    string[] ayaList = ayah_Select.ayaNumberInHafs.ToString().Split("|");
+                    string[] ayaList = ayah_Select.ayaNumberInHafs.Split("|");
                     if (ayaList.Count() == 0)
                     {
                         return;

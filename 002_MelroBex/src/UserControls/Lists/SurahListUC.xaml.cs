@@ -583,7 +583,7 @@ namespace MelroBex.UserControls.Lists
 
             if (lstPart.ItemsSource == null)
             {
-                var parts = sqliteDContext.part_trans_name.Where(x => x.languages_id == (long?)1).ToList();
+                var parts = sqliteDContext.part_trans_name.Where(x => x.languages_id == 1).ToList();
 
                 if (QuranView.Language_Defult == 1)
                 {
@@ -628,7 +628,7 @@ namespace MelroBex.UserControls.Lists
         {
             if (lstPart.ItemsSource == null)
             {
-                var parts = sqliteDContext.part_trans_name.Where(x => x.languages_id == (long?)1).ToList();
+                var parts = sqliteDContext.part_trans_name.Where(x => x.languages_id == 1).ToList();
 
                 if (QuranView.Language_Defult == 1)
                 {
@@ -666,7 +666,7 @@ namespace MelroBex.UserControls.Lists
             HizbCheck = 0;
             SurahCheck = 1;
 
-            var hizbs = sqliteDContext.hizb_trans_name.Where(x => x.languages_id == (long?)1).ToList();
+            var hizbs = sqliteDContext.hizb_trans_name.Where(x => x.languages_id == 1).ToList();
 
             if (lstHizb.ItemsSource == null)
             {
@@ -707,7 +707,7 @@ namespace MelroBex.UserControls.Lists
         /// </summary>
         private void hizbListFill()
         {
-            var hizbs = sqliteDContext.hizb_trans_name.Where(x => x.languages_id == (long?)1).ToList();
+            var hizbs = sqliteDContext.hizb_trans_name.Where(x => x.languages_id == 1).ToList();
 
             if (lstHizb.ItemsSource == null)
             {

@@ -92,7 +92,7 @@ namespace MelroBex.UserControls.Lists
                         // ayah_madina for the current mushaf; ayaNumberInHafs can hold several
                         // numbers joined by "|", and only the first is used to find the displayed
                         // verse.
-                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.ToString().Split("|");
+                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|");
                         if (ayaList.Count() == 0)
                         { 
                             // Returning here drops every remaining note and leaves
@@ -156,7 +156,7 @@ namespace MelroBex.UserControls.Lists
                     ayah Aya = sqliteDContext.ayah.Where(s => s.surah_id == UserNote.notes_sura_id && s.ayah_number == UserNote.notes_ayah_id).FirstOrDefault();
                     if (App.QuranSetting.RewayID == 2)
                     {
-                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.ToString().Split("|");
+                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|");
                         if (ayaList.Count() == 0)
                         {
                             return;

@@ -123,7 +123,7 @@ namespace MelroBex.UserControls.Lists
                     {
                         ayaList = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == surahWithAyas.UserSaves.save_ayah_id
                                                             && x.surah_id == surahWithAyas.UserSaves.save_sura_id
-                                                            && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.ToString().Split("|")
+                                                            && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|")
                     };
 
                     if (ayas.ayaList.Count() is 0)

@@ -56,7 +56,7 @@ namespace MelroBex.UserControls.Lists
             if (App.QuranSetting.RewayID == 2)
             {
                 ayah_madina attt = sqliteDContext.ayah_madina.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
-                var ayaList = attt.ayaNumberInHafs.ToString().Split('|');
+                var ayaList = attt.ayaNumberInHafs.Split('|');
 
                 // Split always returns at least one element, so this check never returns; an empty
                 // ayaNumberInHafs reaches long.Parse with an empty string.

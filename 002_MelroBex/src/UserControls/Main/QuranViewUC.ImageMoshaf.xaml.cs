@@ -537,7 +537,7 @@ namespace MelroBex.UserControls.Main
             }
             if (App.QuranSetting.MoshafID == 18)
             {
-                return (double)0.8;
+                return 0.8;
             }
             if (App.QuranSetting.MoshafID == 19)
             {
@@ -593,7 +593,7 @@ namespace MelroBex.UserControls.Main
             }
             if (App.QuranSetting.MoshafID == 18)
             {
-                return (double)0.99;
+                return 0.99;
             }
             if (App.QuranSetting.MoshafID == 19)
             {

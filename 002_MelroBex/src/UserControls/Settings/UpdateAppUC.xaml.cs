@@ -133,7 +133,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
             // The progress bar ranges over pages, not books. ProgressChanged reports page indices
             // from 0 up to LastPage, and those match this range when CurrentPage starts at 0.
             this.progressBarBookTafseer.Minimum = MetaBookAPI.CurrentPage;
-            this.progressBarBookTafseer.Maximum = (double)MetaBookAPI.LastPage;
+            this.progressBarBookTafseer.Maximum = MetaBookAPI.LastPage;
             this.txtTotalBooksTafseer.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.Book;
  
             // RunWorkerAsync throws while the worker is still busy. A CancelAsync issued just
@@ -266,7 +266,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
                 return;
             }
             this.progressBarBookTarjama.Minimum = MetaBookAPI.CurrentPage;
-            this.progressBarBookTarjama.Maximum = (double)MetaBookAPI.LastPage;
+            this.progressBarBookTarjama.Maximum = MetaBookAPI.LastPage;
             this.txtTotalBooksTarjama.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.Book;
 
             if (!this.workerBookTarjama.IsBusy)
@@ -381,7 +381,7 @@ public partial class UpdateAppUC : System.Windows.Controls.UserControl
                 return;
             }
             this.progressBarBookAloum.Minimum = MetaBookAPI.CurrentPage;
-            this.progressBarBookAloum.Maximum = (double)MetaBookAPI.LastPage;
+            this.progressBarBookAloum.Maximum = MetaBookAPI.LastPage;
             this.txtTotalBooksAloum.Text = MetaBookAPI.Total.ToString() + " " + MelroBex.Properties.Resources.Book;
 
             if (!this.workerBookAloum.IsBusy)

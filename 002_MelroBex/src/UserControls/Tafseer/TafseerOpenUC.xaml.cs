@@ -286,7 +286,7 @@ namespace MelroBex.UserControls.Tafseer
             if (App.QuranSetting.MoshafID == 4)
             {
                 var ayaMadina = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
-                var ayaListWarsh = ayaMadina.ayaNumberInHafs.ToString().Split("|");
+                var ayaListWarsh = ayaMadina.ayaNumberInHafs.Split("|");
                 var madinaAyat = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == long.Parse(ayaListWarsh[0]) && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                 if (madinaAyat == null)
                     return;

@@ -253,7 +253,7 @@ namespace MelroBex.UserControls.Tarjama
                 {
                     return;
                 }
-                var ayaListWarsh = ayaMadina.ayaNumberInHafs.ToString().Split("|");
+                var ayaListWarsh = ayaMadina.ayaNumberInHafs.Split("|");
                 var ayaHafs = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == long.Parse(ayaListWarsh[0]) && x.surah_id == App.QuranSetting.SuraID && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
                 if (ayaHafs == null)
                 {
