@@ -22,7 +22,7 @@ namespace MelroBex.UserControls.Main
             // titles use 24.
             int HeadfolenHightLineSpacing = 22 + HeadfolenHight;
             int HeadfolenSize = 10 + HeadfolenHight;
-            // An unknown edition returns before line 35 replaces the document, so the previously
+            // An unknown edition returns before the document is replaced, so the previously
             // shown page stays visible.
             var masahefObj = sqliteDContext.masahef.Where(x => x.masahef_id == mushfeId).FirstOrDefault();
             if (masahefObj == null) { return; }

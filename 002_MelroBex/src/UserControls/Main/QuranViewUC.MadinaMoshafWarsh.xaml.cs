@@ -148,7 +148,7 @@ namespace MelroBex.UserControls.Main
                                 });
                             }
                             // For verse 1 the marker built above is not added to the paragraph.
-                            // Only the run added at line 143 takes the character's place.
+                            // Only the run of the split-off character, added just below, takes its place.
                             if (item.ayah_number != 1)
                                 paragraph1.Inlines.Add(grid);
 
@@ -166,7 +166,7 @@ namespace MelroBex.UserControls.Main
                         paragraph1.Inlines.Add(AddFavorit(item, lstUserfav[0]));
                         // All matching records are removed from the page list, so a record never
                         // shows an icon for two verses. The per-verse list is then set to null, so
-                        // this block is skipped until the list is refilled at line 175.
+                        // this block is skipped until the list is refilled for the next verse.
                         foreach (var item2 in lstUserfav)
                         {
                             lstPageFatoret.Remove(item2);

@@ -173,7 +173,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
                                 });
                             }
                             // When the new ayah is 1, a new surah has begun, so no marker grid is
-                            // placed. Only the split-off character is put back at 166.
+                            // placed. Only the split-off character is put back, just below.
                             if (item.ayah_number != 1) paragraphAyah.Inlines.Add(grid);
                             #endregion
                             if (item.ayah_number == 1) paragraphAyah.Inlines.Add(new Run(tx) { FontFamily = ft, FlowDirection = FlowDirection.LeftToRight, FontSize = fSize, DataContext = dc, Tag = "number" });
@@ -183,7 +183,7 @@ public partial class QuranViewUC : UserControl, INotifyPropertyChanged
                 }
                 #endregion
                 // Marks collected for the previous ayah are emitted here, once, using the first
-                // entry of each kind. The list is then set to null until it is rebuilt at 192.
+                // entry of each kind. The list is then set to null until it is rebuilt for the new ayah.
                 if (favDatas != null && favDatas.Count > 0)
                 {
                     paragraphAyah.Inlines.Add(AddFavorit(item, favDatas[0]));
