@@ -1,4 +1,4 @@
-// Stand-in for the two web APIs that 001_MelroBexAPIs calls: the sync service (HttpService, /v1/)
+// Stand-in for the two web APIs that MelroBexAPIs calls: the sync service (HttpService, /v1/)
 // and the books backend (HttpServiceQuranwindosBooks, /api/v2/), plus the files the app downloads.
 // Serves them from data/ (JSON) and data/files/; any API-KEY header is accepted.
 // Run: dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080
