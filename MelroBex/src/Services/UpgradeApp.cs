@@ -30,7 +30,6 @@ namespace MelroBex.Services
             if (SystemResult == null) return default!;
             string upgradeJson = JsonConvert.SerializeObject(SystemResult.AppUpgrades);
             File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory+@"/data/AppUpgrade.json", upgradeJson); ;
-            if (SystemResult == null) return default!;
             if (SystemResult.AppUpgrades == null) return default!;
             return SystemResult.AppUpgrades;
         }
