@@ -34,7 +34,7 @@ namespace MelroBex.Services
                 return GetAboutFromAPIs();
             }
 
-            if (File.Exists("data/About.json"))
+            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + @"/data/About.json"))
             {
 
                 var result = JsonConvert.DeserializeObject<AppAbout>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + @"/data/About.json"),
