@@ -58,9 +58,8 @@ namespace MelroBex.Services
                 return GetUpgradeFromAPIs();
             }
 
-            // This relative path resolves against the current directory, while the read uses the
-            // base directory.
-            if (File.Exists("data/AppUpgrade.json"))
+            // The check looks in the base directory, where the cache is written and read.
+            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + @"/data/AppUpgrade.json"))
             {
                 var result = JsonConvert.DeserializeObject<List<AppUpgrade>>(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + @"/data/AppUpgrade.json"),
                     new JsonSerializerSettings()
