@@ -21,13 +21,14 @@ namespace MelroBex.Converters
         }
 
         /// <summary>
-        /// Returns the named member whether checked or unchecked.
+        /// Returns the named member when checked. An unchecked button writes nothing back, so the
+        /// member another button of the group just set stays.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var enumValue = parameter as string;
 
-            return enumValue == null ? null : Enum.Parse(EnumType, enumValue);
+            return enumValue == null ? null : value is true ? Enum.Parse(EnumType, enumValue) : Binding.DoNothing;
         }
     }
 }
