@@ -49,6 +49,11 @@ public class InfoPagesTests
         Assert.Equal("cached", TermsApp.GetAppTermsFormLocal()!.title);
         File.Delete(Cache("AppPrivacy"));
         File.Delete(Cache("AppTerms"));
+        // Contact details keep the list the service gave in data/AppContactUs.json (relative).
+        Directory.CreateDirectory("data");
+        File.WriteAllText("data/AppContactUs.json", "[" + cached + "]");
+        Assert.Equal("cached", ContactUsApp.GetAppContactUsFromLocal()![0].title);
+        File.Delete("data/AppContactUs.json");
 
         var help = Cache("AppHelps");
         File.WriteAllText(help, cached);

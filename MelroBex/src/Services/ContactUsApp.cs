@@ -44,10 +44,9 @@ namespace MelroBex.Services
                 Directory.CreateDirectory("data");
             }
           
-            // AddDays(00) adds nothing, so this compares the file time with the current time. A
-            // missing file reports a 1601 time, which is also earlier, so both cases go to the
-            // service.
-            if (File.GetLastWriteTimeUtc("data/AppContactUs.json") < System.DateTime.UtcNow.AddDays(00))
+            // Cached data is reused for up to three days. A missing file reports a 1601 time, which
+            // is earlier, so it goes to the service too.
+            if (File.GetLastWriteTimeUtc("data/AppContactUs.json") < System.DateTime.UtcNow.AddDays(-3))
             {
                 return GetContactUsFromAPIs();
             }
@@ -55,9 +54,8 @@ namespace MelroBex.Services
             {
                 if (File.Exists("data/AppContactUs.json"))
                 {
-                    // The cached list is read as a single AppContactUs object, and the result is
-                    // not returned.
-                    var appContactUs = JsonConvert.DeserializeObject<AppContactUs>(File.ReadAllText("data/AppContactUs.json"), new JsonSerializerSettings
+                    // The cache holds the list the service returned.
+                    var appContactUs = JsonConvert.DeserializeObject<List<AppContactUs>>(File.ReadAllText("data/AppContactUs.json"), new JsonSerializerSettings
                     {
                         NullValueHandling = NullValueHandling.Ignore,
                         MissingMemberHandling = MissingMemberHandling.Ignore,
@@ -66,7 +64,7 @@ namespace MelroBex.Services
                         Culture = new System.Globalization.CultureInfo("en"),
                     });
 
-                    return null;
+                    return appContactUs;
                 }
                 else
                 {
