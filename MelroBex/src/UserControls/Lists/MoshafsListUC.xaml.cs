@@ -101,8 +101,8 @@ public partial class MoshafsListUC : UserControl
             App.QuranSetting.PageID = int.Parse(setting.type);
             App.QuranSetting.MoshafID = int.Parse(setting.setting_value);
             // Turns the saved edition id into a list index. Ids up to 4 map to id - 1 (3 becomes
-            // 2), ids 11 and 12 map to id - 7 (11 becomes 4), and all other ids map to id - 11 (20
-            // becomes 9). This relies on the list order from BindData.
+            // 2) and ids 11 and 12 map to id - 7 (11 becomes 4), which relies on the list order
+            // from BindData; any other id is looked up in the list.
             if (App.QuranSetting.MoshafID <= 4)
             {
                 lstMoshaf.SelectedIndex = (int)App.QuranSetting.MoshafID - 1;
@@ -113,7 +113,7 @@ public partial class MoshafsListUC : UserControl
             }
             else
             {
-                lstMoshaf.SelectedIndex = (int)App.QuranSetting.MoshafID - 11;
+                lstMoshaf.SelectedIndex = MasahefListView.IndexOf(MasahefListView.FirstOrDefault(x => x.Masahef.masahef_id == App.QuranSetting.MoshafID));
             }
             App.QuranSetting.SetMoshafLastPage(App.QuranSetting.MoshafID);
 
