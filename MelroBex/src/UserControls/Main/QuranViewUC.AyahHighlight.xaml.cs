@@ -221,6 +221,10 @@ namespace MelroBex.UserControls.Main
                 {
                   System.Windows.Controls.Image child = new System.Windows.Controls.Image();
                   child = inlineUi.Child as System.Windows.Controls.Image;
+                  // A page highlighted before keeps its plain image in Tag, and the boxes are
+                  // drawn on that, so the earlier verse's boxes do not stay.
+                  if (child.Tag is BitmapFrame plainPage)
+                    child = new System.Windows.Controls.Image() { Source = plainPage };
                   DrawingVisual drawingVisual = new DrawingVisual();
                   using (DrawingContext drawingContext = drawingVisual.RenderOpen())
                   {
@@ -255,7 +259,8 @@ namespace MelroBex.UserControls.Main
             Thickness margin = (inlineUi.Child as System.Windows.Controls.Image).Margin;
             inlineUi.Child = (UIElement) new System.Windows.Controls.Image()
             {
-              Source = new ImageBrush((ImageSource) BitmapFrame.Create((BitmapSource) image)).ImageSource
+              Source = new ImageBrush((ImageSource) BitmapFrame.Create((BitmapSource) image)).ImageSource,
+              Tag = (inlineUi.Child as System.Windows.Controls.Image).Tag ?? (inlineUi.Child as System.Windows.Controls.Image).Source
             };
 
             (inlineUi.Child as System.Windows.Controls.Image).Height = height;
