@@ -91,8 +91,11 @@ namespace MelroBex.UserControls.AlomQuran
             {
                 BookListTabs.Remove(item);
 
-                // Each closed tab's PDF viewer is closed so the document does not stay open.
+                // Each closed tab's PDF viewer is closed so the document does not stay open, and
+                // the tab stops listening to the pages' static events, which would keep it alive.
                 BookOpenUC bookOpenUC = item.BookOpenUC as BookOpenUC;
+                TextPageUC.CommentListChangedEvent -= bookOpenUC.TextPageUC_CommentListChangedEvent;
+                TextPageUC.BookMarkListChangedEvent -= bookOpenUC.TextPageUC_BookMarkListChangedEvent;
                 if (bookOpenUC.BookPagesUCXaml.PdfViewer != null)
                 {
                     bookOpenUC.BookPagesUCXaml.PdfViewer.ClosePdf();
@@ -140,9 +143,12 @@ namespace MelroBex.UserControls.AlomQuran
                 if (BookOpen != null)
                 {
                     // After the PDF is closed, a full collection is forced so memory held by the
-                    // closed viewer is freed straight away.
+                    // closed viewer is freed straight away. The tab stops listening to the pages'
+                    // static events first, or they would keep it alive.
                     BookListTabs.Remove(BookOpen);
                     BookOpenUC bookOpenUC = BookOpen.BookOpenUC as BookOpenUC;
+                    TextPageUC.CommentListChangedEvent -= bookOpenUC.TextPageUC_CommentListChangedEvent;
+                    TextPageUC.BookMarkListChangedEvent -= bookOpenUC.TextPageUC_BookMarkListChangedEvent;
                     if (bookOpenUC.BookPagesUCXaml.PdfViewer != null)
                     {
                         bookOpenUC.BookPagesUCXaml.PdfViewer.ClosePdf();

@@ -161,7 +161,7 @@ namespace MelroBex.UserControls.Book
                 BookPagesUCXaml.cmbPartName.SelectedIndex = 0;
 
             // These subscriptions are on TextPageUC itself, not on an instance, so they receive
-            // changes from any page.
+            // changes from any page. BooksOpenPage removes them when it closes the tab.
             TextPageUC.CommentListChangedEvent += TextPageUC_CommentListChangedEvent;
             TextPageUC.BookMarkListChangedEvent += TextPageUC_BookMarkListChangedEvent;
             LoadActionItem();
@@ -183,7 +183,7 @@ namespace MelroBex.UserControls.Book
         /// A comment added or removed on a page forces the comments panel open and refreshes its
         /// list.
         /// </summary>
-        private void TextPageUC_CommentListChangedEvent(object value)
+        internal void TextPageUC_CommentListChangedEvent(object value)
         {
             CommentListXaml.LoadListOfComments(BookDetails);
             IndexListXaml.Visibility = Visibility.Collapsed;
@@ -197,7 +197,7 @@ namespace MelroBex.UserControls.Book
         /// <summary>
         /// A bookmark change on a page forces the bookmarks panel open and refreshes its list.
         /// </summary>
-        private void TextPageUC_BookMarkListChangedEvent(object value)
+        internal void TextPageUC_BookMarkListChangedEvent(object value)
         {
             BookMarkListXaml.LoadListOfBookMarks(BookDetails);
             IndexListXaml.Visibility = Visibility.Collapsed;
