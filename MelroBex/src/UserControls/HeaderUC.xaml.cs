@@ -327,9 +327,8 @@ namespace MelroBex.UserControls
                 // search costs.
                 Application.Current.Dispatcher.InvokeAsync(() =>
                 {
-                    // Results are cleared only when the text differs from the last search.
-                    // Repeating the same text shows the kept list again. TextSerarch is reset in
-                    // HeaderOptions, so switching views forces a fresh search next time.
+                    // A new text replaces the query. DisplaySearchResult searches afresh from
+                    // offset 0 either way. TextSerarch is reset in HeaderOptions.
                     if (txtSearch.Text != TextSerarch)
                     {
                         SearchUC.SearchPageModelList.Clear();

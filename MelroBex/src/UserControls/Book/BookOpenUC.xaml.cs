@@ -484,9 +484,8 @@ namespace MelroBex.UserControls.Book
             await Task.Run(() => {
                 Application.Current.Dispatcher.InvokeAsync(new Action(() => {
 
-                    // Old results are cleared only when the text differs from the last search.
-                    // Repeating the same term keeps the current list. Either way, results are
-                    // redrawn from offset 0 with a page of 20.
+                    // A new term replaces the query. Either way, DisplaySearchResult searches
+                    // afresh from offset 0 with a page of 20.
                     if (txtSearch.Text != TextSerarch)
                     {
                         SearchUCXaml.SearchPageModelList.Clear();

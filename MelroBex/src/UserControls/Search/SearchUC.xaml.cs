@@ -64,9 +64,10 @@ namespace MelroBex.UserControls.Search
 
         public void DisplaySearchResult(long from, long size, Books book = null)
         {
-            // Reset happens only for a new query on its first page. Scroll paging passes from > 0,
-            // so later pages append to the list instead of clearing it.
-            if (txtSearch.Text != Text && from == 0)
+            // Every first page starts from an empty list, whether the query is new, repeated or
+            // run in another section. Scroll paging passes from > 0, so later pages append to the
+            // list instead of clearing it.
+            if (from == 0)
             {
                 this.current = 1;
                 lbSearchPageListBox.ItemsSource = null;
@@ -104,9 +105,7 @@ namespace MelroBex.UserControls.Search
                 default:
                     break;
             }
-            // Echoing Text into txtSearch after the search lets the next call with the same text
-            // skip the reset above. Moving this line above the reset would make every call look
-            // like a repeat query.
+            // The header of the results shows the query searched.
             txtSearch.Text = Text;
         }
 
@@ -488,7 +487,8 @@ namespace MelroBex.UserControls.Search
 
         private void btnBack_Click(object sender, RoutedEventArgs e)
         {
-            // This opens the first result and expects the list to hold at least one item.
+            // This opens the first result; with no results it does nothing.
+            if (SearchPageModelList.Count == 0) return;
             FillView(SearchPageModelList[0]);
         }
 
