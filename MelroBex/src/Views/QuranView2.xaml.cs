@@ -38,21 +38,18 @@ namespace MelroBex.Views
             {
                 return;
             }
-            // PageID is lowered once before the new view is built and once after, so the footer
-            // shows a number two below the start: from page 10, the new view shows 9 and the
-            // footer reads 8.
+            // PageID is lowered before the new view is built, so the view and the footer show
+            // the same page: from page 10, both show 9.
             App.QuranSetting.PageID -= 1;
             QuranView.frameBodyCode.Navigate(new QuranView2());
-            App.QuranSetting.PageID -= 1;
             FooterUC.txtStaticBock.Text = " صفحه رقم " + App.QuranSetting.PageID;
         }
 
         private void BtnNext_Click(object sender, RoutedEventArgs e)
         {
-            // Same double step forward: from page 10, the new view shows 11 and PageID ends at 12.
+            // Same step forward: from page 10, the new view and the footer show 11.
             App.QuranSetting.PageID += 1;
             QuranView.frameBodyCode.Navigate(new QuranView2());
-            App.QuranSetting.PageID += 1;
             FooterUC.txtStaticBock.Text = " صفحه رقم " + App.QuranSetting.PageID;
         }
     }
