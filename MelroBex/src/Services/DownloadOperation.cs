@@ -278,9 +278,20 @@ public class DownloadOperation : INotifyPropertyChanged
                             WebRequest.Create(downloadSurah.Reciters_without_timings.mushaf_base_url + "/" + downloadSurah.Surah.sura_id.ToString("D3") + ".mp3");
                         request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                         request.Method = "HEAD";
-                        using (var response = await request.GetResponseAsync())
+                        // A HEAD that fails ends the run with the item failed, as a failed
+                        // download does, instead of escaping this async void method.
+                        try
                         {
-                            downloadSurah.TotalSize = response.ContentLength.ToString();
+                            using (var response = await request.GetResponseAsync())
+                            {
+                                downloadSurah.TotalSize = response.ContentLength.ToString();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            downloadSurah.Status = DownloadStatus.failed;
+                            IsReady = true;
+                            return;
                         }
 
                         // Only cancled, failed, waiting and none start a download; an item already
@@ -336,6 +347,7 @@ public class DownloadOperation : INotifyPropertyChanged
                                     }
                                     catch
                                     {
+                                        IsReady = true;
                                         MessageBox.Show(Resources.DownloadStop,
                                             Resources.DownloadMangment, MessageBoxButton.OK,
                                             MessageBoxImage.Information, MessageBoxResult.OK,
@@ -376,9 +388,18 @@ public class DownloadOperation : INotifyPropertyChanged
                             (HttpWebRequest)WebRequest.Create(downloadSurah.Audio_Reciters.tracks_base_url + "/" + downloadSurah.Surah.sura_id.ToString("D3") + ".mp3");
                         request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                         request.Method = "HEAD";
-                        using (var response = await request.GetResponseAsync())
+                        try
                         {
-                            downloadSurah.TotalSize = response.ContentLength.ToString();
+                            using (var response = await request.GetResponseAsync())
+                            {
+                                downloadSurah.TotalSize = response.ContentLength.ToString();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            downloadSurah.Status = DownloadStatus.failed;
+                            IsReady = true;
+                            return;
                         }
                         if (downloadSurah.Status == DownloadStatus.cancled || downloadSurah.Status == DownloadStatus.failed
                             || downloadSurah.Status == DownloadStatus.waiting || downloadSurah.Status == DownloadStatus.none)
@@ -445,9 +466,18 @@ public class DownloadOperation : INotifyPropertyChanged
                             var request = (HttpWebRequest)WebRequest.Create(downloadSurah.Audio_Tracks.url);
                             request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                             request.Method = "HEAD";
-                            using (var response = await request.GetResponseAsync())
+                            try
                             {
-                                downloadSurah.TotalSize = response.ContentLength.ToString();
+                                using (var response = await request.GetResponseAsync())
+                                {
+                                    downloadSurah.TotalSize = response.ContentLength.ToString();
+                                }
+                            }
+                            catch (Exception)
+                            {
+                                downloadSurah.Status = DownloadStatus.failed;
+                                IsReady = true;
+                                return;
                             }
                         }
 
@@ -532,8 +562,8 @@ public class DownloadOperation : INotifyPropertyChanged
     /// Streams the file in 4096-byte reads, holding every chunk in memory until the body ends, then
     /// writes it to Temp under the ".middle" name and moves it, overwriting, to data/quran/talawa
     /// or data/quran/reading. For sura_id 7 the file is "007.mp3", written first as
-    /// "007.mp3.middle". A cancelled token or any exception returns with nothing moved and the
-    /// item's status left as the caller set it.
+    /// "007.mp3.middle". A cancelled token, an error status or any exception is passed on with
+    /// nothing moved, and the caller marks the item cancled or failed.
     /// </summary>
     private async Task HttpGetForLargeFile(DownloadModelSurah downloadModel, string filename, CancellationToken token)
     {
@@ -550,6 +580,9 @@ public class DownloadOperation : INotifyPropertyChanged
                                                   + downloadModel.Surah.sura_id.ToString("D3") + ".mp3",
                                 HttpCompletionOption.ResponseHeadersRead))
                         {
+                            // An error status fails the item instead of saving the error page
+                            // as the file.
+                            response.EnsureSuccessStatusCode();
                             // -1 stands for an unknown length, which turns off percentage reports
                             // for this file.
                             var total = response.Content.Headers.ContentLength ?? -1L;
@@ -566,17 +599,18 @@ public class DownloadOperation : INotifyPropertyChanged
                                     try
                                     {
                                         // Checked before each read so a cancel stops between
-                                        // chunks; the early return skips writing and moving, so no
-                                        // partial file reaches the target folders.
+                                        // chunks; the throw skips writing and moving, so no
+                                        // partial file reaches the target folders, and the caller
+                                        // marks the item cancled.
                                         token.ThrowIfCancellationRequested();
                                     }
                                     catch
                                     {
-                                        return;
+                                        throw;
                                     }
                                     // Passing the token lets a cancel end a read that is waiting;
                                     // that throws OperationCanceledException, which the outer
-                                    // catch turns into a plain return.
+                                    // catch passes on as well.
                                     var read = await stream.ReadAsync(buffer, 0, buffer.Length, token);
                                     if (read == 0)
                                     {
@@ -646,6 +680,7 @@ public class DownloadOperation : INotifyPropertyChanged
                                                   + downloadModel.Surah.sura_id.ToString("D3") + ".mp3",
                                 HttpCompletionOption.ResponseHeadersRead))
                         {
+                            response.EnsureSuccessStatusCode();
                             var total = response.Content.Headers.ContentLength ?? -1L;
                             var canReportProgress = total != -1L;
 
@@ -663,7 +698,7 @@ public class DownloadOperation : INotifyPropertyChanged
                                     }
                                     catch
                                     {
-                                        return;
+                                        throw;
                                     }
 
                                     var read = await stream.ReadAsync(buffer, 0, buffer.Length, token);
@@ -719,6 +754,7 @@ public class DownloadOperation : INotifyPropertyChanged
                         await client.GetAsync(downloadModel.Audio_Tracks.url,
                             HttpCompletionOption.ResponseHeadersRead))
                     {
+                        response.EnsureSuccessStatusCode();
                         // Same steps as the recitation branches, but the URL is the track's own
                         // url and the target folder is "reading".
                         var total = response.Content.Headers.ContentLength ?? -1L;
@@ -739,7 +775,7 @@ public class DownloadOperation : INotifyPropertyChanged
                                 }
                                 catch
                                 {
-                                    return;
+                                    throw;
                                 }
                                 var read = await stream.ReadAsync(buffer, 0, buffer.Length, token);
                                 if (read == 0)
@@ -788,9 +824,9 @@ public class DownloadOperation : INotifyPropertyChanged
                 }
             }
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            return;
+            throw;
         }
 
         Task.CompletedTask.Wait();
