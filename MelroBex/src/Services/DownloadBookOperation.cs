@@ -228,9 +228,20 @@ namespace MelroBex.Services
                     HttpWebRequest data = (HttpWebRequest)WebRequest.Create(EncryptService.DecryptStringAES(downloadSurah.Book.Text_Url, EncryptService.PassEncrypt));
                     data.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                     data.Method = "HEAD";
-                    using (WebResponse dataSize = await data.GetResponseAsync())
+                    // A HEAD that fails ends the run with the book failed, as a failed download
+                    // does, instead of escaping this async void method.
+                    try
                     {
-                        downloadSurah.TotalSize = dataSize.ContentLength.ToString();
+                        using (WebResponse dataSize = await data.GetResponseAsync())
+                        {
+                            downloadSurah.TotalSize = dataSize.ContentLength.ToString();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        downloadSurah.Status = DownloadStatus.failed;
+                        IsReady = true;
+                        return;
                     }
                 }
 
@@ -263,9 +274,8 @@ namespace MelroBex.Services
                     CurrentBook = count;
                     try
                     {
-                        // HttpGetForLargeFile catches every exception itself and returns early on
-                        // cancellation, so it normally completes and the catch blocks below are
-                        // not reached from inside it.
+                        // HttpGetForLargeFile passes a cancellation or an error on to the catch
+                        // blocks below.
                         await HttpGetForLargeFile(downloadSurah, name, cts.Token);
                         // Integer division spreads the remaining share over the books left. With 4
                         // books this gives 100/4 = 25 for the first, 100/3 = 33, then 50, and 100
@@ -314,6 +324,8 @@ namespace MelroBex.Services
                 {
                     using (var response = await client.GetAsync(EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt), HttpCompletionOption.ResponseHeadersRead))
                     {
+                        // An error status fails the book instead of storing the error page.
+                        response.EnsureSuccessStatusCode();
                         long total = (response.Content.Headers.ContentLength == null) ? -1L : response.Content.Headers.ContentLength.Value;
                         if (total == -1L)
                         {
@@ -336,14 +348,13 @@ namespace MelroBex.Services
                             {
                                 try
                                 {
-                                    // A cancellation request ends the download quietly with a
-                                    // return. Nothing is written and no exception reaches the
-                                    // caller.
+                                    // A cancellation request ends the download before anything
+                                    // is written, and is passed on to the caller.
                                     token.ThrowIfCancellationRequested();
                                 }
                                 catch (OperationCanceledException ex)
                                 {
-                                    return;
+                                    throw;
                                 }
 
                                 var read = await stream.ReadAsync(buffer, 0, buffer.Length, token);
@@ -423,7 +434,7 @@ namespace MelroBex.Services
                 }
                 catch (Exception ex)
                 {
-                    return;
+                    throw;
                 }
             }
             var text = EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt).Remove(0, EncryptService.DecryptStringAES(downloadModel.Book.Text_Url, EncryptService.PassEncrypt).LastIndexOf("/") + 1);

@@ -216,8 +216,19 @@ namespace MelroBex.Services
                     HttpWebRequest? req = WebRequest.CreateHttp(EncryptService.DecryptStringAES(downloadMoshaf.Masahef!.downloading_url!, EncryptService.PassEncrypt));
                     req.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                     req.Method = "HEAD";
-                    using var resp = await req.GetResponseAsync();
-                    downloadMoshaf.TotalSize = resp.ContentLength.ToString();
+                    // A HEAD that fails ends the batch with the item failed, as a failed download
+                    // does, instead of escaping this async void method.
+                    try
+                    {
+                        using var resp = await req.GetResponseAsync();
+                        downloadMoshaf.TotalSize = resp.ContentLength.ToString();
+                    }
+                    catch (Exception)
+                    {
+                        downloadMoshaf.Status = DownloadStatus.failed;
+                        IsReady = true;
+                        return;
+                    }
                 }
 
                 // Only items that are cancelled, failed or waiting are downloaded; not_start and
@@ -317,14 +328,13 @@ namespace MelroBex.Services
                     {
                         try
                         {
-                            // A cancellation seen here returns without writing anything. A
-                            // cancellation during ReadAsync instead throws
-                            // OperationCanceledException to the caller.
+                            // A cancellation seen here, or during ReadAsync, throws
+                            // OperationCanceledException to the caller without writing anything.
                             token.ThrowIfCancellationRequested();
                         }
                         catch
                         {
-                            return;
+                            throw;
                         }
                         int read = await stream.ReadAsync(buffer, 0, buffer.Length, token);
                         if (read == 0)

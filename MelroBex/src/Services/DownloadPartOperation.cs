@@ -304,6 +304,8 @@ namespace MelroBex.Services
                     using (var response = await client.GetAsync(downloadModel.Part.Pdf_Url,
                         HttpCompletionOption.ResponseHeadersRead))
                     {
+                        // An error status fails the part instead of saving the error page as it.
+                        response.EnsureSuccessStatusCode();
                         var total = response.Content.Headers.ContentLength.HasValue
                             ? response.Content.Headers.ContentLength.Value
                             : -1;
