@@ -242,12 +242,6 @@ namespace MelroBex.Views
         /// </summary>
         private void BtnDeletSurah_Click(object sender, RoutedEventArgs e)
         {
-            int IntegerLangID;
-            if (Properties.Resources.FlowDirection == "RightToLeft")
-                IntegerLangID = 1;
-            else
-                IntegerLangID = 4;
-
             var button = sender as Button;
             var sura = button.DataContext as sura_translations;
             if (sura == null)
@@ -255,22 +249,21 @@ namespace MelroBex.Views
                 return;
             }
 
-            var itemControl = (button.Parent as Grid).Parent as Expander;
+            var itemControl = FindVisualParent<Expander>(button);
             var dir = System.AppDomain.CurrentDomain.BaseDirectory + @"data\quran\";
             if (Lst_QuranRecitersDownloadTelawa.IsVisible)
                 dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString();
             else if (Lst_QuranRecitersDownloadReading.IsVisible)
                 dir += @"reading\" + Audio_Reciters_Reading.audio_reciters_id.ToString();
 
+            // The narration is the one of the expander the sura is listed in. That narration's
+            // folder is where the sura file is deleted.
+            var rewaya = itemControl.DataContext as rewaya_trans_name;
 
-            var rewaya_dir = new DirectoryInfo(dir).GetDirectories();
-            var Ids = new List<long>();
-            foreach (var item in rewaya_dir)
-                Ids.Add(long.Parse(item.Name));
-
-            // Takes the first narration folder of this reciter that has a name row in the current
-            // language. That narration's folder is where the sura file is deleted.
-            var rewaya = sqliteDContext.rewaya_trans_name.Where(x => Ids.Contains(x.rewaya_id) && x.languages_id == IntegerLangID).FirstOrDefault();
+            // Playback is stopped and the file let go, because the player may hold the sura
+            // that is deleted next.
+            if (player != null)
+                player.Close();
 
             if (Lst_QuranRecitersDownloadTelawa.IsVisible)
             {
@@ -326,15 +319,10 @@ namespace MelroBex.Views
                     surahList = sqliteDContext.sura_translations.Where(x => IdsAferDelete.Contains(x.sura_id) && x.language_id == 4).ToList();
             }
 
-            // The list is refilled through the remembered expander rather than the clicked
-            // button's parent, then kept open.
-            var itemControldl = (ItemsControl)(((ExpanderSubSura.Content as ScrollViewer).Content as ItemsControl));
+            // The list of the expander the sura was listed in is refilled, then kept open.
+            var itemControldl = (ItemsControl)(((itemControl.Content as ScrollViewer).Content as ItemsControl));
             itemControldl.ItemsSource = surahList;
-            ExpanderSubSura.IsExpanded = true;
-
-            // Playback is stopped because the player may hold the sura that was just deleted.
-            if (player != null)
-                player.Stop();
+            itemControl.IsExpanded = true;
 
             // When no suras remain, the reciter folder is removed only if none of its narration
             // folders holds a file, so the other narrations' downloads stay. The reciter list is
@@ -421,30 +409,14 @@ namespace MelroBex.Views
         /// </summary>
         private void BtnSurahName_Click(object sender, RoutedEventArgs e)
         {
-            int IntegerLangID;
-            if (Properties.Resources.FlowDirection == "RightToLeft")
-                IntegerLangID = 1;
-            else
-                IntegerLangID = 4;
-
             var button = sender as Button;
             var sura = button.DataContext as sura_translations;
             if(sura == null) { return; }
 
+            // The narration is the one of the expander the sura is listed in.
+            var rewaya = FindVisualParent<Expander>(button).DataContext as rewaya_trans_name;
+
             var dir = System.AppDomain.CurrentDomain.BaseDirectory + @"data\quran\";
-            if (Lst_QuranRecitersDownloadTelawa.IsVisible)
-                dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString();
-            else if (Lst_QuranRecitersDownloadReading.IsVisible)
-                dir += @"reading\" + Audio_Reciters_Reading.audio_reciters_id.ToString();
-
-            var reciter_dir = new DirectoryInfo(dir).GetDirectories();
-            var Ids = new List<long>();
-            foreach (var item in reciter_dir)
-                Ids.Add(long.Parse(item.Name));
-
-            var rewaya = sqliteDContext.rewaya_trans_name.Where(x => Ids.Contains(x.rewaya_id) && x.languages_id == IntegerLangID).FirstOrDefault();
-
-            dir = System.AppDomain.CurrentDomain.BaseDirectory + @"data\quran\";
             if (Lst_QuranRecitersDownloadTelawa.IsVisible)
                 dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString() + @"\"
                                  + rewaya.rewaya_id.ToString() + @"\"
@@ -501,6 +473,11 @@ namespace MelroBex.Views
                 dir += @"reading\" + Audio_Reciters_Reading.audio_reciters_id.ToString()
                             + @"\" + rewaya.rewaya_id.ToString();
 
+            // Playback is stopped and the file let go first, because the player may hold one of
+            // the suras deleted here.
+            if (player != null)
+                player.Close();
+
             if (Directory.Exists(dir))
             {
                 Directory.Delete(dir, true);
@@ -539,9 +516,6 @@ namespace MelroBex.Views
                 ExpanderSubSura = null;
                 Lst_QuranReways.ItemsSource = null;
             }
-
-            if (player != null)
-                player.Stop();
         }
 
         /// <summary>
