@@ -92,6 +92,10 @@ namespace MelroBex.Views
             App.QuranSetting.ReciterID = RecitersList.audio_reciters_id;
             // The rewaya id comes from its translation row, so a rewaya with no name in this
             // language stops here.
+            if (rewayaName == null)
+            {
+                return;
+            }
             App.QuranSetting.RewayID = rewayaName.rewaya_id;
 
             ReciterName.Text = RecitersList.name;
