@@ -121,9 +121,10 @@ namespace MelroBex.Views
                 ReciterHaveAdioList.Add(item);
             }
             Lst_QuranReciters.ItemsSource = ReciterHaveAdioList;
-            // Selecting index 0 raises SelectionChanged, which reloads the surah list for that
-            // reciter.
-            Lst_QuranReciters.SelectedIndex = 0;
+            // On the first page, selecting index 0 raises SelectionChanged, which reloads the
+            // surah list for that reciter. A later page keeps the reciter already chosen.
+            if (currentReciterPage == 0)
+                Lst_QuranReciters.SelectedIndex = 0;
 
             int totalPages = PagingHelper.GetPagesCount(count, pageSize);
             TotalReciterPage = totalPages;
@@ -1331,9 +1332,9 @@ namespace MelroBex.Views
 
        
         /// <summary>
-        /// sura_id - 1 is used as the row index, which is correct only while the list starts at
-        /// sura 1 with no filter. Pressing the current row while it plays pauses it; any other row
-        /// is selected, and the selection handler starts it.
+        /// The row's index is looked up in the shown list, so it holds with a surah filter too.
+        /// Pressing the current row while it plays pauses it; any other row is selected, and the
+        /// selection handler starts it.
         /// </summary>
         private void BtnPlayrOnline_Click(object sender, RoutedEventArgs e)
         {
@@ -1346,7 +1347,7 @@ namespace MelroBex.Views
             if (this.BtnPlayr.Visibility == Visibility.Hidden)
             {
                 
-                if (this.lstSurah.SelectedIndex == ((int)downloadModelSurah.Surah.sura_id - 1))
+                if (this.lstSurah.SelectedIndex == lstSurah.Items.IndexOf(downloadModelSurah))
                 {
                     Pause();
                     this.BtnPlayr.Visibility = Visibility.Visible;
@@ -1354,19 +1355,19 @@ namespace MelroBex.Views
                 }
                 else
                 {
-                    this.lstSurah.SelectedIndex= ((int)downloadModelSurah.Surah.sura_id - 1);
+                    this.lstSurah.SelectedIndex= lstSurah.Items.IndexOf(downloadModelSurah);
                 }
             }
             else if(this.BtnPlayr.Visibility == Visibility.Visible)
             {
 
-                if (this.lstSurah.SelectedIndex == ((int)downloadModelSurah.Surah.sura_id - 1))
+                if (this.lstSurah.SelectedIndex == lstSurah.Items.IndexOf(downloadModelSurah))
                 {
                     this.BtnPlayr_Click(null, null);
                 }
                 else
                 {
-                    this.lstSurah.SelectedIndex = ((int)downloadModelSurah.Surah.sura_id - 1);
+                    this.lstSurah.SelectedIndex = lstSurah.Items.IndexOf(downloadModelSurah);
                     
                 }
             }
