@@ -988,12 +988,12 @@ namespace MelroBex.UserControls
             TelawaStartEnd.CurrentAyaTiming = TelawaStartEnd.AyaTimingList.FirstOrDefault();
             TelawaStartEnd.CurrentAyah = TelawaStartEnd.AyahList.FirstOrDefault();
             TelawaStartEnd.CurrentAudioTrack = TelawaStartEnd.AudioTrackList.FirstOrDefault();
-            // Sets the active half with the parity SetCurrentHighliteAya uses, flipped: there, an
-            // odd page makes the right side active. Here, an odd page makes it inactive.
+            // Sets the active half with the parity SetCurrentHighliteAya uses: an odd page makes
+            // the right side active.
             if (App.QuranSetting.PageID % 2 != 0)
-                App.QuranSetting.IsPageRightActive = false;
-            else
                 App.QuranSetting.IsPageRightActive = true;
+            else
+                App.QuranSetting.IsPageRightActive = false;
         }
         public void GetTimingMoshafImag()
         {
@@ -1138,9 +1138,9 @@ namespace MelroBex.UserControls
             TelawaStartEnd.CurrentAyahImagMosahf = TelawaStartEnd.AyahListImagMoshaf.FirstOrDefault();
             TelawaStartEnd.CurrentAudioTrack = TelawaStartEnd.AudioTrackList.FirstOrDefault();
             if (App.QuranSetting.PageID % 2 != 0)
-                App.QuranSetting.IsPageRightActive = false;
-            else
                 App.QuranSetting.IsPageRightActive = true;
+            else
+                App.QuranSetting.IsPageRightActive = false;
         }
 
         private void cmbCountRepeat_SelectionChanged(object sender, SelectionChangedEventArgs e)
