@@ -145,10 +145,9 @@ namespace MelroBex.UserControls
 
                     if (undo)
                     {
-                        // Clearing removes every stored highlight for this page id, not just the
-                        // selected paragraph, even though only one paragraph was made transparent
-                        // above. It also matches on page id alone, whatever the book.
-                        foreach (var item in sqliteDContextServiceUser.user_text_colors.Where((x) => x.page_id == this.UserTextColor.page_id).ToList())
+                        // Clearing removes the stored highlights of the paragraph made transparent
+                        // above, on this page of this book.
+                        foreach (var item in sqliteDContextServiceUser.user_text_colors.Where((x) => x.page_id == this.UserTextColor.page_id && x.book_id == this.UserTextColor.book_id && x.index_paragraph == this.UserTextColor.index_paragraph).ToList())
                         {
                             if (item != null)
                             {
@@ -156,10 +155,10 @@ namespace MelroBex.UserControls
                                 // Saves once per removed row, so rows deleted before a later
                                 // failure stay deleted.
                                 sqliteDContextServiceUser.SaveChanges();
-                                // Removes one in-memory entry per deleted row, matched by book and
-                                // page; if the list is shorter than the rows, Remove receives null
-                                // and does nothing.
-                                var deleteListColorsText = TextPage.TextColorList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id).FirstOrDefault();
+                                // Removes one in-memory entry per deleted row, matched by book,
+                                // page and paragraph; if the list is shorter than the rows, Remove
+                                // receives null and does nothing.
+                                var deleteListColorsText = TextPage.TextColorList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id && x.index_paragraph == item.index_paragraph).FirstOrDefault();
 
                                 this.TextPage.TextColorList.Remove(deleteListColorsText);
                                 // Book_Type picks which open tab set mirrors this book's
@@ -171,19 +170,19 @@ namespace MelroBex.UserControls
                                     // FirstOrDefault returns null if no tab holds this book, and
                                     // the following member access throws; the empty catch below
                                     // then hides it and stops the loop.
-                                    var deleteListColorsText_item = (this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id).FirstOrDefault());
+                                    var deleteListColorsText_item = (this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id && x.index_paragraph == item.index_paragraph).FirstOrDefault());
 
                                     this.booksOpenPage.BookListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Remove(deleteListColorsText_item);
                                 }
                                 if (this.TextPage.Book_Type == 2L)
                                 {
-                                    var deleteListColorsText_item = (this.tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id).FirstOrDefault());
+                                    var deleteListColorsText_item = (this.tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id && x.index_paragraph == item.index_paragraph).FirstOrDefault());
 
                                     this.tafseerViewPage.TafseerOpenUCXaml.TafseerListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Remove(deleteListColorsText_item);
                                 }
                                 if (this.TextPage.Book_Type == 3L)
                                 {
-                                    var deleteListColorsText_item = (this.tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id).FirstOrDefault());
+                                    var deleteListColorsText_item = (this.tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Where((x) => x.book_id == item.book_id && x.page_id == item.page_id && x.index_paragraph == item.index_paragraph).FirstOrDefault());
 
                                     this.tarjamaViewPage.TarjamaOpenUCXaml.TarjamaListTabs.Where(x => x.Book.books_id == this.TextPage.BookId).FirstOrDefault().Book.UserColorTextList.Remove(deleteListColorsText_item);
                                 }
