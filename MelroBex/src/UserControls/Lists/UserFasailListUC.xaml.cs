@@ -199,8 +199,17 @@ namespace MelroBex.UserControls.Lists
                                      && x.surah_id == get.surah_id
                                      && x.Masahef_id == App.QuranSetting.MoshafID
                                      select x).FirstOrDefault();
+                    // With no edition 4 verse for it, or no verse of that number, nothing opens.
+                    if (ayaMadina == null)
+                    {
+                        return;
+                    }
                     get = sqliteDContext.ayah.Where(x => x.ayah_number == ayaMadina.ayah_number
                         && x.surah_id == ayaMadina.surah_id).FirstOrDefault();
+                    if (get == null)
+                    {
+                        return;
+                    }
                     get.page_id = ayaMadina.page_id;
                 }
                 //Update Quran and header
@@ -233,8 +242,17 @@ namespace MelroBex.UserControls.Lists
                 {
                     //Get Madina Aya From database
                     var ayaMadina = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == item.Ayah.ayah_number.ToString()? true: ("|" + x.ayaNumberInHafs + "|").Contains("|" + item.Ayah.ayah_number + "|")) && x.surah_id == item.Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    // With no rewaya 2 verse for it, or no verse of that number, nothing opens.
+                    if (ayaMadina == null)
+                    {
+                        return;
+                    }
                     var get = sqliteDContext.ayah.Where(x => x.ayah_number == ayaMadina.ayah_number
                         && x.surah_id == ayaMadina.surah_id).FirstOrDefault();
+                    if (get == null)
+                    {
+                        return;
+                    }
                     get.page_id = ayaMadina.page_id;
                     surahListUC.FillView(get);
                 }

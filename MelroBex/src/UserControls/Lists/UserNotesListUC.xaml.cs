@@ -216,7 +216,16 @@ namespace MelroBex.UserControls.Lists
                         // ayaNumberInHafs is exactly the shown verse number or lists it followed
                         // by "|".
                         var ayahwarsh = sqliteDContext.ayah_madina.Where(x => (x.ayaNumberInHafs == CommentsSelect.AyahList[0].Ayah.ayah_number.ToString() || ("|" + x.ayaNumberInHafs + "|").Contains("|" + CommentsSelect.AyahList[0].Ayah.ayah_number + "|")) && x.surah_id == CommentsSelect.AyahList[0].Ayah.surah_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                        // With no style-2 verse for it, or no verse of that number, nothing opens.
+                        if (ayahwarsh == null)
+                        {
+                            return;
+                        }
                         ayah w = sqliteDContext.ayah.Where(x => x.ayah_number == ayahwarsh.ayah_number && x.surah_id == ayahwarsh.surah_id).FirstOrDefault();
+                        if (w == null)
+                        {
+                            return;
+                        }
                         // The page comes from the ayah_madina row because page numbering differs
                         // for this mushaf.
                         w.page_id = ayahwarsh.page_id;

@@ -179,8 +179,13 @@ namespace MelroBex.UserControls.Lists
                     var ayaWarsh = sqliteDContext.ayah_madina.Where(x =>(x.ayaNumberInHafs == ayaDoc.Ayah.ayah_number.ToString() || ("|" + x.ayaNumberInHafs + "|").Contains("|" + ayaDoc.Ayah.ayah_number + "|")) 
                                                 && x.surah_id == ayaDoc.Ayah.surah_id
                                                 && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    // With no rewaya 2 verse for it, or no verse of that number, nothing opens.
+                    if (ayaWarsh == null)
+                    { return; }
 
                     var aya1 = sqliteDContext.ayah.Where(x => x.ayah_number == ayaWarsh.ayah_number && x.surah_id == ayaWarsh.surah_id).FirstOrDefault();
+                    if (aya1 == null)
+                    { return; }
 
                     // The Hafs verse gets the page of the rewaya 2 verse, so the page opened is
                     // the one for the current rewaya.
