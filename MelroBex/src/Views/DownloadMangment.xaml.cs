@@ -249,7 +249,9 @@ namespace MelroBex.Views
                 return;
             }
 
-            var itemControl = FindVisualParent<Expander>(button);
+            // The sura's own expander is remembered, so its narration and its list are the ones
+            // used below.
+            ExpanderSubSura = FindVisualParent<Expander>(button);
             var dir = System.AppDomain.CurrentDomain.BaseDirectory + @"data\quran\";
             if (Lst_QuranRecitersDownloadTelawa.IsVisible)
                 dir += @"talawa\" + Audio_Reciters_Talawa.reciters_without_timings_id.ToString();
@@ -258,7 +260,7 @@ namespace MelroBex.Views
 
             // The narration is the one of the expander the sura is listed in. That narration's
             // folder is where the sura file is deleted.
-            var rewaya = itemControl.DataContext as rewaya_trans_name;
+            var rewaya = ExpanderSubSura.DataContext as rewaya_trans_name;
 
             // Playback is stopped and the file let go, because the player may hold the sura
             // that is deleted next.
@@ -319,10 +321,10 @@ namespace MelroBex.Views
                     surahList = sqliteDContext.sura_translations.Where(x => IdsAferDelete.Contains(x.sura_id) && x.language_id == 4).ToList();
             }
 
-            // The list of the expander the sura was listed in is refilled, then kept open.
-            var itemControldl = (ItemsControl)(((itemControl.Content as ScrollViewer).Content as ItemsControl));
+            // The list is refilled through the remembered expander, then kept open.
+            var itemControldl = (ItemsControl)(((ExpanderSubSura.Content as ScrollViewer).Content as ItemsControl));
             itemControldl.ItemsSource = surahList;
-            itemControl.IsExpanded = true;
+            ExpanderSubSura.IsExpanded = true;
 
             // When no suras remain, the reciter folder is removed only if none of its narration
             // folders holds a file, so the other narrations' downloads stay. The reciter list is
