@@ -40,7 +40,7 @@ namespace MelroBex.Services
             // Percentage events raised during a download are routed through OnPercentageChanged
             // into DownloadPercentage and from there into the current list entry.
             PercentageChanged += OnPercentageChanged;
-            _worker.DoWork += DoWork;
+            _worker.DoWork += (sender, e) => DoWork(sender, e).Wait();
             _worker.ProgressChanged += ProgressChanged;
             _worker.WorkerReportsProgress = true;
             _worker.WorkerSupportsCancellation = true;
@@ -203,7 +203,7 @@ namespace MelroBex.Services
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private async void DoWork(object sender, DoWorkEventArgs e)
+        private async Task DoWork(object sender, DoWorkEventArgs e)
         {
             IsReady = false;
 
@@ -229,7 +229,7 @@ namespace MelroBex.Services
                     data.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                     data.Method = "HEAD";
                     // A HEAD that fails ends the run with the book failed, as a failed download
-                    // does, instead of escaping this async void method.
+                    // does, instead of escaping the worker.
                     try
                     {
                         using (WebResponse dataSize = await data.GetResponseAsync())

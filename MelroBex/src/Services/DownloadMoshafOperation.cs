@@ -162,7 +162,7 @@ namespace MelroBex.Services
             // Progress from the read loop is raised through this private event and lands in
             // DownloadPercentage, which forwards it to the current item.
             PercentageChanged += OnPercentageChanged;
-            _worker.DoWork += DoWork;
+            _worker.DoWork += (sender, e) => DoWork(sender, e).Wait();
             _worker.ProgressChanged += ProgressChanged;
             _worker.WorkerReportsProgress = true;
             _worker.WorkerSupportsCancellation = true;
@@ -191,7 +191,7 @@ namespace MelroBex.Services
         /// Stops at the first cancelled or failed item; the items after it keep their status and
         /// are not attempted.
         /// </summary>
-        private async void DoWork(object? sender, DoWorkEventArgs e)
+        private async Task DoWork(object? sender, DoWorkEventArgs e)
         {
             IsReady = false;
             // A finished earlier run leaves CurrentProgress at 100 or more, so a new run starts
@@ -217,7 +217,7 @@ namespace MelroBex.Services
                     req.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                     req.Method = "HEAD";
                     // A HEAD that fails ends the batch with the item failed, as a failed download
-                    // does, instead of escaping this async void method.
+                    // does, instead of escaping the worker.
                     try
                     {
                         using var resp = await req.GetResponseAsync();

@@ -39,7 +39,7 @@ public class DownloadOperation : INotifyPropertyChanged
     public DownloadOperation()
     {
         PercentageChanged += OnPercentageChanged;
-        _worker.DoWork += DoWork;
+        _worker.DoWork += (sender, e) => DoWork(sender, e).Wait();
         _worker.ProgressChanged += ProgressChanged;
         _worker.WorkerReportsProgress = true;
         _worker.WorkerSupportsCancellation = true;
@@ -245,7 +245,7 @@ public class DownloadOperation : INotifyPropertyChanged
 
     #endregion
 
-    private async void DoWork(object sender, DoWorkEventArgs e)
+    private async Task DoWork(object sender, DoWorkEventArgs e)
     {
         // False for the length of a run; every path that leaves the loop or finishes it sets it
         // back to true.
@@ -279,7 +279,7 @@ public class DownloadOperation : INotifyPropertyChanged
                         request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:40.0) Gecko/20100101 Firefox/40.1";
                         request.Method = "HEAD";
                         // A HEAD that fails ends the run with the item failed, as a failed
-                        // download does, instead of escaping this async void method.
+                        // download does, instead of escaping the worker.
                         try
                         {
                             using (var response = await request.GetResponseAsync())

@@ -36,7 +36,7 @@ namespace MelroBex.Services
             // Progress raised while reading the stream flows through this handler into
             // DownloadPercentage and then onto the current part.
             this.PercentageChanged += this.OnPercentageChanged;
-            _worker.DoWork += DoWork;
+            _worker.DoWork += (sender, e) => DoWork(sender, e).Wait();
             _worker.ProgressChanged += ProgressChanged;
             _worker.WorkerReportsProgress = true;
             _worker.WorkerSupportsCancellation = true;
@@ -163,10 +163,10 @@ namespace MelroBex.Services
             CurrentProgress = e.ProgressPercentage;
         }
         /// <summary>
-        /// Because this handler is async void, the worker sees the work as finished at the first
-        /// await, so IsReady is the flag that tracks the real end of the queue.
+        /// The worker waits for the returned task, so it stays busy until the queue ends; IsReady
+        /// tracks the same end.
         /// </summary>
-        async void DoWork(object sender, DoWorkEventArgs e)
+        async Task DoWork(object sender, DoWorkEventArgs e)
         {
             IsReady = false;
 
