@@ -145,6 +145,10 @@ namespace MelroBex.UserControls.Lists
                     SqliteDContextService sqliteDContext = new SqliteDContextService();
                     //Get Madina Aya From database
                     var ayaMadina = sqliteDContext.ayah_madina.Where(x => x.ayah_number == ayaWithData.UserFavorites.favorite_ayah_id && x.surah_id == ayaWithData.UserFavorites.favorite_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    if (ayaMadina == null)
+                    {
+                        continue;
+                    }
                     string[] ayaList = ayaMadina.ayaNumberInHafs.Split("|");
                     if (ayaList.Count() == 0)
                     {

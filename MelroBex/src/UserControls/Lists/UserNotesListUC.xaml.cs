@@ -92,7 +92,12 @@ namespace MelroBex.UserControls.Lists
                         // ayah_madina for the current mushaf; ayaNumberInHafs can hold several
                         // numbers joined by "|", and only the first is used to find the displayed
                         // verse.
-                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|");
+                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault()?.ayaNumberInHafs.Split("|");
+                        // A note whose verse has no row, here or below, is left out of the list.
+                        if (ayaList == null)
+                        {
+                            continue;
+                        }
                         if (ayaList.Count() == 0)
                         { 
                             // Returning here drops every remaining note and leaves
@@ -103,6 +108,10 @@ namespace MelroBex.UserControls.Lists
                         Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == UserNote.notes_sura_id).FirstOrDefault();
                     }
 
+                    if (Aya == null)
+                    {
+                        continue;
+                    }
                     // Each note gets its own SuraWithAyas entry holding exactly one verse, so the
                     // list shows one row per note even when several share a chapter.
                     SurahComments = new SuraWithAyas();
@@ -156,12 +165,20 @@ namespace MelroBex.UserControls.Lists
                     ayah Aya = sqliteDContext.ayah.Where(s => s.surah_id == UserNote.notes_sura_id && s.ayah_number == UserNote.notes_ayah_id).FirstOrDefault();
                     if (App.QuranSetting.RewayID == 2)
                     {
-                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|");
+                        var ayaList = sqliteDContext.ayah_madina.Where(x => x.ayah_number == UserNote.notes_ayah_id && x.surah_id == UserNote.notes_sura_id && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault()?.ayaNumberInHafs.Split("|");
+                        if (ayaList == null)
+                        {
+                            continue;
+                        }
                         if (ayaList.Count() == 0)
                         {
                             return;
                         }
                         Aya = new SqliteDContextService().ayah.Where(x => x.ayah_number == long.Parse(ayaList[0]) && x.surah_id == UserNote.notes_sura_id).FirstOrDefault();
+                    }
+                    if (Aya == null)
+                    {
+                        continue;
                     }
                     SurahComments = new SuraWithAyas();
                     SurahComments.AyahList = new ObservableCollection<AyaWithData>();

@@ -123,8 +123,11 @@ namespace MelroBex.UserControls.Lists
                     {
                         ayaList = new SqliteDContextService().ayah_madina.Where(x => x.ayah_number == surahWithAyas.UserSaves.save_ayah_id
                                                             && x.surah_id == surahWithAyas.UserSaves.save_sura_id
-                                                            && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault().ayaNumberInHafs.Split("|")
+                                                            && x.Masahef_id == App.QuranSetting.MoshafID).FirstOrDefault()?.ayaNumberInHafs.Split("|")
                     };
+                    // A save whose verse has no row keeps a null Ayah, and the loop below skips it.
+                    if (ayas.ayaList is null)
+                    { continue; }
 
                     if (ayas.ayaList.Count() is 0)
                     { return; }
@@ -154,6 +157,8 @@ namespace MelroBex.UserControls.Lists
             // verse 12 gets " ١٢". This changes the loaded Ayah object itself.
             foreach (var item in surah.AyahList)
             {
+                if (item.Ayah is null)
+                { continue; }
                 item.Ayah.uthmani_text += " " + GetArabicNumber(item.Ayah.ayah_number.ToString());
             }
             // The inner list is bound only after every Ayah has been filled, because the template
