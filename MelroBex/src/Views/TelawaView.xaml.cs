@@ -133,16 +133,13 @@ namespace MelroBex.Views
         }
 
         /// <summary>
-        /// A non-empty filter restarts paging at page 0, so the loaders clear the list instead of
-        /// appending to it. Clearing the box keeps the current page.
+        /// Every change, clearing the box included, restarts paging at page 0, so the loaders clear
+        /// the list instead of appending to it.
         /// </summary>
         private void txtFilter_Change(object sender, TextChangedEventArgs e)
         {
-            if (!string.IsNullOrWhiteSpace(txtFilter.Text.Trim()))
-            {
-                currentReciterPage = 0;
-                visibleReciterPage = 1;
-            }
+            currentReciterPage = 0;
+            visibleReciterPage = 1;
             if (Rdo_Reciter.IsChecked == true)
             {
                 LoadRecitersFilter();
